@@ -1,0 +1,11 @@
+using UnityEngine;
+public class ChangeUIImageTarget : MonoBehaviour {
+	
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

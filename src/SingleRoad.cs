@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class SingleRoad : MonoBehaviour {
+    /// <summary>
+    /// End marker where the next piece is placed. It must be assigned.
+    /// </summary>
+    public Transform lastRoad;
+    public RoadCreatTrigger trigger;
+	// Use this for initialization
+	void Start () {
+        if (lastRoad == null)
+        {
+            Debug.Log(gameObject.name + "miss lastRoad");
+        }
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
