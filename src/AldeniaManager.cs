@@ -704,8 +704,8 @@ public class AldeniaManager : MonoBehaviour
             beGetBWC = false;
 
         }
-        // The 4399 styling survives only in V_4399 and V_Normal builds.
-        if(InitSet.self.buildChannel !=BuildChannnel.V_4399 && InitSet.self.buildChannel != BuildChannnel.V_Normal)
+        // The 4399 styling survives only in V_4399 and 通用 builds.
+        if(InitSet.self.buildChannel !=BuildChannnel.V_4399 && InitSet.self.buildChannel != BuildChannnel.通用)
         {
             is4399 = false;
         }

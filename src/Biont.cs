@@ -25,6 +25,7 @@ public class Biont : MonoBehaviour {
     public bool BeInvincible;
     [System.NonSerialized]
     public CapsuleCollider myCapsuleCollider;
+    public CapsuleCollider thisCapsuleCollider;
     [System.NonSerialized]
     public bool BeTrackered;
     [System.NonSerialized]

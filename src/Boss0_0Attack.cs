@@ -12,7 +12,7 @@ public class Boss0_0Attack : MonoBehaviour
     public int Damage;
     public int DamageAddWithLevel;
     public HurtType hurtType;
-    [KV.VisibilityWithEnum("hurtType", true, (int)HurtType.Debuff)]
+    [KV.VisibilityWithEnum("hurtType", true, new int[] { (int)HurtType.Stun, (int)HurtType.Forzen, (int)HurtType.Immobilize })]
     public float DebuffTm;
     public bool IsShackScreen;
     private int CurDamage;

@@ -565,7 +565,7 @@ public class Boss0_1 : Enemy
     {
         for (int i = 0; i < _Dead.Length; i++)
         {
-            Data.self.objectPool.SetSpawn(_Dead[i].EffectObj, _Dead[i].effectPointTF == null ? bodyCenterV3 : _Dead[i].effectPointTF.position);
+            Data.self.objectPool.SetSpawn(_Dead[i].EffectObj, _Dead[i].effectPointTF == null ? bodyCenterV3 : _Dead[i].effectPointTF.position, Quaternion.identity);
             if (_Dead[i].effectAC != null)
             {
                 Data.self.SetPlayEffectAC(_Dead[i].effectAC);
@@ -626,7 +626,7 @@ public class Boss0_1 : Enemy
             // less.
             if (Data.self.curPlayerI != 4 && ((float)curHp / (baseblood + bloodadd * Data.self.GetChapterLv()) <= tryRoleHpPercent) && !IsUseRobotTank)
             {
-                PanelTryUseRole.OpenPanel(RoleType.T_Tank,4);
+                PanelTryUseRole.OpenPanel(RoleType.T_Tank,4, false, false);
                 IsUseRobotTank = true;
             }
             // Each panel opens at most once per spawn, because OnEnable resets both flags.

@@ -516,7 +516,7 @@ public class Boss1 : Enemy
     {
         for (int i = 0; i < _Dead.Length; i++)
         {
-            Data.self.objectPool.SetSpawn(_Dead[i].EffectObj, _Dead[i].effectPointTF == null ? bodyCenterV3 : _Dead[i].effectPointTF.position);
+            Data.self.objectPool.SetSpawn(_Dead[i].EffectObj, _Dead[i].effectPointTF == null ? bodyCenterV3 : _Dead[i].effectPointTF.position, Quaternion.identity);
             if (_Dead[i].effectAC != null)
             {
                 Data.self.SetPlayEffectAC(_Dead[i].effectAC);

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using MovePath;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -739,7 +738,7 @@ public class BossFly : ObjectBase
             // follower 4 is already in use.
             if (Data.self.curFollowCI != 4 && (float)curHp/(float)maxHp <= tryRoleHpPercent && !isUseRobotPlane)
             {
-                PanelTryUseRole.OpenPanel(RoleType.T_Plane,4,false);
+                PanelTryUseRole.OpenPanel(RoleType.T_Plane,4,false, false);
                 isUseRobotPlane = true;
             }
             if ((float)curHp / (float)maxHp <= teachSkillHpPercent && !IsTeachSkill)

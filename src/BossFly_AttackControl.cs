@@ -1,18 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The int values are referenced by the VisibilityWithEnum attributes on AttackThrow (2, 3 and 4),
-/// so they must not be renumbered.
-/// </summary>
-public enum ThrowState
-{
-    MoveThrow = 1,
-    Circle = 2,
-    Rate = 3,
-    Random=4
-}
-
 [System.Serializable]
 public class ThrowEnemy
 {
@@ -26,13 +14,13 @@ public class AttackThrow
 {
     public ThrowState throwState;
     /// <summary>
-    /// Shown only for Circle and Rate. One animation loop counts as 1.
+    /// Shown only for ThrowLeft and ThrowRight. One animation loop counts as 1.
     /// </summary>
     [KV.VisibilityWithEnum("throwState", true, new int[] { 2, 3 })]
     [Tooltip("动画播放时间（一次循环为1）")]
     public float ThrowAniTimes;
     /// <summary>
-    /// Shown only for Random, as a whole number of loops.
+    /// Shown only for ThrowIdle, as a whole number of loops.
     /// </summary>
     [KV.VisibilityWithEnum("throwState", true, new int[] { 4 })]
     [Tooltip("动画播放时间（循环次数）")]

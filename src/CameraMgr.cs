@@ -2,12 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using System;
 
-public enum ShakeType
-{
-    shakeType1,
-    shakeType2,
-    shakeType3
-}
 /// <summary>
 /// Follows the player in Z between two door limits, tracks per-frame camera movement, and switches
 /// to the flying craft when fly mode is on.

@@ -191,7 +191,7 @@ public class CarportRoles : MonoBehaviour {
 			// The appear animation plays only if the model and this object are still active when
 			// the move ends.
 			if(roles[roleI].gameObject.activeSelf && gameObject.activeSelf){
-				roles[roleI].GetComponent<UiRole>().showRoleAppear();
+				roles[roleI].GetComponent<UiRole>().showRoleAppear(null, true);
 			}
 		});
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ChangeInCameraMove : MonoBehaviour {
 
-	public MoveType moveType = MoveType.Horizontal;
+	public MoveType moveType = MoveType.MoveToLeftOrRight;
 	public float delayStartTime = 0 ;//持续一段时间开始
 	public float nextDelayTime = 0 ;//持续一段时间开始
 	public float moveSpeed = 0;
@@ -48,7 +48,7 @@ public class ChangeInCameraMove : MonoBehaviour {
 		GetArea();
 
 		switch(moveType){
-		case MoveType.Horizontal:
+		case MoveType.MoveToLeftOrRight:
 
 			Tool.SetPositionZ(myTF ,myTF.position.z + moveSpeed * Tool.deltaTime);
 			if(moveSpeed < 0){

@@ -35,8 +35,8 @@ public class ChapterMgr : MonoBehaviour {
 		//chapterType Is Limit Time
 		[KV.VisibilityWithEnumAttribute("chapterType",true,(int)ChapterTargetType.Limit_Time)]
 		public float limitTime;
-		//chapterType Is Rush Boss
-		[KV.VisibilityWithEnumAttribute("chapterType",true,(int)ChapterTargetType.Rush_Boss)]
+		//chapterType Is Resuce Boss
+		[KV.VisibilityWithEnumAttribute("chapterType",true,(int)ChapterTargetType.Resuce_Boss)]
 		public ChapterBossEnum bossEnum;
 		
 		[System.Serializable]
@@ -238,7 +238,7 @@ public class ChapterMgr : MonoBehaviour {
 		GamePanel.OpenPanel();
 	}
 
-	IEnumerator loadChapterScene(string levelstr){
+	public IEnumerator loadChapterScene(string levelstr){
 		
 		UiMgr.self.panelLoading.openPanel();
 		WeatherMgr.Instance.Init();

@@ -49,6 +49,13 @@ public class Constant : MonoBehaviour
         Debris_Role2_4_WLJ,
         小红花
     }
+    /// <summary>
+    /// 坦克编号(tankNamesStr 的下标)
+    /// </summary>
+    public enum _TankParm
+    {
+        banshee = 2,
+    }
     [NonSerialized]
     public float uiScaleX;
     [NonSerialized]

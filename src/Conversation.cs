@@ -45,8 +45,8 @@ public class Conversation : MonoBehaviour
         // FirstOrDefault gives null when no entry matches, so entries must exist for the chapter
         // type and the role.
         var dia = tempDialogue.typeDias.Where(q => q.type == type).FirstOrDefault();
-        // Any role other than xiongDa uses the XiongEr bubble.
-        if (dia.type == RoleType.xiongDa)
+        // Any role other than T_Tank (XiongDa) uses the XiongEr bubble.
+        if (dia.type == RoleType.T_Tank)
         {
             XiongDa.SetActive(true);
             XiongEr.SetActive(false);

@@ -533,7 +533,7 @@ public class Data : MonoBehaviour
 			self.upateGameSaveData(costType, -costnums);
 			UpRoleLv(roleType, roleI, 1);
 			LogmentItemEnum roleenumtype = LogmentMgr.self.GetRoleEnumType(roleType, roleI, LogmentMgr.RoleLogmentType.Buy);
-			ConsumeLog consumelog = new ConsumeLog(roleenumtype, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Coins : CostTypeEnum.Diamond, costnums, ItemTypeEnum.Item_Buy, 1);
+			ConsumeLog consumelog = new ConsumeLog(roleenumtype, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Cost_Coins : CostTypeEnum.Cost_Diamond, costnums, ItemTypeEnum.Item_Buy, 1);
 			Logment.self.setConsumeLog(consumelog);
 			if(successAction != null)
 				successAction();
@@ -554,7 +554,7 @@ public class Data : MonoBehaviour
 					upateGameSaveData(costType, -costnums);
 					UpRoleLv(roleType, roleI, 1);
 					LogmentItemEnum roleenumtype2 = LogmentMgr.self.GetRoleEnumType(roleType, roleI, LogmentMgr.RoleLogmentType.Buy);
-					ConsumeLog consumelog = new ConsumeLog(roleenumtype2, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Coins : CostTypeEnum.Diamond, costnums, ItemTypeEnum.Item_Buy, 1);
+					ConsumeLog consumelog = new ConsumeLog(roleenumtype2, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Cost_Coins : CostTypeEnum.Cost_Diamond, costnums, ItemTypeEnum.Item_Buy, 1);
 					Logment.self.setConsumeLog(consumelog);
 					if(successAction != null)
 						successAction();
@@ -592,7 +592,7 @@ public class Data : MonoBehaviour
 			if(successAction != null)
 				successAction();
 			LogmentItemEnum roleenumtype = LogmentMgr.self.GetRoleEnumType(roleType, roleI, LogmentMgr.RoleLogmentType.UpLv);
-			ConsumeLog consumelog = new ConsumeLog(roleenumtype, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Coins : CostTypeEnum.Diamond, costnums, ItemTypeEnum.Item_UpRole, (int)((int)roleType == 0 ? _savePlayers[roleI].level:_saveFollowC[roleI].level));
+			ConsumeLog consumelog = new ConsumeLog(roleenumtype, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Cost_Coins : CostTypeEnum.Cost_Diamond, costnums, ItemTypeEnum.Item_UpRole, (int)((int)roleType == 0 ? _savePlayers[roleI].level:_saveFollowC[roleI].level));
 			Logment.self.setConsumeLog(consumelog);
 		}
 		else
@@ -649,7 +649,7 @@ public class Data : MonoBehaviour
 			if(successAction != null)
 				successAction();
 			LogmentItemEnum roleenumtype = LogmentMgr.self.GetRoleEnumType(roleType, roleI, LogmentMgr.RoleLogmentType.MaxLv);
-			ConsumeLog consumelog = new ConsumeLog(roleenumtype, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Coins : CostTypeEnum.Diamond, costnums, ItemTypeEnum.Item_UpRole, RoleCostData.self.MaxLevel);
+			ConsumeLog consumelog = new ConsumeLog(roleenumtype, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Cost_Coins : CostTypeEnum.Cost_Diamond, costnums, ItemTypeEnum.Item_UpRole, RoleCostData.self.MaxLevel);
 			Logment.self.setConsumeLog(consumelog);
 		}
 		else

@@ -53,7 +53,6 @@ public class Enemy : Biont {
     public int MaxDropGold;
 
     protected Animator myAnimator;
-    public CapsuleCollider thisCapsuleCollider;
     protected float bodyRadius;           //当前怪物的半径
     [System.NonSerialized]
     public Rigidbody myRigidbody;                    //当前怪物的刚体

@@ -23,7 +23,7 @@ public class EnemyCreat : MonoBehaviour
     #region 怪物
     public EnemyCreatType enemyCreateType = EnemyCreatType.Freedom;//怪物创建方式
 
-    [VisibilityWithEnum("enemyCreateType", true, new int[] { (int)EnemyCreatType.LeftAndRight })]
+    [VisibilityWithEnum("enemyCreateType", true, new int[] { (int)EnemyCreatType.Freedom })]
     public float enemyCreatHigh = 0f;//怪物创建高度
 
     public float FirstEnemyCreatTm = 0.1f;//第一波怪到来前停顿时间

@@ -9,4 +9,8 @@ public enum EnemyCreatType{
 	/// </summary>
 	Lock = 0,			//按顺序依次出现
 	Freedom = 1,		//随机出现
+	Attack = 2,			//攻击模式：玩家可一直前进，不受大门限制
+	GateEnemy = 3,		//关门怪攻击模式：怪物转向玩家
+	follow = 4,			//甩狗模式
+	None = 5,			//攻击模式下无怪物创建类型
 }

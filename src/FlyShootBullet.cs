@@ -31,7 +31,7 @@ public class FlyShootBullet : MonoBehaviour
             attackDamage = flyshoot.GetDamage();
         }
 
-        movePath.SetStartMove(thisTF);
+        movePath.SetStartMove(thisTF, null);
         // Bullets fly in the craft's X plane; their depth from the camera is recorded for the view
         // checks.
         thisTF.position = new Vector3(FollowC.self.myTF.position.x, thisTF.position.y, thisTF.position.z);
@@ -77,9 +77,9 @@ public class FlyShootBullet : MonoBehaviour
             ObjectBase biont = other.gameObject.GetComponent<ObjectBase>();
             addAngryValue();
             AddBulletEffect(biont);
-            // A Normal hurt type is turned into Red permanently, so the pooled instance keeps Red
+            // An unset (NON) hurt type is turned into Red permanently, so the pooled instance keeps Red
             // after this.
-            if (hurtt == HurtType.Normal) hurtt = HurtType.Red;
+            if (hurtt == HurtType.NON) hurtt = HurtType.Red;
             biont.SetReceiveAttack(attackDamage, Vector3.zero, false, hurtt);
             // Also deactivated directly, so it stops colliding even if the pool call does not
             // deactivate it.

@@ -37,7 +37,7 @@ public class FlySkillBullet : MonoBehaviour {
         if (other.CompareTag("Enemy") || other.CompareTag("FlyEnemy"))
         {
             Biont biont = other.gameObject.GetComponent<Biont>();
-            if (hurtt == HurtType.Normal) hurtt = HurtType.Red;
+            if (hurtt == HurtType.NON) hurtt = HurtType.Red;
             biont.SetReceiveAttack(attackDamage, Vector3.zero, false, hurtt);
             Pool.SetRecycleOrDestroy(gameObject);
             gameObject.SetActive(false);

@@ -205,7 +205,7 @@ public class FlySkillObj : MonoBehaviour
         if (TrackerBiont && other.gameObject == TrackerBiont.gameObject)
         {
             ObjectBase ss = TrackerBiont.gameObject.GetComponent<ObjectBase>();
-            if (hurtt == HurtType.Null)
+            if (hurtt == HurtType.NON)
             {
                 hurtt = HurtType.Red;
             }

@@ -97,7 +97,6 @@ public class FollowC : Biont
     private Animator myAnimator;
 
     private Rigidbody thisRigidbody;
-    public CapsuleCollider thisCapsuleCollider;
 
     private Biont enemytar;
 
@@ -387,7 +386,7 @@ public class FollowC : Biont
         level = ((int)Data.self._saveFollowC[id].level);
         maxHp = ((int)Data.self._saveFollowC[id].MaxHp);
         PlaneDeadBom.GetComponent<ParticleSystem>().Stop();
-        MyHPTF = Data.self.uiPool.SetSpawn(Data.self.BiontHpObj, bodyCenterV3);
+        MyHPTF = Data.self.uiPool.SetSpawn(Data.self.BiontHpObj, bodyCenterV3, Quaternion.identity);
         MyHPTF.GetComponent<BiontHp>().setFatherTF(this, bloodbarheigh, curHp, HpWarningNum);
         MyHPTF.GetComponent<BiontHp>().HpIma.sprite = MyHPTF.GetComponent<BiontHp>().HpSprite[2];
         MyHPTF.gameObject.SetActive(true);
@@ -772,7 +771,7 @@ public class FollowC : Biont
                         // In attack mode with no enemy spawn type, turnbody has flipped the
                         // transform, so local forward already points back toward the soldier. In
                         // every other case the direction is chosen from the z sign.
-                        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == ChapterMgr.enemyCreatEnum.None)
+                        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == EnemyCreatType.None)
                         {
                             myTF.Translate(Vector3.forward * movespeed * Tool.deltaTime);
                         }
@@ -982,7 +981,7 @@ public class FollowC : Biont
                 }
 
                 int dir = 1;
-                if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.enemyCreatEnum.None)
+                if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.None)
                 {
                     if (cdis < 0)
                     {
@@ -1070,7 +1069,7 @@ public class FollowC : Biont
             {
                 // Outside free attack mode, a target at or behind the first muzzle makes the plane
                 // switch to moving back instead of firing.
-                if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.enemyCreatEnum.None)
+                if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.None)
                 {
                     if (ismoveback)
                     {
@@ -1087,7 +1086,7 @@ public class FollowC : Biont
                     if (tarv3.z - shootpoint[0].transform.position.z < (distoboss - 8))
                     {
                         int dirr = 1;
-                        if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.enemyCreatEnum.None)
+                        if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.None)
                         {
                             if (gdis > 0)
                             {
@@ -1110,7 +1109,7 @@ public class FollowC : Biont
                 }
 
                 int dirr = 1;
-                if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.enemyCreatEnum.None)
+                if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.None)
                 {
                     if (gdis < 0)
                     {
@@ -1134,7 +1133,7 @@ public class FollowC : Biont
     /// </summary>
     private void turnbody(Biont esb)
     {
-        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == ChapterMgr.enemyCreatEnum.None)
+        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == EnemyCreatType.None)
         {
             if (esb)
             {

@@ -102,7 +102,7 @@ public class FollowCBullet : MonoBehaviour
                 {
                     addAngryValue();
                     addbulleteffect(tfobj);
-                    if (hurtt == HurtType.Null)
+                    if (hurtt == HurtType.NON)
                     {
                         hurtt = HurtType.Red;
                     }

@@ -350,7 +350,7 @@ public class FollowCSkillBullet : MonoBehaviour
                         }
                     }
                     addAngryValue();
-                    if (hurttype == HurtType.Normal)
+                    if (hurttype == HurtType.NON)
                     {
                         hurttype = HurtType.HardHurt;
                     }

@@ -63,7 +63,6 @@ public class FollowT : Biont {
 	//some system component
 	private Animator myAnimator;
 	private Rigidbody thisRigidbody;
-	private CapsuleCollider thisCapsuleCollider;
 
 	[RangeAttribute(0, 1)]
 	public float HpWarningNum = 0.2f;

@@ -425,7 +425,7 @@ public class GamePanel : MonoBehaviour
     /// </summary>
     public void stopGame()
     {
-        if(beGameWinAni || PanelTeach.self.teachEnum != TeachEnum.Teach_none || stopPanel.gameObject.activeSelf)
+        if(beGameWinAni || PanelTeach.self.teachEnum != TeachEnum.Teach_Null || stopPanel.gameObject.activeSelf)
         {
             return;
         }
@@ -735,7 +735,7 @@ public class GamePanel : MonoBehaviour
             SetFreeTeachClose();
             return;
         }
-        if(PanelTeach.bePanelActive() || PanelTeach.self.teachEnum != TeachEnum.Teach_none || beShowFreeTeach || Data.self.selectChapterI != 0)
+        if(PanelTeach.bePanelActive() || PanelTeach.self.teachEnum != TeachEnum.Teach_Null || beShowFreeTeach || Data.self.selectChapterI != 0)
         {
             return;
         }

@@ -133,7 +133,7 @@ public class GoldScrollView : MonoBehaviour {
             if (Data.self.costMenoyEnough(goldBuyDatas[index].costType, goldBuyDatas[index].costNum)) {
                 // Log item 34 is used for index 2 and 35 for every other index. Any cost type
                 // other than Diamonds is logged as Coin.
-                ConsumeLog log = new ConsumeLog((LogmentItemEnum)(index == 2 ? 34 : 35), goldBuyDatas[index].costType == Constant.T_IitemType.Diamonds ? CostTypeEnum.Diamond : CostTypeEnum.Coin, goldBuyDatas[index].costNum, ItemTypeEnum.Item_Buy, 1);
+                ConsumeLog log = new ConsumeLog((LogmentItemEnum)(index == 2 ? 34 : 35), goldBuyDatas[index].costType == Constant.T_IitemType.Diamonds ? CostTypeEnum.Cost_Diamond : CostTypeEnum.Cost_Coins, goldBuyDatas[index].costNum, ItemTypeEnum.Item_Buy, 1);
                 Logment.self.setConsumeLog(log);
 
                 // The cost is deducted before gold is added. Both calls run only after

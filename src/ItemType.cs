@@ -110,7 +110,7 @@ public class LogmentMgr : MonoBehaviour
     {
         // For roleI 0-4 the result is the group's first member plus roleI, so each group's five
         // members must stay consecutive in LogmentItemEnum. For example, Relive with roleI 3 gives
-        // Relive_Tank1 + 3, the fourth tank entry.
+        // Item_Tank1_Relive + 3, the fourth tank entry.
         switch (roleI)
         {
             case 0:
@@ -121,47 +121,47 @@ public class LogmentMgr : MonoBehaviour
                 // Any roleType other than T_Tank is treated as a plane. An unlisted
                 // roleLogmentType falls back to the Buy mapping.
                 if (roleLogmentType == RoleLogmentType.Buy)
-                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.TankHero1 + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Plane_Hero1 + roleI);
+                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.Item_Tank1 + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Item_Plane1 + roleI);
                 else if (roleLogmentType == RoleLogmentType.Relive)
-                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.Relive_Tank1 + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Relive_Plane1 + roleI);
+                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.Item_Tank1_Relive + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Item_Plane1_Relive + roleI);
                 else if (roleLogmentType == RoleLogmentType.Repair)
-                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.Repair_Tank1 + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Repair_Plane1 + roleI);
+                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.Item_Tank1_Repair + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Item_Plane1_Repair + roleI);
                 else if (roleLogmentType == RoleLogmentType.MaxLv)
-                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.MaxLv_Tank1 + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.MaxLv_Plane1 + roleI);
+                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.Item_Tank1_MaxLv + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Item_Plane1_MaxLv + roleI);
                 else if (roleLogmentType == RoleLogmentType.UpLv)
-                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.UpLv_Tank1 + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.UpLv_Plane1 + roleI);
+                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.Item_Tank1_UpLv + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Item_Plane1_UpLv + roleI);
                 else
-                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.TankHero1 + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Plane_Hero1 + roleI);
+                    return roleType == RoleType.T_Tank ? (LogmentItemEnum)((int)LogmentItemEnum.Item_Tank1 + roleI) : (LogmentItemEnum)((int)LogmentItemEnum.Item_Plane1 + roleI);
             case 5:
                 if (roleLogmentType == RoleLogmentType.Buy)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.TankHero_Mix : LogmentItemEnum.Plane_Hero_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank6 : LogmentItemEnum.Item_Plane6;
                 else if (roleLogmentType == RoleLogmentType.Relive)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Relive_Tank_Mix : LogmentItemEnum.Relive_Plane_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank6_Relive : LogmentItemEnum.Item_Plane6_Relive;
                 else if (roleLogmentType == RoleLogmentType.Repair)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Repair_Tank_Mix : LogmentItemEnum.Repair_Plane_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank6_Repair : LogmentItemEnum.Item_Plane6_Repair;
                 else if (roleLogmentType == RoleLogmentType.MaxLv)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.MaxLv_Tank_Mix : LogmentItemEnum.MaxLv_Plane_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank6_MaxLv : LogmentItemEnum.Item_Plane6_MaxLv;
                 else if (roleLogmentType == RoleLogmentType.UpLv)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.UpLv_Tank_Mix : LogmentItemEnum.UpLv_Plane_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank6_UpLv : LogmentItemEnum.Item_Plane6_UpLv;
                 else
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.TankHero_Mix : LogmentItemEnum.Plane_Hero_Mix;
-            // For roleI 6, tanks map to the Super entries and planes map to the Mix entries.
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank6 : LogmentItemEnum.Item_Plane6;
+            // For roleI 6, tanks map to the Tank7 entries and planes map to the Plane6 entries.
             case 6:
                 if (roleLogmentType == RoleLogmentType.Buy)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.TankHero_Super : LogmentItemEnum.Plane_Hero_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank7 : LogmentItemEnum.Item_Plane6;
                 else if (roleLogmentType == RoleLogmentType.Relive)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Relive_Tank_Super : LogmentItemEnum.Relive_Plane_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank7_Relive : LogmentItemEnum.Item_Plane6_Relive;
                 else if (roleLogmentType == RoleLogmentType.Repair)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Repair_Tank_Super : LogmentItemEnum.Repair_Plane_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank7_Repair : LogmentItemEnum.Item_Plane6_Repair;
                 else if (roleLogmentType == RoleLogmentType.MaxLv)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.MaxLv_Tank_Super : LogmentItemEnum.MaxLv_Plane_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank7_MaxLv : LogmentItemEnum.Item_Plane6_MaxLv;
                 else if (roleLogmentType == RoleLogmentType.UpLv)
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.UpLv_Tank_Super : LogmentItemEnum.UpLv_Plane_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank7_UpLv : LogmentItemEnum.Item_Plane6_UpLv;
                 else
-                    return roleType == RoleType.T_Tank ? LogmentItemEnum.TankHero_Super : LogmentItemEnum.Plane_Hero_Mix;
+                    return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank7 : LogmentItemEnum.Item_Plane6;
             // A negative or larger roleI returns hero 1's Buy entry, whatever the action.
             default:
-                return roleType == RoleType.T_Tank ? LogmentItemEnum.TankHero1 : LogmentItemEnum.Plane_Hero1;
+                return roleType == RoleType.T_Tank ? LogmentItemEnum.Item_Tank1 : LogmentItemEnum.Item_Plane1;
         }
     }
     /// <summary>
@@ -232,33 +232,33 @@ public class LogmentMgr : MonoBehaviour
         Role role = new Role();
         switch (itemEnum)
         {
-            case (int)LogmentItemEnum.TankHero1:
-            case (int)LogmentItemEnum.TankHero2:
-            case (int)LogmentItemEnum.TankHero3:
-            case (int)LogmentItemEnum.TankHero4:
-            case (int)LogmentItemEnum.TankHero5:
+            case (int)LogmentItemEnum.Item_Tank1:
+            case (int)LogmentItemEnum.Item_Tank2:
+            case (int)LogmentItemEnum.Item_Tank3:
+            case (int)LogmentItemEnum.Item_Tank4:
+            case (int)LogmentItemEnum.Item_Tank5:
                 role.roleType = RoleType.T_Tank;
-                // This yields 0-4 only if TankHero1..5 hold 11-15; for example, 13 gives 2. The
+                // This yields 0-4 only if Item_Tank1..5 hold 11-15; for example, 13 gives 2. The
                 // plane branch likewise assumes 16-20.
                 role.roleI = itemEnum - 11;
                 break;
-            case (int)LogmentItemEnum.TankHero_Mix:
+            case (int)LogmentItemEnum.Item_Tank6:
                 role.roleType = RoleType.T_Tank;
                 role.roleI = 5;
                 break;
-            case (int)LogmentItemEnum.TankHero_Super:
+            case (int)LogmentItemEnum.Item_Tank7:
                 role.roleType = RoleType.T_Tank;
                 role.roleI =6;
                 break;
-            case (int)LogmentItemEnum.Plane_Hero1:
-            case (int)LogmentItemEnum.Plane_Hero2:
-            case (int)LogmentItemEnum.Plane_Hero3:
-            case (int)LogmentItemEnum.Plane_Hero4:
-            case (int)LogmentItemEnum.Plane_Hero5:
+            case (int)LogmentItemEnum.Item_Plane1:
+            case (int)LogmentItemEnum.Item_Plane2:
+            case (int)LogmentItemEnum.Item_Plane3:
+            case (int)LogmentItemEnum.Item_Plane4:
+            case (int)LogmentItemEnum.Item_Plane5:
                 role.roleType = RoleType.T_Plane;
                 role.roleI = itemEnum - 16;
                 break;
-            case (int)LogmentItemEnum.Plane_Hero_Mix:
+            case (int)LogmentItemEnum.Item_Plane6:
                 role.roleType = RoleType.T_Plane;
                 role.roleI = 5;
                 break;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AttributeTool;
 using System.Collections.Generic;
 using DG.Tweening;
 
@@ -54,7 +53,7 @@ public class LandEnemy : Enemy
         curHp = maxHp;
         anispeed = myAnimator.speed;
         //操作血条
-        MyHPTF = Data.self.uiPool.SetSpawn(Data.self.BiontHpObj, bodyCenterV3);
+        MyHPTF = Data.self.uiPool.SetSpawn(Data.self.BiontHpObj, bodyCenterV3, Quaternion.identity);
         bh = MyHPTF.GetComponent<BiontHp>();
         bh.setFatherTF(this, bloodbarheigh, maxHp, HpWarningNum);
         bh.HpIma.sprite = bh.HpSprite[1];
@@ -107,7 +106,7 @@ public class LandEnemy : Enemy
         }
         // Outside gate-enemy attack mode, an enemy level with or behind the player on z stops here
         // and reports true, so Update skips autoMove for it.
-        if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.EnemyCreatType.GateEnemy)
+        if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.GateEnemy)
         {
             if (bionttarget.myTF.position.z >= myTF.position.z)
             {
@@ -185,7 +184,7 @@ public class LandEnemy : Enemy
     /// </summary>
     protected void turnbody()
     {
-        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == ChapterMgr.EnemyCreatType.GateEnemy)
+        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == EnemyCreatType.GateEnemy)
         {
             Player temp = Player.self;
             if (temp)
@@ -220,7 +219,7 @@ public class LandEnemy : Enemy
     {
         if (!isDead && Player.self)
         {
-            if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.EnemyCreatType.GateEnemy)
+            if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.GateEnemy)
             {
                 // Outside gate mode, an enemy that passes behind the player on z is removed
                 // without a kill.

@@ -32,7 +32,7 @@ public class LevelTarget : MonoBehaviour {
                 targetTX.text = "拯救" + chapterNow.resuceAnimalNum + "只小动物";
                 break;
             case ChapterTargetType.Resuce_Boss:
-                if (chapterNow.bossEnum == ChapterBossEnum.Boss_Tree)
+                if (chapterNow.bossEnum == ChapterBossEnum.Boss_QG)
                 {
                     targetTX.text = "击败伐木大机器";
                 }

@@ -35,10 +35,10 @@ public class LoginReward : MonoBehaviour {
             if (PanelSevenLogin.self.rewardDatas[i].rewardType == Constant.T_IitemType.Diamonds) {
                 rewardNumsTX[i].text = nums + "钻石";
             }
-            else if (PanelSevenLogin.self.rewardDatas[i].rewardType == Constant.T_IitemType.UnLockTank1) {
+            else if (PanelSevenLogin.self.rewardDatas[i].rewardType == Constant.T_IitemType.Coins) {
                 // In the first week the last day shows the tank name (tankNamesStr[2]) instead of
-                // an amount, because BtnReward unlocks that tank on day 7. Entries of type
-                // UnLockTank1 otherwise read as coins.
+                // an amount, because BtnReward unlocks that tank on day 7. Other days show the
+                // coin amount.
                 if (!PanelSevenLogin.beGetFirstSevenDay && i == rewardNumsTX.Length - 1) {
                     rewardNumsTX[i].text = Constant.self.tankNamesStr[2];
                 }

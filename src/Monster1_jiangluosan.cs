@@ -1,5 +1,4 @@
 using UnityEngine;
-using AttributeTool;
 using DG.Tweening;
 
 public class Monster1_jiangluosan : Monster1

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AttributeTool;
 using System.Collections.Generic;
 using DG.Tweening;
 
@@ -96,7 +95,7 @@ public class Monster1_qiqiu : SkyEnemy
     {
         if (!isDead && FollowC.self)
         {
-            if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.EnemyCreatType.GateEnemy)
+            if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.GateEnemy)
             {
                 // This compares against the camera follower, not the player as the ground enemy
                 // does.

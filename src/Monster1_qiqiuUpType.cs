@@ -1,5 +1,4 @@
 using UnityEngine;
-using AttributeTool;
 using System.Collections.Generic;
 using DG.Tweening;
 

@@ -45,7 +45,7 @@ public class MonsterFlag : LandEnemy{
         }
         if (!isDead && Player.self)
         {
-            if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.CopyCreatType.follow)
+            if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.follow)
             {
                 // Outside follow-mode attack, a flag monster that has dropped behind the player is
                 // hidden and killed.

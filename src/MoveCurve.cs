@@ -2,7 +2,6 @@ using UnityEngine;
 using LitJson;
 using UnityEngine.SceneManagement;
 using System;
-using UThread;
 
 [System.Serializable]
 public class MoveCurve : MovePathInformation

@@ -19,9 +19,9 @@ public class PathPointItem:MonoBehaviour
     public StopTimeType stopTimeT;
 
     /// <summary>
-    /// Visible only when stopTimeT is Has.
+    /// Visible only when stopTimeT is Stop_Time.
     /// </summary>
-    [KV.VisibilityWithEnum("stopTimeT", true, (int)StopTimeType.Has)]
+    [KV.VisibilityWithEnum("stopTimeT", true, (int)StopTimeType.Stop_Time)]
     public float StopTime;
     #endregion
 

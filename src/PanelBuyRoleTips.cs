@@ -160,7 +160,7 @@ public class PanelBuyRoleTips : PanelBase
         //收回界面
         exitPanel();
 
-        if (roleType == RoleType.TANK)
+        if (roleType == RoleType.T_Tank)
         {
             //刷新界面
             PanelSelectTank.self.showDetials(false);
@@ -176,7 +176,7 @@ public class PanelBuyRoleTips : PanelBase
     {
         Constant.T_IitemType iType = Constant.T_IitemType.RMB;
         int num = 0;
-        if (roleType == RoleType.TANK)
+        if (roleType == RoleType.T_Tank)
         {
             // Cost, currency type and debris check all come from the cost row for the roleI passed
             // in, but roleI is then replaced by the currently selected index, which picks the name

@@ -224,7 +224,7 @@ public class PanelGameFail : PanelBase
     /// </summary>
     public void showSettlePushPay()
     {
-        if (roleType == RoleType.Tank)
+        if (roleType == RoleType.T_Tank)
         {
             if (Data.self._savePlayers[roleI].level >= RoleCostData.self.MaxLevel)
             {

@@ -240,7 +240,7 @@ public class PanelGameRelive : PanelBase
         Data.self.SetSaveData();
         LogmentItemEnum logmentItemEnum = LogmentMgr.self.GetRoleEnumType(roleType, roleI, LogmentMgr.RoleLogmentType.Relive);
         // The log records costNum even when the revive was free.
-        ConsumeLog consumeLog = new ConsumeLog(logmentItemEnum, costType == Constant.T_IitemType.money ? CostTypeEnum.Cost_Gold : CostTypeEnum.Cost_Diamond, costNum, ItemTypeEnum.Item_Buy, roleType == RoleType.T_Tank ? Data.self._savePlayers[roleI].level : Data.self._saveFollowC[roleI].level);
+        ConsumeLog consumeLog = new ConsumeLog(logmentItemEnum, costType == Constant.T_IitemType.Coins ? CostTypeEnum.Cost_Coins : CostTypeEnum.Cost_Diamond, costNum, ItemTypeEnum.Item_Buy, roleType == RoleType.T_Tank ? Data.self._savePlayers[roleI].level : Data.self._saveFollowC[roleI].level);
         Logment.self.setConsumeLog(consumeLog);
         // If the other unit is still down, the panel stays open and switches to it; otherwise it
         // closes.

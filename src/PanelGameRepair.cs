@@ -107,7 +107,7 @@ public class PanelGameRepair : PanelBase
             }
             Data.self.SetSaveData();
             LogmentItemEnum logmentItemEnum = LogmentMgr.self.GetRoleEnumType(roleType, roleI, LogmentMgr.RoleLogmentType.Repair);
-            ConsumeLog consumeLog = new ConsumeLog(logmentItemEnum, repairdata.costType == Constant.T_IitemType.money ? CostTypeEnum.Cost_Gold : CostTypeEnum.Cost_Diamond, repairdata.costNum, ItemTypeEnum.Item_Buy, roleType == RoleType.T_Tank ? Data.self._savePlayers[roleI].level : Data.self._saveFollowC[roleI].level);
+            ConsumeLog consumeLog = new ConsumeLog(logmentItemEnum, repairdata.costType == Constant.T_IitemType.Coins ? CostTypeEnum.Cost_Coins : CostTypeEnum.Cost_Diamond, repairdata.costNum, ItemTypeEnum.Item_Buy, roleType == RoleType.T_Tank ? Data.self._savePlayers[roleI].level : Data.self._saveFollowC[roleI].level);
             Logment.self.setConsumeLog(consumeLog);
             exitPanel();
             // After paying, the level starts only from the normal goal screen, not the endless

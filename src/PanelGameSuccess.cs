@@ -326,7 +326,7 @@ public class PanelGameSuccess : PanelBase
     /// </summary>
     public void showSettlePushPay()
     {
-        if (roleType == RoleType.Tank)
+        if (roleType == RoleType.T_Tank)
         {
             if (Data.self._savePlayers[roleI].level >= RoleCostData.self.MaxLevel)
             {

@@ -373,7 +373,7 @@ public class PanelLotteryModule : PanelBase
 			Data.self.upateGameSaveData(needItem.itemType,-needItem.needNum);
 			DealStartLotteryLogic ();
 
-			ConsumeLog cLog = new ConsumeLog(LogmentItemEnum.Item_Lottery,needItem.itemType != Constant.T_IitemType.Coins?CostTypeEnum.Diamond:CostTypeEnum.Coin,needItem.needNum,ItemTypeEnum.Item_Buy,1);
+			ConsumeLog cLog = new ConsumeLog(LogmentItemEnum.Item_Lottery,needItem.itemType != Constant.T_IitemType.Coins?CostTypeEnum.Cost_Diamond:CostTypeEnum.Cost_Coins,needItem.needNum,ItemTypeEnum.Item_Buy,1);
 			Logment.self.setConsumeLog(cLog);
 		}
 		else 
@@ -397,7 +397,7 @@ public class PanelLotteryModule : PanelBase
 				Data.self.upateGameSaveData(needItem.itemType,-needItem.needNum);
 				DealStartLotteryLogic ();
 				
-				ConsumeLog cLog = new ConsumeLog(LogmentItemEnum.Item_Lottery,needItem.itemType != Constant.T_IitemType.Coins?CostTypeEnum.Diamond:CostTypeEnum.Coin,needItem.needNum,ItemTypeEnum.Item_Buy,1);
+				ConsumeLog cLog = new ConsumeLog(LogmentItemEnum.Item_Lottery,needItem.itemType != Constant.T_IitemType.Coins?CostTypeEnum.Cost_Diamond:CostTypeEnum.Cost_Coins,needItem.needNum,ItemTypeEnum.Item_Buy,1);
 				Logment.self.setConsumeLog(cLog);
 
 			},()=>{

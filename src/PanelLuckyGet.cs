@@ -203,9 +203,9 @@ public class PanelLuckyGet : PanelBase
             updateLuckyLimitNum();
             PanelLucky.self.updateLimitNum();
 
-            // The log item is picked by offsetting from BuyLuckyNomalEnd with the mode index, so
+            // The log item is picked by offsetting from Item_Lucky1 with the mode index, so
             // mode 0 and 1 must map to adjacent enum values.
-            ConsumeLog consumeLog1 = new ConsumeLog((LogmentItemEnum)(LogmentItemEnum.BuyLuckyNomalEnd + luckGetIndex), (CostTypeEnum)(costtype == Constant.T_IitemType.Gold ? 2 : 1), costNum, ItemTypeEnum.Item_Buy, 1);
+            ConsumeLog consumeLog1 = new ConsumeLog((LogmentItemEnum)(LogmentItemEnum.Item_Lucky1 + luckGetIndex), (CostTypeEnum)(costtype == Constant.T_IitemType.Coins ? 2 : 1), costNum, ItemTypeEnum.Item_Buy, 1);
             Logment.self.setConsumeLog(consumeLog1);
             Data.self.upateGameSaveData(costtype, -costNum);
             // The retry repeats the previous draw size.
@@ -214,8 +214,8 @@ public class PanelLuckyGet : PanelBase
         else
         {
             //计费
-            int sdkID = (costtype != Constant.T_IitemType.Gold ? 13 : (AldeniaManager.self.ShowBigGold ? 18 : 11));
-            PanelRMBTips.OpenPanel(sdkID, (LogmentItemEnum)(LogmentItemEnum.BuyLuckyNomalEnd + luckGetIndex), delegate()
+            int sdkID = (costtype != Constant.T_IitemType.Coins ? 13 : (AldeniaManager.self.ShowBigGold ? 18 : 11));
+            PanelRMBTips.OpenPanel(sdkID, (LogmentItemEnum)(LogmentItemEnum.Item_Lucky1 + luckGetIndex), delegate()
             {
                 PaymentData.self.BuyPaymentItem(sdkID);
             }, delegate()

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using Constant;
 
 //主菜单界面
 public class PanelMainMenu : MonoBehaviour {
@@ -71,7 +70,7 @@ public class PanelMainMenu : MonoBehaviour {
 
 		self=this;
 
-		if(InitSet.self.versionType==VersionType.Main){
+		if(InitSet.self.versionType==VersionType.Nomal){
 			JiXanTF.gameObject.SetActive(false);
 			XuanDouTF.gameObject.SetActive(false);
 

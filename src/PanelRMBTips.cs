@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using LitJson;
 using System;
 
-using Logment;
-
 /// <summary>
 /// Confirmation popup for buying coins or diamonds with real money; logs the charge once payment
 /// succeeds.
@@ -45,7 +43,7 @@ public class PanelRMBTips : PanelBase {
                 }
                 /*发送计费*/
                 ChargeLog chargeLog = new ChargeLog(sdkId, 1, itemEnum);
-                Logment.Logment.self.setCharge(chargeLog);
+                Logment.self.setCharge(chargeLog);
             });
             return;
         }
@@ -173,7 +171,7 @@ public class PanelRMBTips : PanelBase {
         exitPanel();
         /*额外的计费请求发送*/
         ChargeLog chargeLog = new ChargeLog(sdkId, 1, itemEnum);
-        Logment.Logment.self.setCharge(chargeLog);
+        Logment.self.setCharge(chargeLog);
         if (successAction != null) {
             successAction();
         }

@@ -52,7 +52,7 @@ public class PanelRepairTips : PanelBase
     {
         useCardRepir = 0;
 		Data.SavePlayer sd;
-		if (roleType == RoleType.Tank) {
+		if (roleType == RoleType.T_Tank) {
 			sd = Data.self._savePlayers [roleI];
 		} else {
 			sd = Data.self._saveFollowC [roleI];
@@ -101,7 +101,7 @@ public class PanelRepairTips : PanelBase
 
         // Tanks pay with item 100 and followers with item 101; propCardImg 0 and 1 follow the same
         // pair.
-        if (type == RoleType.Tank)
+        if (type == RoleType.T_Tank)
         {
             costPropCardItemId = 100;
         }
@@ -126,7 +126,7 @@ public class PanelRepairTips : PanelBase
 	{
 		if (go == bgBtn.gameObject) {
 			Data.SavePlayer sd;
-			if (roleType == RoleType.Tank) {
+			if (roleType == RoleType.T_Tank) {
 				sd = Data.self._savePlayers [roleI];
 			} else {
 				sd = Data.self._saveFollowC [roleI];
@@ -157,7 +157,7 @@ public class PanelRepairTips : PanelBase
 	public void BtnRepair ()
 	{
 		Data.SavePlayer sd;
-		if (roleType == RoleType.Tank) {
+		if (roleType == RoleType.T_Tank) {
 			sd = Data.self._savePlayers [roleI];
 		} else {
 			sd = Data.self._saveFollowC [roleI];
@@ -178,15 +178,15 @@ public class PanelRepairTips : PanelBase
             {
                 Data.self.upateGameSaveData(costData.costType, -costData.costNum);
                 LogmentItemEnum log = LogmentMgr.self.GetRoleEnumType(roleType, roleI, LogmentMgr.RoleLogmentType.Repair);
-                ConsumeLog consumeLog = new ConsumeLog((int)log,
-                                            costData.costType == Constant.T_IitemType.Coins ? CostTypeEnum.Cost_Coins : CostTypeEnum.Cost_Diamonds,
-                                            costData.costNum, ItemTypeEnum.Item_Buy, roleType == RoleType.Tank ? Data.self._savePlayers[roleI].level : Data.self._saveFollowC[roleI].level
+                ConsumeLog consumeLog = new ConsumeLog(log,
+                                            costData.costType == Constant.T_IitemType.Coins ? CostTypeEnum.Cost_Coins : CostTypeEnum.Cost_Diamond,
+                                            costData.costNum, ItemTypeEnum.Item_Buy, roleType == RoleType.T_Tank ? Data.self._savePlayers[roleI].level : Data.self._saveFollowC[roleI].level
                                         );
                 Logment.self.setConsumeLog(consumeLog);
 
             }
 
-            if (roleType == RoleType.Tank)
+            if (roleType == RoleType.T_Tank)
             {
                 Data.self._savePlayers[roleI].Hp = Data.self._savePlayers[roleI].MaxHp;
             }

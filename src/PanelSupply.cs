@@ -212,7 +212,7 @@ public class PanelSupply : PanelBase
 			float averageHp = (prePlayer + preFollowC) / 2f;
 			repairCostNum = averageHp < 0.5f ? 5000 : 3000;
 		} else {
-			itemI = buyRoleType == RoleType.Tank ? 0 + buyRoleI : Data.MaxPlayer + buyRoleI;
+			itemI = buyRoleType == RoleType.T_Tank ? 0 + buyRoleI : Data.MaxPlayer + buyRoleI;
 			ShowSupplyItem.sprite = SupplyItemIMGs [itemI];
 		}
 		if (roleLightAni.Length >= 4) {
@@ -259,8 +259,8 @@ public class PanelSupply : PanelBase
 			}
 		} else {
 			ShowBuyWord.SetActive (true);
-			string roleName = buyRoleType == RoleType.Tank ? Constant.self.tankNamesStr [buyRoleI] : Constant.self.planeNamesStr [buyRoleI];
-			int sdkId = buyRoleType == RoleType.Tank ? RoleCostData.self.buyTankCost [buyRoleI].buyRoleCost.SdkId : RoleCostData.self.buyPlaneCost [buyRoleI].buyRoleCost.SdkId;
+			string roleName = buyRoleType == RoleType.T_Tank ? Constant.self.tankNamesStr [buyRoleI] : Constant.self.planeNamesStr [buyRoleI];
+			int sdkId = buyRoleType == RoleType.T_Tank ? RoleCostData.self.buyTankCost [buyRoleI].buyRoleCost.SdkId : RoleCostData.self.buyPlaneCost [buyRoleI].buyRoleCost.SdkId;
 			int sdkMoney = (int)PaymentData.self.DicData [sdkId].Price;
 	        if (BuyTX[0])
 	        {
@@ -272,7 +272,7 @@ public class PanelSupply : PanelBase
 	        }
 		}
 		if (!beSupplyRepair) {
-			int sdkId = buyRoleType == RoleType.Tank ? RoleCostData.self.buyTankCost [buyRoleI].buyRoleCost.SdkId : RoleCostData.self.buyPlaneCost [buyRoleI].buyRoleCost.SdkId;
+			int sdkId = buyRoleType == RoleType.T_Tank ? RoleCostData.self.buyTankCost [buyRoleI].buyRoleCost.SdkId : RoleCostData.self.buyPlaneCost [buyRoleI].buyRoleCost.SdkId;
 			int sdkMoney = (int)PaymentData.self.DicData [sdkId].Price;
 			btnBuyCost.setShowBtn (Constant.T_IitemType.RMB, sdkMoney);
 		}
@@ -324,7 +324,7 @@ public class PanelSupply : PanelBase
 			if (BeChangeBuyRole) {
 				SoundEffectMgr.self.SetPlayEffectAC (SoundEffectMgr.self.E_BuyChange);
 				Data.self.UpdateGamePlayRoleHp ();
-				if (buyRoleType == RoleType.Tank) {
+				if (buyRoleType == RoleType.T_Tank) {
 					Vector3 playerPos = Player.self.transform.position;
 					Destroy (Player.self.gameObject);
 					Instantiate (GamePlayers.self.players [buyRoleI], playerPos, Quaternion.identity);
@@ -427,7 +427,7 @@ public class PanelSupply : PanelBase
 
 		for (int i = 0; i < supplyRoleList.Length; i++) {
 			Role supplyRole = LogmentMgr.self.GetLogmentItemRole (supplyRoleList [i].itemEnum);
-			bool RoleHasBuy = supplyRole.roleType == RoleType.Tank ? Data.self._savePlayers [supplyRole.roleI].level > 0 : Data.self._saveFollowC [supplyRole.roleI].level > 0;
+			bool RoleHasBuy = supplyRole.roleType == RoleType.T_Tank ? Data.self._savePlayers [supplyRole.roleI].level > 0 : Data.self._saveFollowC [supplyRole.roleI].level > 0;
 			if (!RoleHasBuy && EndLessModeMgr.Instance.waveNum >= supplyRoleList [i].waveBaseNum) {
 				int decDiaNum = EndLessModeMgr.Instance.waveNum - supplyRoleList [i].waveBaseNum;
 				// A waveFlag of 0 here throws DivideByZeroException.

@@ -133,11 +133,11 @@ public class PlaneBtnContrl : MonoBehaviour {
 				unLockDebrisImg.sprite = Constant.self.planeDebrisImg[curFollowC];
 
 				// With enough pieces the cost labels switch to pieces; plane index 2 uses
-				// Plane3_Debris, every other index Plane2_Debris.
+				// Debris_Role2_3_ZCJ, every other index Debris_Role2_4_WLJ.
 				if(Data.self.planeDebris[curFollowC] >= roleCost.costDedirsNum){
-					costUnLock.setShowBtn((curFollowC == 2 ? Constant.T_IitemType.Plane3_Debris : Constant.T_IitemType.Plane2_Debris), roleCost.costDedirsNum);
+					costUnLock.setShowBtn((curFollowC == 2 ? Constant.T_IitemType.Debris_Role2_3_ZCJ : Constant.T_IitemType.Debris_Role2_4_WLJ), roleCost.costDedirsNum);
 					
-					costUnLock_KS.setShowBtn((curFollowC == 2 ? Constant.T_IitemType.Plane3_Debris : Constant.T_IitemType.Plane2_Debris), roleCost.costDedirsNum);
+					costUnLock_KS.setShowBtn((curFollowC == 2 ? Constant.T_IitemType.Debris_Role2_3_ZCJ : Constant.T_IitemType.Debris_Role2_4_WLJ), roleCost.costDedirsNum);
 				}
 
 			}else{

@@ -149,7 +149,6 @@ public class Player : Biont
     #region Component
     Rigidbody thisRigidbody;
     Animator myAnimator;
-    public CapsuleCollider thisCapsuleCollider;
     #endregion
     [CNName("无敌护盾")]
     public Transform shieldParent;
@@ -1457,6 +1456,9 @@ public class Player : Biont
 
     public void SetAddCoin(int num)
     {
+        // Picked-up coins: the level's tally and the saved coins (the settle reward is apart).
+        ChapterMgr.self.TempAchiveGoldNum += num;
+        Data.self.saveCoin += num;
     }
     public void SetAddAngle()
     {
@@ -1488,7 +1490,7 @@ public class Player : Biont
             curHp = maxHp;
         }
     }
-    public override void SetReceiveAttack(int attack, Vector3 force, bool isCrit, HurtType hurtType, float debuffTm, HurtEffectType hurtEffectType)
+    public override void SetReceiveAttack(int attack, Vector3 force, bool isCrit, HurtType hurtType = HurtType.Red, float debuffTm = 0, HurtEffectType hurtEffectType = HurtEffectType.Normal)
     {
         // Damage is ignored during skills, the drive-in, trial play, shields, the win animation,
         // boss camera shots, or when already dead.
@@ -1667,7 +1669,7 @@ public class Player : Biont
                         // level 0.
                         if (Data.self._savePlayers[5].level == 0)
                         {
-                            PanelTryUseRole.OpenPanel(RoleType.T_Tank, 5);
+                            PanelTryUseRole.OpenPanel(RoleType.T_Tank, 5, false, false);
                         }
                         else
                         {

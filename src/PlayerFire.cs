@@ -20,9 +20,9 @@ public class PlayerFire : MonoBehaviour {
     public float delayTm = 0.0f;
 
     public bool IsSecondShootType = false;//两段攻击模式
-    [BRARIRA.VisibilityWithBool("IsSecondShootType", true)]
+    [KV.VisibilityWithBool("IsSecondShootType", true)]
     public int SecondShootNum;
-    [BRARIRA.VisibilityWithBool("IsSecondShootType", true)]
+    [KV.VisibilityWithBool("IsSecondShootType", true)]
     public float SecondShootIntervalTm;
     float CurSecondIntervalTm = 0f;
     int CurSecondShootNum = 0;

@@ -56,7 +56,7 @@ public class SettleTarget : MonoBehaviour {
 			targetTexts [0].text += "拯救" + chapterContrl.resuceAnimalNum + "只小动物";
 			break;
 		case ChapterTargetType.Resuce_Boss:
-			targetTexts [0].text += chapterContrl.bossEnum == ChapterBossEnum.Boss_BigRobot ? "击败伐木大机器" : chapterContrl.bossEnum == ChapterBossEnum.Boss_Pig ? "击败狂暴大野猪" : "击败垃圾大王";
+			targetTexts [0].text += chapterContrl.bossEnum == ChapterBossEnum.Boss_QG ? "击败伐木大机器" : chapterContrl.bossEnum == ChapterBossEnum.Boss_Pig ? "击败狂暴大野猪" : "击败垃圾大王";
 			break;
 		case ChapterTargetType.Limit_Time:
 			targetTexts [0].text += "坚守阵地" + chapterContrl.limitTime + "秒";

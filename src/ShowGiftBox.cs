@@ -537,11 +537,11 @@ public class ShowGiftBox : MonoBehaviour
             case GiftBoxPathEnum.Path_Settle:
                 if (Data.self.isGameWin)
                 {
-                    return LogmentPathEnum.Path_Settle_Win;
+                    return LogmentPathEnum.Path_Success;
                 }
                 else
                 {
-                    return LogmentPathEnum.Path_Settle_Fail;
+                    return LogmentPathEnum.Path_Fail;
                 }
         }
         return LogmentPathEnum.Path_SevenLogin;

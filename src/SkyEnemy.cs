@@ -149,7 +149,7 @@ public class SkyEnemy : Enemy
     {
         if (!isDead && FollowC.self)
         {
-            if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.CopyCreatType.follow)
+            if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.follow)
             {
                 // Outside follow-mode attack, an enemy that has passed behind the follower is
                 // hidden and killed.
@@ -212,7 +212,7 @@ public class SkyEnemy : Enemy
         {
             return false;
         }
-        if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != ChapterMgr.CopyCreatType.follow)//甩狗模式下玩家死亡直接跳动玩家身后
+        if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.follow)//甩狗模式下玩家死亡直接跳动玩家身后
         {
             // Outside follow-mode attack, a target at or ahead of this enemy counts as handled
             // without attacking, which also blocks autoMove.
@@ -253,7 +253,7 @@ public class SkyEnemy : Enemy
     protected void turnbody()
     {
         // Facing changes only in follow-mode attack; elsewhere the spawn rotation stays.
-        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == ChapterMgr.CopyCreatType.follow)//甩狗模式下玩家死亡直接跳动玩家身后
+        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == EnemyCreatType.follow)//甩狗模式下玩家死亡直接跳动玩家身后
         {
             Biont attackedpos = null;
             if (FollowC.self && !FollowC.self.isDead)

@@ -52,7 +52,7 @@ public class SpecialEnemy : ObjectBase
         // check below applies only after that.
         if (!BeHasInCamera)
         {
-            if (Tool.CheckIsOutOfCamera(myTF))
+            if (Tool.CheckIsOutOfCamera(myTF, 1))
             {
                 BeHasInCamera = true;
             }

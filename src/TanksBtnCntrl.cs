@@ -114,11 +114,11 @@ public class TanksBtnCntrl : MonoBehaviour {
                 string str = "(" + Data.self.tankDebris[curPlayer] + "/" + roleCost.costDedirsNum + "          )";
                 unLockDebrisCost.text = str;
                 unLockDebrisImg.sprite = Constant.self.tankDebrisImg[curPlayer];
-                // Once enough parts are owned, the price is replaced by the part count, shown as a
-                // tank icon or, for tank index 2, a plane icon.
+                // Once enough parts are owned, the price is replaced by the part count, shown with
+                // the parts of tank index 2 (TTC) or, for any other index, of tank 3 (ZDC).
                 if (Data.self.tankDebris[curPlayer] >= roleCost.costDedirsNum) {
-                    costUnLock.setShowBtn((Constant.T_IitemType)(curPlayer == 2 ? (int)Constant.T_IitemType.BigPlane : (int)Constant.T_IitemType.Tank), roleCost.costDedirsNum);
-                    costUnLock_KS.setShowBtn((Constant.T_IitemType)(curPlayer == 2 ? (int)Constant.T_IitemType.BigPlane : (int)Constant.T_IitemType.Tank), roleCost.costDedirsNum);
+                    costUnLock.setShowBtn((Constant.T_IitemType)(curPlayer == 2 ? (int)Constant.T_IitemType.Debris_Role1_3_TTC : (int)Constant.T_IitemType.Debris_Role1_4_ZDC), roleCost.costDedirsNum);
+                    costUnLock_KS.setShowBtn((Constant.T_IitemType)(curPlayer == 2 ? (int)Constant.T_IitemType.Debris_Role1_3_TTC : (int)Constant.T_IitemType.Debris_Role1_4_ZDC), roleCost.costDedirsNum);
                 }
             }
             else {
@@ -153,10 +153,10 @@ public class TanksBtnCntrl : MonoBehaviour {
                 }
                 // These use Unity's object-to-bool test, so unassigned fields are skipped.
                 if (costMaxLv) {
-                    costMaxLv.setShowBtn(RoleCostData.self.maxLevelCost.costType, (int)PaymentData.self.DicData[(int)PaymentEnum.Max_Level_Cost].Price);
+                    costMaxLv.setShowBtn(RoleCostData.self.maxLevelCost.costType, (int)PaymentData.self.DicData[(int)PaymentEnum.SDKId_MaxLevel].Price);
                 }
                 if (costMaxLv_KS) {
-                    costMaxLv_KS.setShowBtn(RoleCostData.self.maxLevelCost.costType, (int)PaymentData.self.DicData[(int)PaymentEnum.Max_Level_Cost].Price);
+                    costMaxLv_KS.setShowBtn(RoleCostData.self.maxLevelCost.costType, (int)PaymentData.self.DicData[(int)PaymentEnum.SDKId_MaxLevel].Price);
                 }
             }
 
@@ -224,7 +224,7 @@ public class TanksBtnCntrl : MonoBehaviour {
         Logment.self.setPageGoto(pl);
         PanelSelectTank.self.exitPanel();
         PanelTankUpdate.OpenPanel(PanelSelectTank.self.showSelectChapter);
-        PanelCarport.self.setCameraMoveChange(CameraMoveType.MOVEIN);
+        PanelCarport.self.setCameraMoveChange(CameraMoveType.MOVEIN, 0, null);
     }
 
     public void BtnUnLock() {

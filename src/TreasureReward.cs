@@ -65,9 +65,9 @@ public class TreasureReward : MonoBehaviour
         {
             if (_randomRate <= _rateSum && rewardDatas[i].rate != 0 && !rewardDatas[i].beGet)
             {
-                // Any type other than Gold or Enargy is labelled as diamonds.
+                // Any type other than Coins or Enargy is labelled as diamonds.
                 string _str = "钻石X";
-                if (rewardDatas[i].rewardType == Constant.T_IitemType.Gold)
+                if (rewardDatas[i].rewardType == Constant.T_IitemType.Coins)
                 {
                     _str = "金币X";
                 }

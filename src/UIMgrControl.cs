@@ -21,7 +21,7 @@ public class UIMgrControl : MonoBehaviour
         {
             UiDepth.self.SetPanelDepthOrder(gameObject);
         }
-        if (pathEnum != LogmentPathEnum.None)
+        if (pathEnum != LogmentPathEnum.NONE)
         {
             LogmentMgr.self.changeUIPath(pathEnum, true);
         }
@@ -41,7 +41,7 @@ public class UIMgrControl : MonoBehaviour
         {
             UiDepth.self.RemovePanelDepthOrder();
         }
-        if (pathEnum != LogmentPathEnum.None)
+        if (pathEnum != LogmentPathEnum.NONE)
         {
             LogmentMgr.self.changeUIPath(pathEnum, false);
         }

@@ -93,6 +93,6 @@ public class UINumber : MonoBehaviour
 
     public void SetImaNum(int num)
     {
-        SpriterNumberMgr.self.SetImageNumber(num, NumImage, color);
+        SpriterNumberMgr.self.SetImageNumber(num, NumImage, color, false, false);
     }
 }

@@ -418,6 +418,7 @@ public delegate void OnEndCallback();
 public enum MoveType
 {
     MoveToLeftOrRight = 0,
+    Vertical = 1,
 }
 
 [System.Serializable]

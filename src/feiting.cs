@@ -82,7 +82,7 @@ public class feiting : MonoBehaviour {
 
     protected void turnbody()
     {
-        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == ChapterMgr.CopyCreatType.follow)//甩狗模式下玩家死亡直接跳动玩家身后
+        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == EnemyCreatType.follow)//甩狗模式下玩家死亡直接跳动玩家身后
         {
                 Player attackedpos = Player.self;
             if (attackedpos)

@@ -1,0 +1,50 @@
+// Stands in for the billing SDK's Java class com.dorteza.PaymentSdkV2.PaymentJoy, as on a device where no payment can be made.
+using UnityEngine;
+
+namespace com.dorteza.PaymentSdkV2
+{
+    public static class PaymentJoy
+    {
+        public const string JavaName = "com.dorteza.PaymentSdkV2.PaymentJoy";
+
+        /// <summary>
+        /// For tests only: a test sets it to true in its own code to make doCharge answer "1" (paid), and sets it back
+        /// to false. Nothing else sets it; by default every charge answers "2" (unpaid).
+        /// </summary>
+        public static bool AnswerPaid = false;
+
+        /// <summary> The object named by setHandleName ("JavaInterface"), which gets handleResult. </summary>
+        static string handleName;
+
+        internal static object CallStatic(string method, object[] args)
+        {
+            switch (method)
+            {
+                case "setHandleName":
+                    handleName = (string)args[0];
+                    return null;
+                case "doCharge":
+                    // The answer goes by UnitySendMessage, as the device's. Payment.SetBuy has stored its callbacks and
+                    // charge point before calling doCharge, so it is sent at once.
+                    EngineHost.SendMessage(handleName, "handleResult", AnswerPaid ? "1" : "2");
+                    return null;
+                case "exitGame":
+                    EngineHost.Quit();
+                    return null;
+                case "getPcardType":
+                    return "NOSIM";
+                case "IsHaveInternet":
+                    return false;
+                case "isMusicon":
+                    return true;
+                case "getPayType":
+                case "getaboutstr":
+                case "gethelpstr":
+                    return string.Empty;
+            }
+            // onCreate, pause, startMoreGame, initOperator, setMobileNet: accepted.
+            // haveMoreGame, isCT, isCMuser, getBwc: false; getResult: 0 (the bridge gives the type's default).
+            return null;
+        }
+    }
+}

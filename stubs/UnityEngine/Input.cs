@@ -1,0 +1,102 @@
+// Stand-in for the Unity engine: Input, KeyCode, Touch and TouchPhase. There is no keyboard, mouse or
+// touch screen here: keys are pressed through EngineHost.PressKey, which the frame step hands to
+// Input; the mouse stays at (0,0) with no button held, and there are no touches.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>The keys src/ reads (values as the engine numbers them: the key's ASCII code).</summary>
+	public enum KeyCode
+	{
+		Escape = 27,
+		Space = 32,
+		Alpha1 = 49,
+		A = 97,
+		D = 100,
+		J = 106,
+		K = 107,
+		L = 108,
+		M = 109,
+	}
+
+	public enum TouchPhase
+	{
+		Moved = 1,
+	}
+
+	public struct Touch
+	{
+		public Vector2 position { get; internal set; }
+
+		public TouchPhase phase { get; internal set; }
+	}
+
+	public static class Input
+	{
+		private static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+		private static HashSet<KeyCode> down = new HashSet<KeyCode>();
+		private static HashSet<KeyCode> released = new HashSet<KeyCode>();
+		private static readonly List<Touch> touches = new List<Touch>();
+
+		/// <summary>Held this frame: a pressed key is held for the one frame it goes down in.</summary>
+		public static bool GetKey(KeyCode key)
+		{
+			return down.Contains(key);
+		}
+
+		/// <summary>Went down this frame.</summary>
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return down.Contains(key);
+		}
+
+		/// <summary>Let go this frame: the frame after the one it went down in.</summary>
+		public static bool GetKeyUp(KeyCode key)
+		{
+			return released.Contains(key);
+		}
+
+		public static bool GetMouseButton(int button)
+		{
+			return false;
+		}
+
+		/// <summary>Pixels from the bottom left of the screen.</summary>
+		public static Vector3 mousePosition
+		{
+			get { return Vector3.zero; }
+		}
+
+		public static int touchCount
+		{
+			get { return touches.Count; }
+		}
+
+		public static Touch GetTouch(int index)
+		{
+			return touches[index];
+		}
+
+		/// <summary>For EngineHost.PressKey: the key goes down in the next frame.</summary>
+		internal static void PressKey(KeyCode key)
+		{
+			pressed.Add(key);
+		}
+
+		/// <summary>For the frame step, at the start of each frame: keys pressed since the last frame go down, and the keys that were down are let go.</summary>
+		internal static void NextFrame()
+		{
+			released = down;
+			down = pressed;
+			pressed = new HashSet<KeyCode>();
+		}
+
+		/// <summary>For EngineHost.Reset: no key pressed, down or let go.</summary>
+		internal static void Reset()
+		{
+			pressed.Clear();
+			down.Clear();
+			released.Clear();
+		}
+	}
+}
