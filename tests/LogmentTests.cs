@@ -7,8 +7,8 @@ public class LogmentTests
 	[Fact]
 	public void RoleEnumTypeGivesTheItemMemberOfEachRole()
 	{
-		EngineHost.Reset();
-		var mgr = new GameObject("LogmentMgr").AddComponent<LogmentMgr>();
+		GameFixture.BootToMainMenu();
+		LogmentMgr mgr = LogmentMgr.self;
 		Assert.Equal(LogmentItemEnum.Item_Tank3, mgr.GetRoleEnumType(RoleType.T_Tank, 2, LogmentMgr.RoleLogmentType.Buy));
 		Assert.Equal(LogmentItemEnum.Item_Plane1_Repair + 4, mgr.GetRoleEnumType(RoleType.T_Plane, 4, LogmentMgr.RoleLogmentType.Repair));
 		Assert.Equal(LogmentItemEnum.Item_Tank7_UpLv, mgr.GetRoleEnumType(RoleType.T_Tank, 6, LogmentMgr.RoleLogmentType.UpLv));

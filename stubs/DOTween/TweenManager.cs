@@ -62,7 +62,7 @@ namespace DG.Tweening
 			return count;
 		}
 
-		// A callback's exception is reported and the other tweens go on.
+		// A callback's exception is reported and the other tweens go on, as DOTween logs it and goes on.
 		internal static void Call(TweenCallback callback)
 		{
 			try
@@ -71,8 +71,8 @@ namespace DG.Tweening
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine(e);
-				EngineHost.Exceptions.Add(e);
+				// Printed and kept in EngineHost.Exceptions, as the engine does for game callbacks.
+				Engine.Report(e);
 			}
 		}
 	}

@@ -10,11 +10,14 @@ namespace UnityEngine
 	{
 		private string stateName;
 		private float time;
+		// for a layer never Played (a blank Animator): makes the first name asked about its entry state
+		private System.Action<string> adopt;
 
-		internal AnimatorStateInfo(string stateName, float normalizedTime)
+		internal AnimatorStateInfo(string stateName, float normalizedTime, System.Action<string> adopt = null)
 		{
 			this.stateName = stateName;
 			this.time = normalizedTime;
+			this.adopt = adopt;
 		}
 
 		/// <summary>Loops played so far: 0 at the start, 1 after one loop.</summary>
@@ -26,6 +29,12 @@ namespace UnityEngine
 		/// <summary>True for the state's own name, or for a "Layer.State" path that ends with it.</summary>
 		public bool IsName(string name)
 		{
+			if (string.IsNullOrEmpty(stateName) && adopt != null && name != null)
+			{
+				adopt(name);
+				stateName = name;
+				return true;
+			}
 			if (string.IsNullOrEmpty(stateName) || name == null)
 			{
 				return false;
@@ -103,7 +112,18 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			LayerState state = Layer(layerIndex);
-			return new AnimatorStateInfo(state.name, NormalizedTime(state));
+			System.Action<string> adopt = null;
+			if (string.IsNullOrEmpty(state.name))
+			{
+				adopt = n =>
+				{
+					if (string.IsNullOrEmpty(state.name))
+					{
+						state.name = n;
+					}
+				};
+			}
+			return new AnimatorStateInfo(state.name, NormalizedTime(state), adopt);
 		}
 
 		public void SetTrigger(string name)

@@ -91,6 +91,18 @@ namespace UnityEngine
 			}
 			if (typeof(Component).IsAssignableFrom(t))
 			{
+				// a part pointing to one of the game's components that it or an object above carries (its panel) gets that one
+				if (!Clone.IsEngineType(t))
+				{
+					for (Transform p = owner.m_Transform; p != null; p = p.m_Parent)
+					{
+						Component up = p.m_GameObject.GetComponentNoPlaceholder(t);
+						if (up != null)
+						{
+							return up;
+						}
+					}
+				}
 				if (depth >= MaxDepth || t.IsAbstract)
 				{
 					return null;

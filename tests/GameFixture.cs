@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Host;
+using UnityEngine;
+using Xunit;
+
+// The game's singletons, the engine and PlayerPrefs make one world: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Boots the game through the host's scene setup, with its own PlayerPrefs file, and drives it by the host's commands.
+public static class GameFixture
+{
+	/// <summary> A new device: empty saved data unless keepPrefs. </summary>
+	public static string NewPrefs()
+	{
+		return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+	}
+
+	/// <summary> Starts the game and plays the loader until the main menu is open and its intro is over. </summary>
+	public static void BootToMainMenu(string prefsPath = null)
+	{
+		GameStart.Boot(prefsPath ?? NewPrefs());
+		for (int i = 0; i < 30 * 30 && !(PanelMainMenu.bePanelActive() && PanelMainMenu.self.canClick); i++)
+		{
+			EngineHost.Step(GameStart.FrameStep);
+		}
+		Assert(PanelMainMenu.bePanelActive(), "the main menu did not open");
+		Run("wait 1");
+		// StepLoggerManager.Send holds a static lock across its request: let the five start steps reach the
+		// step-log stand-in before the test goes on, so no send is left waiting when the next test boots.
+		for (int i = 0; i < 2000 && EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) < 5; i++)
+		{
+			Thread.Sleep(2);
+			EngineHost.Step(GameStart.FrameStep);
+		}
+		Assert(EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) == 5, "the step log did not reach its server");
+	}
+
+	/// <summary> Runs host commands, one per string, as the player types them. </summary>
+	public static void Run(params string[] lines)
+	{
+		foreach (string line in lines)
+		{
+			Commands.Run(line);
+		}
+	}
+
+	static void Assert(bool ok, string what)
+	{
+		if (!ok)
+		{
+			throw new InvalidOperationException(what);
+		}
+	}
+}

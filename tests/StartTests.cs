@@ -1,0 +1,17 @@
+using UnityEngine;
+using Xunit;
+
+// The start (J1): the loader plays, loads UIScene and Clear, wires the pools and opens the main menu.
+public class StartTests
+{
+	[Fact]
+	public void BootReachesTheMainMenuWithNoException()
+	{
+		GameFixture.BootToMainMenu();
+		Assert.Empty(EngineHost.Exceptions);
+		Assert.Equal("Clear", Host.GameStart.SceneName);
+		Assert.NotNull(Data.self.uiPool);
+		Assert.NotNull(PanelTeach.self);
+		Assert.True(PanelMainMenu.bePanelActive());
+	}
+}
