@@ -13,5 +13,9 @@ public class StartTests
 		Assert.NotNull(Data.self.uiPool);
 		Assert.NotNull(PanelTeach.self);
 		Assert.True(PanelMainMenu.bePanelActive());
+		// StepLoggerManager.ReadConfig saved the app's config that Awake reads on the next start
+		Assert.Equal("1", PlayerPrefs.GetString("version"));
+		Assert.Equal("269", PlayerPrefs.GetString("appId"));
+		Assert.False(string.IsNullOrEmpty(PlayerPrefs.GetString("imei")));
 	}
 }
