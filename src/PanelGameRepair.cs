@@ -137,7 +137,7 @@ public class PanelGameRepair : PanelBase
 
     void showDetials()
     {
-        // Repair always uses the first cost entry, unlike revive, which uses the last.
+        // A broken unit (0 %) pays the last cost entry of getRepairCost, the same price as revive.
         repairdata = RoleCostData.self.getRepairCost(0);
         string roleName = roleType == RoleType.T_Tank ? Constant.self.tankNamesStr[roleI] : Constant.self.planeNamesStr[roleI];
         repairWord.text = roleName + "已经完全破损，\n是否花费" + repairdata.costNum + Constant.self.getObjStr(repairdata.costType) + "修复至满耐久？";

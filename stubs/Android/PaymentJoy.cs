@@ -38,9 +38,11 @@ namespace com.dorteza.PaymentSdkV2
                 case "isMusicon":
                     return true;
                 case "getPayType":
-                case "getaboutstr":
-                case "gethelpstr":
                     return string.Empty;
+                case "getaboutstr":
+                    return "关于本游戏（计费SDK替身的文本）";
+                case "gethelpstr":
+                    return "游戏帮助（计费SDK替身的文本）";
             }
             // onCreate, pause, startMoreGame, initOperator, setMobileNet: accepted.
             // haveMoreGame, isCT, isCMuser, getBwc: false; getResult: 0 (the bridge gives the type's default).

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine: Animator, AnimatorStateInfo and StateMachineBehaviour.
 // There are no animator controllers here: the Animator keeps its parameters and the state last
 // given to Play, and that state's normalizedTime grows by speed x scaled time, one second a loop.
+// A bool, int or trigger parameter set to a new value stands for the controller's transition: the
+// state becomes unknown, and the next state name asked about (IsName) is taken as the one entered.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -129,10 +131,17 @@ namespace UnityEngine
 		public void SetTrigger(string name)
 		{
 			bools[name] = true;
+			Transition();
 		}
 
 		public void SetBool(string name, bool value)
 		{
+			bool old;
+			bools.TryGetValue(name, out old);
+			if (old != value)
+			{
+				Transition();
+			}
 			bools[name] = value;
 		}
 
@@ -145,6 +154,12 @@ namespace UnityEngine
 
 		public void SetInteger(string name, int value)
 		{
+			int old;
+			ints.TryGetValue(name, out old);
+			if (old != value)
+			{
+				Transition();
+			}
 			ints[name] = value;
 		}
 
@@ -158,6 +173,17 @@ namespace UnityEngine
 			float value;
 			floats.TryGetValue(name, out value);
 			return value;
+		}
+
+		/// <summary>A parameter change: every layer leaves its state for one the next IsName names, from time 0.</summary>
+		private void Transition()
+		{
+			foreach (LayerState state in layers.Values)
+			{
+				state.name = null;
+				state.baseNormalizedTime = 0f;
+				state.baseTime = Time.time;
+			}
 		}
 
 		private LayerState Layer(int layer)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Input, KeyCode, Touch and TouchPhase. There is no keyboard, mouse or
 // touch screen here: keys are pressed through EngineHost.PressKey, which the frame step hands to
-// Input; the mouse stays at (0,0) with no button held, and there are no touches.
+// Input; the mouse stays at (0,0) with no button held; a finger held on the screen (one touch,
+// moving) is put down and lifted through EngineHost.HoldTouch.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -91,12 +92,23 @@ namespace UnityEngine
 			pressed = new HashSet<KeyCode>();
 		}
 
-		/// <summary>For EngineHost.Reset: no key pressed, down or let go.</summary>
+		/// <summary>For EngineHost.HoldTouch: one finger held at position until it is lifted (down false).</summary>
+		internal static void HoldTouch(bool down, Vector2 position)
+		{
+			touches.Clear();
+			if (down)
+			{
+				touches.Add(new Touch { position = position, phase = TouchPhase.Moved });
+			}
+		}
+
+		/// <summary>For EngineHost.Reset: no key pressed, down or let go, no finger held.</summary>
 		internal static void Reset()
 		{
 			pressed.Clear();
 			down.Clear();
 			released.Clear();
+			touches.Clear();
 		}
 	}
 }

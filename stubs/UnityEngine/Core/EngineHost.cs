@@ -126,6 +126,12 @@ namespace UnityEngine
 			Input.PressKey(key);
 		}
 
+		// a finger held on the screen at position (Input.touchCount 1) until it is lifted (down false)
+		public static void HoldTouch(bool down, Vector2 position)
+		{
+			Input.HoldTouch(down, position);
+		}
+
 		// exceptions caught from game callbacks (each also printed)
 		public static List<Exception> Exceptions
 		{

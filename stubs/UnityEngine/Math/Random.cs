@@ -5,6 +5,12 @@ namespace UnityEngine
 	{
 		internal static System.Random rng = new System.Random();
 
+		// the same seed gives the same rolls again (for tests; src/ doesn't seed)
+		public static void InitState(int seed)
+		{
+			rng = new System.Random(seed);
+		}
+
 		// max excluded (min when max <= min)
 		public static int Range(int min, int max)
 		{

@@ -1,0 +1,271 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using SdkAPI = com.joym.gamecenter.sdk.offline.api.SdkAPI;
+using SDK360API = com.dorteza.sdk360.api.SDK360API;
+
+// The main menu's jobs (J2-J9): its buttons, the seven-day login, the offline reward, options, CD key,
+// the platform pages, the saved progress and the server's switches.
+public class MainMenuTests
+{
+	const string AcceptedKey = "{\"status\":1,\"data\":[\"1_2_500\",\"1_12_1\",\"3_1_5\"]}";
+
+	[Fact]
+	public void MenuButtonsOpenTheirPanelsAndExitEndsTheProgram()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		Assert.False(PanelMainMenu.self.btnLottery.gameObject.activeSelf);
+
+		GameFixture.Run("click btnOption");
+		Assert.True(PanelGameOption.self.gameObject.activeSelf);
+		GameFixture.Run("press PanelGameOption.BtnBack", "frames 1", "click btnLogin");
+		Assert.True(PanelSevenLogin.bePanelActive());
+		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack", "click btnCDKey");
+		Assert.True(PanelMainMenu.self.cdKeyPanel.gameObject.activeSelf);
+		GameFixture.Run("press CDKeyPanel.closePanel", "click btnStartTF", "wait 1");
+		Assert.True(PanelSelectTank.bePanelActive());
+
+		GameFixture.Run("click PanelSelectTank(Clone)/btnBack", "wait 1", "click btnBackTF");
+		Assert.False(PanelSelectTank.bePanelActive());
+		Assert.True(EngineHost.QuitRequested);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void SevenDayLoginGrantsTodaysRewardOnce()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2");
+		Assert.True(PanelSevenLogin.bePanelActive());
+
+		GameFixture.Run("click PanelSevenLogin(Clone)/btnGet", "wait 2");
+		Assert.Equal(500, (int)Data.self.saveCoin);
+		Assert.Equal(1, PlayerPrefs.GetInt("saveGetLoginRewardNum"));
+		Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("saveGetLoginRewardDay"));
+		Assert.False(PanelSevenLogin.bePanelActive());
+
+		GameFixture.Run("click btnLogin", "wait 2", "click PanelSevenLogin(Clone)/btnGet", "wait 2");
+		Assert.Equal(500, (int)Data.self.saveCoin);
+		Assert.Equal(1, PanelSevenLogin.saveGetLoginRewardNum);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void SevenDayLoginDoublesForVipAndDaySevenOfTheFirstWeekUnlocksTheTank()
+	{
+		// A VIP player who claimed two days, the last one yesterday.
+		string prefs = Seed(("saveGetLoginRewardNum", 2), ("saveGetLoginRewardDay", DateTime.Now.DayOfYear - 1), ("saveVip1", 1));
+		GameFixture.BootToMainMenu(prefs);
+		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnVipGet");
+		Assert.Equal(2 * 1000, (int)Data.self.saveCoin);
+		GameFixture.Run("wait 2", "click btnLogin", "wait 2", "click PanelSevenLogin(Clone)/btnVipGet");
+		Assert.Equal(2000, (int)Data.self.saveCoin);
+		Assert.True(Shown("您已领取，请明日继续！"));
+
+		// Six days claimed in the first week: the seventh unlocks tank 2 instead of paying its coins.
+		prefs = Seed(("saveGetLoginRewardNum", 6), ("saveGetLoginRewardDay", DateTime.Now.DayOfYear - 1));
+		GameFixture.BootToMainMenu(prefs);
+		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnGet");
+		Assert.Equal(1, (int)Data.self._savePlayers[(int)Constant._TankParm.banshee].level);
+		Assert.Equal(1, PlayerPrefs.GetInt("Player2Level"));
+		Assert.Equal(0, (int)Data.self.saveCoin);
+		Assert.Equal(7, PanelSevenLogin.saveGetLoginRewardNum);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void OfflineRewardGrantsItsCoinsOnce()
+	{
+		string prefs = GameFixture.NewPrefs();
+		GameFixture.BootToMainMenu(prefs);
+		Assert.True(PanelOnlineReward.self.gameObject.activeSelf);
+		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
+		Assert.Equal(100, (int)Data.self.saveCoin);
+		Assert.True(Shown("领取成功"));
+		Assert.False(PanelOnlineReward.self.gameObject.activeSelf);
+		Assert.True(PanelSevenLogin.bePanelActive());
+		GameFixture.Run("quit");
+
+		// The next start (still offline) shows the panel again, but its coins were given.
+		GameFixture.BootToMainMenu(prefs);
+		Assert.True(PanelOnlineReward.hasGetOnlineReward);
+		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
+		Assert.Equal(100, (int)Data.self.saveCoin);
+		Assert.True(Shown("在线奖励已领取"));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void OptionsSwitchTheSoundAndShowTheSdkTexts()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack", "click btnOption");
+		PanelGameOption option = PanelGameOption.self;
+		Assert.True(option.musicOn.gameObject.activeSelf);
+
+		GameFixture.Run("press PanelGameOption.BtnMusic");
+		Assert.False(SoundEffectMgr.self.beAllSoundPlay);
+		Assert.Equal(0f, SoundEffectMgr.self.bgAS.volume);
+		Assert.True(option.musicOff.gameObject.activeSelf);
+		Assert.False(option.musicOn.gameObject.activeSelf);
+		GameFixture.Run("press PanelGameOption.BtnMusic");
+		Assert.True(SoundEffectMgr.self.beAllSoundPlay);
+		Assert.True(option.musicOn.gameObject.activeSelf);
+
+		Assert.False(option.panelHelp.gameObject.activeSelf);
+		GameFixture.Run("press PanelGameOption.BtnHelp", "press PanelGameOption.BtnAbout");
+		Assert.NotEmpty(option.panelHelp.helpTF.text);
+		Assert.Equal(Payment.self.GetHelp(), option.panelHelp.helpTF.text);
+		Assert.Equal(Payment.self.GetAbout(), option.panelAbout.aboutText.text);
+
+		GameFixture.Run("press PanelGameOption.BtnBack", "frames 1");
+		Assert.Null(PanelGameOption.self);
+		GameFixture.Run("click btnOption");
+		Assert.True(PanelGameOption.self.gameObject.activeSelf);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void CdKeysAreRefusedByTheServerAndAnAcceptedAnswerGrantsItsItems()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		CDKeyPanel panel = PanelMainMenu.self.cdKeyPanel;
+		GameFixture.Run("click btnCDKey", "press CDKeyPanel.getCdKeyBack");
+		Assert.True(Shown("兑换码错误！"));
+		Assert.False(panel.gameObject.activeSelf);
+		GameFixture.Run("click btnCDKey", "press InputField.set_text TANK2024", "press CDKeyPanel.getCdKeyBack");
+		Assert.Equal(2, ShownCount("兑换码错误！"));
+		Assert.Equal(0, (int)Data.self.saveCoin);
+
+		// The server's accepting answer: 500 coins, tank 1 (code 12) and the chapters up to 5.
+		EngineHost.SendMessage("AldeniaManager", "getCdkeyBack", AcceptedKey);
+		Assert.Equal(500, (int)Data.self.saveCoin);
+		Assert.Equal(1, (int)Data.self._savePlayers[1].level);
+		Assert.Equal(3, Data.self.savePassChapterI);
+		Assert.True(Shown("恭喜您获得金币X500," + Constant.self.tankNamesStr[1] + ",解锁到第5关"));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void PlatformPagesReachTheirSdkCallsAndTheMenuStays()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		SdkAPI.Calls.Clear();
+		GameFixture.Run("click btnEmail", "click btnService", "click btnActivity");
+		Assert.Contains(SdkAPI.JavaName + ".getMailPage()", SdkAPI.Calls);
+		Assert.Contains(SdkAPI.JavaName + ".showKefu()", SdkAPI.Calls);
+		Assert.Contains(SdkAPI.JavaName + ".getActivityPage()", SdkAPI.Calls);
+		Assert.True(Shown("暂无活动，敬请期待！"));
+		Assert.True(PanelMainMenu.bePanelActive() && PanelMainMenu.self.canClick);
+
+		// The 360 build, whose SDK component sits with the other SDK objects: its button logs in.
+		BootToMainMenu(GameFixture.NewPrefs(), () =>
+		{
+			InitSet.self.buildChannel = BuildChannnel.QH_360;
+			AldeniaManager.self.gameObject.AddComponent<SanLiuLing>();
+		});
+		SDK360API.Calls.Clear();
+		GameFixture.Run("click btn360TF");
+		Assert.Contains(SDK360API.JavaName + ".isLandScapeLogin(true)", SDK360API.Calls);
+		EngineHost.SendMessage("AldeniaManager", "LoginQHSuccess", null);
+		Assert.False(PanelMainMenu.self.btn360TF.gameObject.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("beLogin360"));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void ProgressWrittenInARunIsThereAfterExitAndANewStart()
+	{
+		string prefs = GameFixture.NewPrefs();
+		GameFixture.BootToMainMenu(prefs);
+		GameFixture.Run("press PanelOnlineReward.BtnReward", "wait 2", "click PanelSevenLogin(Clone)/btnGet", "wait 2");
+		EngineHost.SendMessage("AldeniaManager", "getCdkeyBack", AcceptedKey);
+		GameFixture.Run("click btnBackTF");
+		Assert.True(EngineHost.QuitRequested);
+
+		GameFixture.BootToMainMenu(prefs);
+		Assert.False(InitSet.self.beClearAllData);
+		Assert.Equal(100 + 500 + 500, (int)Data.self.saveCoin);
+		Assert.Equal(1, (int)Data.self._savePlayers[1].level);
+		Assert.Equal(Data.self._savePlayers[1].MaxHp, Data.self._savePlayers[1].Hp);
+		Assert.Equal(3, Data.self.savePassChapterI);
+		Assert.Equal(1, PanelSevenLogin.saveGetLoginRewardNum);
+		Assert.True(PanelOnlineReward.hasGetOnlineReward);
+		Assert.False(PanelSevenLogin.bePanelActive());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void ServerSwitchesAreSetByThePacksListAndThenByTheChannelRules()
+	{
+		// The answer comes while the loader plays, in the 4399 build.
+		string answer = "{\"param\":{\"RandomControl\":\"1\",\"is4399\":\"1\",\"bePopTwice\":\"0\",\"ShowBigGold\":\"1\","
+			+ "\"LimitPass\":\"1\",\"SmallBtUI\":\"2\",\"datetime\":\"2024-05-01 10:00:00\"}}";
+		BootToMainMenu(GameFixture.NewPrefs(), () =>
+		{
+			InitSet.self.buildChannel = BuildChannnel.V_4399;
+			EngineHost.SendMessage("AldeniaManager", "getPacksListBack", answer);
+		});
+		AldeniaManager am = AldeniaManager.self;
+		Assert.True(am.RandomControl && am.is4399 && am.ShowBigGold);
+		Assert.False(am.bePopTwice || am.ShowBtUI || am.beLaborDay);
+		Assert.Equal(2, am.SmallBtUI);
+		Assert.Equal("2024-05-01 10:00:00", am.dataTime);
+		// initPusePaymentData: no CM SIM on the device stand-in, so no pass limit.
+		Assert.False(am.LimitPass);
+
+		Assert.True(PanelMainMenu.self.btnLottery.gameObject.activeSelf);
+		Assert.True(PanelMainMenu.self.btn4399.gameObject.activeSelf);
+		SdkAPI.Calls.Clear();
+		GameFixture.Run("click btn4399", "click btnLottery");
+		Assert.Contains(SdkAPI.JavaName + ".getSignPage()", SdkAPI.Calls);
+		Assert.True(PanelLotteryModule.bePanelActive());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	/// <summary> A prefs file holding what an earlier session saved. </summary>
+	static string Seed(params (string key, int value)[] saved)
+	{
+		string prefs = GameFixture.NewPrefs();
+		EngineHost.PrefsPath = prefs;
+		foreach (var kv in saved)
+		{
+			PlayerPrefs.SetInt(kv.key, kv.value);
+		}
+		return prefs;
+	}
+
+	/// <summary> GameFixture.BootToMainMenu with something done before the first frame (a build's settings, an early answer). </summary>
+	static void BootToMainMenu(string prefs, Action beforeFirstFrame)
+	{
+		GameStart.Boot(prefs);
+		beforeFirstFrame();
+		for (int i = 0; i < 30 * 30 && !(PanelMainMenu.bePanelActive() && PanelMainMenu.self.canClick); i++)
+		{
+			EngineHost.Step(GameStart.FrameStep);
+		}
+		GameFixture.Run("wait 1");
+		for (int i = 0; i < 2000 && EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) < 5; i++)
+		{
+			Thread.Sleep(2);
+			EngineHost.Step(GameStart.FrameStep);
+		}
+	}
+
+	static bool Shown(string text)
+	{
+		return ShownCount(text) > 0;
+	}
+
+	static int ShownCount(string text)
+	{
+		return Commands.AllActive().Count(g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text == text);
+	}
+}
