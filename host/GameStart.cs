@@ -44,7 +44,10 @@ namespace Host
         /// <summary> The stand-in of the step-log server (stubs/StepLogServer): the forms the game sent. </summary>
         public static StepLogServer StepLog { get; private set; }
 
-        /// <summary> Starts the step-log stand-in once and points the game's host name at it (WWW_HOST_MAP). </summary>
+        /// <summary>
+        /// Starts the step-log stand-in once and points the game's host name at it (WWW_HOST_MAP): the device then
+        /// reaches a network, this machine's.
+        /// </summary>
         public static StepLogServer StartStepLog()
         {
             if (StepLog == null)
@@ -53,6 +56,7 @@ namespace Host
                 StepLog.Start();
             }
             Environment.SetEnvironmentVariable("WWW_HOST_MAP", StepLog.HostMap);
+            EngineHost.InternetReachable = true;
             return StepLog;
         }
 

@@ -21,6 +21,11 @@ public static class GameFixture
 	/// <summary> Starts the game and plays the loader until the main menu is open and its intro is over. </summary>
 	public static void BootToMainMenu(string prefsPath = null)
 	{
+		// a new start of the app: no pause is left over from an earlier test's game (TimeScale counts them in a static)
+		while (TimeScale.GetCurIsPause())
+		{
+			TimeScale.SetPause(false);
+		}
 		GameStart.Boot(prefsPath ?? NewPrefs());
 		for (int i = 0; i < 30 * 30 && !(PanelMainMenu.bePanelActive() && PanelMainMenu.self.canClick); i++)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Application (an Android device without network),
+// Stand-in for the Unity engine: UnityEngine.Application (an Android device; no network unless EngineHost.InternetReachable),
 // RuntimePlatform and NetworkReachability; scene loading by name (the scene's builder is registered by the host).
 using System.Collections.Generic;
 
@@ -31,7 +31,7 @@ namespace UnityEngine
 
 		public static NetworkReachability internetReachability
 		{
-			get { return NetworkReachability.NotReachable; }
+			get { return EngineHost.InternetReachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
 		}
 
 		// the switch happens at the end of the frame: roots not kept by DontDestroyOnLoad are destroyed,

@@ -64,6 +64,9 @@ namespace UnityEngine
 		}
 
 		// where Resources.Load looks for data files
+		// a setting: the device reaches a network (the host sets it when it serves the step log on this machine)
+		public static bool InternetReachable;
+
 		public static string ResourcesRoot
 		{
 			get { return s_ResourcesRoot; }

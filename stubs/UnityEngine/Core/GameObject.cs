@@ -225,7 +225,8 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			Component c = GetComponentNoPlaceholder(type);
-			if (c == null && m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
+			if (c == null && m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
+				&& !Placeholders.IsOtherKind(this, type))
 			{
 				c = Placeholders.AddBlank(this, type);
 			}

@@ -37,6 +37,27 @@ namespace UnityEngine
 			return go.AddComponentInternal(type, c => FillComponent(c, 1));
 		}
 
+		// a game class asked of an object that carries another of its family (an Enemy of a Player, both Bionts; a
+		// BossFly of a LandEnemy): code testing what the object is, which the prefab answers with none
+		internal static bool IsOtherKind(GameObject go, Type type)
+		{
+			if (Clone.IsEngineType(type))
+			{
+				return false;
+			}
+			foreach (Component c in go.m_Components)
+			{
+				for (Type b = c.GetType().BaseType; b != null && !Clone.IsEngineType(b); b = b.BaseType)
+				{
+					if (b.IsAssignableFrom(type))
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
 		static void FillComponent(Component c, int depth)
 		{
 			if (c is Transform || Clone.IsEngineType(c.GetType()))

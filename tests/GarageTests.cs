@@ -1,0 +1,260 @@
+using com.dorteza.PaymentSdkV2;
+using UnityEngine;
+using Xunit;
+
+// The garages (J10-J15): choose, unlock, upgrade, repair and try tanks and planes, from the main menu's start button.
+public class GarageTests
+{
+	[Fact]
+	public void TankGarageCyclesTheSevenTanksAndStartsOnlyAnOwnedOne()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("click btnStartTF", "wait 1");
+		Assert.True(PanelSelectTank.bePanelActive());
+		Assert.True(PanelCarport.self.gameObject.activeSelf);
+
+		GameFixture.Run("click btnRight", "wait 1.5");
+		Assert.Equal(1, PlayerPrefs.GetInt("curPlayerI"));
+		GameFixture.Run("click btnLeft", "wait 1.5", "click btnLeft", "wait 1.5");
+		Assert.Equal(6, PlayerPrefs.GetInt("curPlayerI"));
+
+		// Tank 7 is locked: start opens the buy-role prompt and stays in the garage.
+		GameFixture.Run("click btnStart", "wait 0.5");
+		Assert.True(PanelBuyRoleTips.bePanelActive());
+		Assert.Equal("熊大机甲", PanelBuyRoleTips.self.roleName.text);
+		Assert.True(PanelSelectTank.bePanelActive());
+
+		GameFixture.Run("click PanelBuyRoleTips(Clone)/btnBack", "click btnRight", "wait 1.5", "click btnStart", "wait 1");
+		Assert.Equal(0, PlayerPrefs.GetInt("curPlayerI"));
+		Assert.False(PanelSelectTank.bePanelActive());
+		Assert.True(PanelSelectPlane.bePanelActive());
+
+		// Back from the plane garage to the tank garage, and from there to the main menu.
+		GameFixture.Run("click btnBack", "wait 1", "click btnBack", "wait 1");
+		Assert.False(PanelSelectTank.bePanelActive());
+		Assert.False(PanelCarport.self.gameObject.activeSelf);
+		Assert.True(PanelMainMenu.bePanelActive());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void PlaneGarageCyclesTheSixPlanesAndStartLoadsTheDataSceneThenTheChapters()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1");
+		Assert.True(PanelSelectPlane.bePanelActive());
+
+		GameFixture.Run("click btnLeft", "wait 1");
+		Assert.Equal(5, PlayerPrefs.GetInt("curFollowCI"));
+		GameFixture.Run("click btnStart", "wait 0.5");
+		Assert.True(PanelBuyRoleTips.bePanelActive());
+
+		GameFixture.Run("click PanelBuyRoleTips(Clone)/btnBack", "click btnRight", "wait 1");
+		Assert.Equal(0, PlayerPrefs.GetInt("curFollowCI"));
+		Assert.Null(Data.self.objectPool);
+		GameFixture.Run("click btnStart", "wait 5");
+		Assert.Equal("Data", Host.GameStart.SceneName);
+		Assert.NotNull(Data.self.objectPool);
+		Assert.False(PanelCarport.self.gameObject.activeSelf);
+		Assert.True(PanelSelectChapter.bePanelActive());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void UnlockPaysWithCoinsOrWithDebris()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnRight", "wait 1.5");
+		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 20500);
+
+		// Tank 2 costs 20000 coins.
+		GameFixture.Run("click btnUnLockTF");
+		Assert.Equal(1, PlayerPrefs.GetInt("Player1Level"));
+		Assert.Equal(130 + 24, PlayerPrefs.GetInt("Player1MaxHp"));
+		Assert.Equal(154, PlayerPrefs.GetInt("Player1Hp"));
+		Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
+
+		// Tank 3 takes 50 of its debris instead of its RMB price.
+		GameFixture.Run("click btnRight", "wait 1.5");
+		Data.self.upateGameSaveData(Constant.T_IitemType.Debris_Role1_3_TTC, 55);
+		GameFixture.Run("click btnUnLockTF");
+		Assert.Equal(1, PlayerPrefs.GetInt("Player2Level"));
+		Assert.Equal(5, PlayerPrefs.GetInt("tankDebris2"));
+		Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void UnlockShortOfCoinsOrAtAnRmbPriceEndsUnpaidAndLocked()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnRight", "wait 1.5");
+
+		// Short of coins: the top-up prompt offers coins (sdk 11); billing answers unpaid and it closes.
+		GameFixture.Run("click btnUnLockTF");
+		Assert.True(PanelRMBTips.bePanelActive());
+		Assert.Equal("您的金币不足，\n是否花费6元购买6000金币", PanelRMBTips.self.promptText.text);
+		GameFixture.Run("click PanelRMBTips(Clone)/btnBuy");
+		Assert.False(PanelRMBTips.bePanelActive());
+		Assert.Equal(0, (int)Data.self._savePlayers[1].level);
+		Assert.Equal(0, (int)Data.self.saveCoin);
+
+		// Tank 5 has an RMB price: straight to billing, unpaid.
+		GameFixture.Run("click btnRight", "wait 1.5", "click btnRight", "wait 1.5", "click btnRight", "wait 1.5");
+		Assert.Equal(4, Data.self.curPlayerI);
+		GameFixture.Run("click btnUnLockTF", "wait 0.5");
+		Assert.Equal(0, (int)Data.self._savePlayers[4].level);
+		Assert.False(Payment.self.isPaying);
+
+		// Under BWC the buy offer comes first; its buy button goes to billing, unpaid.
+		AldeniaManager.self.beGetBWC = true;
+		GameFixture.Run("click btnUnLockTF");
+		Assert.True(PanelTryUseRole.bePanelActive());
+		GameFixture.Run("click btnBuy_YG");
+		Assert.True(PanelTryUseRole.bePanelActive());
+		Assert.Equal(0, (int)Data.self._savePlayers[4].level);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void UpgradeCostsItsLevelsPriceAndRaisesMaxHp()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnUpdate", "wait 1");
+		Assert.True(PanelTankUpdate.bePanelActive());
+
+		// Not enough coins for upLVCost[1] (1000): the top-up prompt, unpaid, nothing changes.
+		GameFixture.Run("click btnUpdate");
+		Assert.True(PanelRMBTips.bePanelActive());
+		GameFixture.Run("click PanelRMBTips(Clone)/btnBuy");
+		Assert.Equal(1, (int)Data.self._savePlayers[0].level);
+
+		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 1200);
+		GameFixture.Run("click btnUpdate");
+		Assert.Equal(2, PlayerPrefs.GetInt("Player0Level"));
+		Assert.Equal(100 + 20 * 2, PlayerPrefs.GetInt("Player0MaxHp"));
+		Assert.Equal(140, PlayerPrefs.GetInt("Player0Hp"));
+		Assert.Equal(200, PlayerPrefs.GetInt("Coin"));
+
+		// Max level has an RMB price: billing answers unpaid, the level stays.
+		GameFixture.Run("wait 0.5", "click btnMaxLevelTF");
+		Assert.Equal(2, (int)Data.self._savePlayers[0].level);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void PaidMaxLevelReachesTheTopWhereNoUpgradeIsOffered()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnUpdate", "wait 1");
+		Data.self.upateGameSaveData(Constant.T_IitemType.Diamonds, 500);
+		PaymentJoy.AnswerPaid = true;
+		try
+		{
+			GameFixture.Run("click btnMaxLevelTF");
+		}
+		finally
+		{
+			PaymentJoy.AnswerPaid = false;
+		}
+		Assert.Equal(10, PlayerPrefs.GetInt("Player0Level"));
+		Assert.Equal(100 + 20 * 10, PlayerPrefs.GetInt("Player0MaxHp"));
+		Assert.Equal(3, PlayerPrefs.GetInt("AllPayRmbNum"));
+
+		// At the top the upgrade and max-level buttons are gone; the diamonds stay.
+		GameFixture.Run("wait 1", "click btnUpdate", "click btnMaxLevelTF");
+		Assert.False(PanelTankUpdate.self.tanksBtnCntrl.btnUpdate.gameObject.activeSelf);
+		Assert.False(PanelTankUpdate.self.tanksBtnCntrl.btnMaxLevelTF.gameObject.activeSelf);
+		Assert.Equal(10, (int)Data.self._savePlayers[0].level);
+		Assert.Equal(500, (int)Data.self.saveDiamond);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void RepairUsesACardThenCoinsThenTheTopUpPrompt()
+	{
+		GameFixture.BootToMainMenu();
+		Damage(30);
+		ItemManager.GetInstance.AddItem(LogmentItemEnum.Item_Card_Repair_RoleT, 1);
+		GameFixture.Run("click btnStartTF", "wait 1", "click tanksBtnContrl/btnRepair");
+		Assert.Equal("是否消耗1张坦克修复卡修复？", PanelRepairTips.self.costword.text);
+		GameFixture.Run("click PanelrepairTips(Clone)/btnRepair");
+		Assert.Equal(120, PlayerPrefs.GetInt("Player0Hp"));
+		Assert.Equal(0, ItemManager.GetInstance.GetItem(100).Count);
+
+		// No card: 25% left costs the last repairCost entry, 2000 coins.
+		Damage(30);
+		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 2100);
+		GameFixture.Run("click tanksBtnContrl/btnRepair", "click PanelrepairTips(Clone)/btnRepair");
+		Assert.Equal(120, PlayerPrefs.GetInt("Player0Hp"));
+		Assert.Equal(100, PlayerPrefs.GetInt("Coin"));
+
+		// Neither: the coin top-up prompt, unpaid, the tank stays damaged.
+		Damage(100);
+		GameFixture.Run("click tanksBtnContrl/btnRepair", "click PanelrepairTips(Clone)/btnRepair");
+		Assert.True(PanelRMBTips.bePanelActive());
+		GameFixture.Run("click PanelRMBTips(Clone)/btnBuy");
+		Assert.False(PanelRMBTips.bePanelActive());
+		Assert.Equal(100, PlayerPrefs.GetInt("Player0Hp"));
+		Assert.Equal(100, PlayerPrefs.GetInt("Coin"));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void TrialSwapsThePlaneInForTheLevelAndBackAfterAndIsNotOfferedAgainOnceTried()
+	{
+		GameFixture.BootToMainMenu();
+		BuildLevelStart("Chapter1");
+		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 15000);
+		// Plane 2 bought with coins, then the first plane chosen again and chapter 1 started.
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnRight", "wait 1",
+			"click btnUnLockTF", "click btnLeft", "wait 1", "click btnStart", "wait 5",
+			"click PanelSelectChapter(Clone)/btnStart", "wait 1", "click Panellevelgoal(Clone)/btnStart", "wait 5");
+		Assert.Equal(1, (int)Data.self._saveFollowC[1].level);
+		Assert.True(GamePanel.bePanelActive());
+
+		// The offer, as a boss or the tutorial makes it: the game pauses and beTry counts.
+		PanelTryUseRole.OpenPanel(RoleType.T_Plane, 1, false, false);
+		Assert.True(PanelTryUseRole.bePanelActive());
+		Assert.Equal(1, (int)Data.self._saveFollowC[1].beTry);
+		Assert.Equal(0f, Time.timeScale);
+		GameFixture.Run("click btnTry_YG", "wait 1");
+		Assert.Equal(1, Data.self.curFollowCI);
+		Assert.Equal(0, Data.self.tryLastFollowCI);
+		Assert.Equal(1, FollowC.self.id);
+		Assert.True(FollowC.self.istryfly);
+
+		// Leaving the level (pause, back to the menu) gives the own plane back.
+		GameFixture.Run("press GamePanel.GoBackCapter", "wait 3");
+		Assert.True(PanelSelectTank.bePanelActive());
+		Assert.Equal(0, Data.self.curFollowCI);
+		Assert.Equal(0, PlayerPrefs.GetInt("curFollowCI"));
+
+		// An owned plane once tried is not offered again.
+		PanelTryUseRole.OpenPanel(RoleType.T_Plane, 1, false, false);
+		Assert.False(PanelTryUseRole.bePanelActive());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	/// <summary> The two objects of a level scene that loading it and starting the roles need: the start point and the camera. </summary>
+	static void BuildLevelStart(string scene)
+	{
+		EngineHost.RegisterScene(scene, () =>
+		{
+			new GameObject("StartPoint");
+			var cam = new GameObject("Main Camera");
+			cam.SetActive(false);
+			cam.AddComponent<Camera>();
+			cam.AddComponent<CameraMgr>();
+			EngineHost.FillPlaceholder(cam);
+			cam.SetActive(true);
+		});
+	}
+
+	/// <summary> The first tank's Hp as a played level leaves it (saved). </summary>
+	static void Damage(int hp)
+	{
+		Data.self._savePlayers[0].Hp = hp;
+		Data.self.SetSaveData();
+	}
+}

@@ -1,0 +1,234 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The jobs that guide and report (J38-J41, J44): tutorials, story dialogs, toasts, logs and the SDK start.
+public class GuideTests
+{
+	[Fact]
+	public void StoryDialogsPauseTypeAdvanceAndGoOnToTheSuccessScreen()
+	{
+		GameFixture.BootToMainMenu();
+		StartChapterOne();
+		Assert.Equal(0f, Time.timeScale);
+		Text line = Words(DialogRole.Role_GTQ);
+		GameFixture.Run("frames 3");
+		Assert.NotEqual("熊大熊二，这片森林归我光头强了！", line.text);
+		PanelStoryDialog.self.BtnTouch();
+		Assert.Equal("熊大熊二，这片森林归我光头强了！", line.text);
+		PanelStoryDialog.self.BtnTouch();
+		GameFixture.Run("wait 5.2");
+		Assert.Equal("想得美！我们开着坦克来了！", Words(DialogRole.Role_XD).text);
+		Assert.True(Words(DialogRole.Role_XR).gameObject.activeSelf);
+		GameFixture.Run("wait 1");
+		PanelStoryDialog.self.BtnTouch();
+		Assert.False(PanelStoryDialog.bePanelActive());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(PanelStoryDialog.OpenPanel(0, DialogPath.Path_ChapterStart));
+
+		var log = com.dorteza.gamecenter.sdk.offline.api.LogAPI.Calls;
+		log.Clear();
+		GamePanel.self.showGameWin();
+		WaitFor(PanelStoryDialog.bePanelActive);
+		GameFixture.Run("wait 2");
+		Assert.Equal("小动物们都得救了！", Words(DialogRole.Role_XD).text);
+		PanelStoryDialog.self.BtnTouch();
+		GameFixture.Run("wait 2");
+		PanelStoryDialog.self.BtnTouch();
+		Assert.True(PanelGameSuccess.bePanelActive());
+		Assert.Equal(1, PlayerPrefs.GetInt("beShowDialogFlag0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("beShowDialogFlag1"));
+		// The success screen logs the run (J41): a death log with result 1.
+		Assert.Equal(new[] { "initLogT(1)", "setDeathResult(1)", "sendLogT(1, \"\")" },
+			Methods(log).Where(c => c.Contains("LogT(") || c.StartsWith("setDeathResult")));
+	}
+
+	[Fact]
+	public void EndlessTutorialShowsOnceAndIsSavedWhenDone()
+	{
+		string prefs = GameFixture.NewPrefs();
+		File.WriteAllText(prefs, "i\tsavePassChapterI\t4\ni\tselectChapterI\t4\n");
+		GameFixture.BootToMainMenu(prefs);
+		OpenChapterSelect();
+		Assert.True(PanelTeach.bePanelActive());
+		Assert.Equal(TeachEnum.Teach_EndLess, PanelTeach.self.teachEnum);
+		Assert.Equal("无尽模式开启了，快来挑战！", PanelTeach.self.teachWordDaTX.text);
+		Assert.True(PanelTeach.self.teachFingerTX.gameObject.activeSelf);
+		Assert.Same(PanelTeach.self.teachParent, PanelSelectChapter.self.btnWuJin.transform.parent);
+		Assert.Equal(0f, Time.timeScale);
+
+		GameFixture.Run("click btnWuJin");
+		Assert.False(PanelTeach.bePanelActive());
+		Assert.Same(PanelSelectChapter.self.transform, PanelSelectChapter.self.btnWuJin.transform.parent);
+		Assert.Equal(1, PlayerPrefs.GetInt("teachTimes19"));
+		Assert.Equal(1f, Time.timeScale);
+
+		GameFixture.BootToMainMenu(prefs);
+		OpenChapterSelect();
+		Assert.False(PanelTeach.bePanelActive());
+		Assert.True(PanelSelectChapter.self.btnWuJin.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TutorialStepsShowInTheirChaptersUntilDone()
+	{
+		GameFixture.BootToMainMenu();
+		Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_EndLess, null, 0));
+		Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, null, 7));
+		PanelTeach.self.SetEndTeach(TeachEnum.Teach_Move);
+		Assert.True(PanelTeach.bePanelActive());
+		PanelTeach.self.BtnTeach();
+		Assert.False(PanelTeach.bePanelActive());
+		Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, null, 7));
+
+		Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_YSQ, null, 14));
+		PanelTeach.self.BtnTeach();
+		TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);
+		Assert.False(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_EndLess));
+		Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_YSQ));
+		Assert.Equal(-2, PlayerPrefs.GetInt("teachTimes6"));
+		Assert.False(TimeScale.GetCurIsPause());
+	}
+
+	[Fact]
+	public void WordLevelUpAndFlowerToastsShowAndGo()
+	{
+		GameFixture.BootToMainMenu();
+		PanelShowTips tips = UiMgr.self.panelShowTips;
+		PanelOnlineReward.self.BtnReward();
+		ShowWordTips word = tips.GetComponentInChildren<ShowWordTips>();
+		Assert.Equal("领取成功", word.wordTip.text);
+		GameFixture.Run("wait 3");
+		Assert.False(tips.gameObject.activeSelf);
+		Assert.False(word.gameObject.activeInHierarchy);
+
+		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 1000);
+		Data.self.upLVGameRoleBuy(RoleType.T_Tank, 0, false, null, null);
+		ShowTips levelUp = tips.GetComponentInChildren<ShowTips>();
+		Assert.Equal(2, (int)Data.self._savePlayers[0].level);
+		Assert.StartsWith("showRoleUpLvAni", levelUp.name);
+		GameFixture.Run("wait 2");
+		Assert.False(tips.gameObject.activeSelf);
+		Assert.False(levelUp.gameObject.activeInHierarchy);
+
+		ItemManager.GetInstance.AddItem(LogmentItemEnum.Item_Prop_Flower, 10);
+		PanelFlowerExchange.OpenPanel();
+		PanelFlowerExchange.self.BtnExchangeType(ExchangeType.兑换道具);
+		PanelFlowerExchange.self.BtnExchange(0);
+		ShowTips flower = tips.GetComponentInChildren<ShowTips>();
+		Assert.StartsWith("flowerChangePropAni", flower.name);
+		GameFixture.Run("wait 2");
+		Assert.False(tips.gameObject.activeSelf);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void LogsReachTheLogSdkAndThePageCountsFlushAsJson()
+	{
+		GameFixture.BootToMainMenu();
+		var log = com.dorteza.gamecenter.sdk.offline.api.LogAPI.Calls;
+		log.Clear();
+		GameFixture.Run("click btnStartTF", "wait 2");
+		Assert.Equal(new[] { "initLogT(8)", "setPageType(2)", "setPageFrom(\"主菜单界面\")", "setPageTo(\"开始\")",
+			"setPageRemark(\"选择章节界面-坦克\")", "sendLogT(8, \"\")" }, Methods(log));
+
+		log.Clear();
+		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 1000);
+		Data.self.upLVGameRoleBuy(RoleType.T_Tank, 0, false, null, null);
+		Assert.Equal("initLogT(2)", Methods(log).First());
+		Assert.Contains("setConsumeDiamondNum(1000)", Methods(log));
+		Assert.Contains("setConsumePath(2)", Methods(log));
+		Assert.Equal("sendLogT(2, \"\")", Methods(log).Last());
+
+		log.Clear();
+		com.dorteza.PaymentSdkV2.PaymentJoy.AnswerPaid = true;
+		try
+		{
+			Data.self.unLockGameRoleBuy(RoleType.T_Tank, 2, null, null);
+		}
+		finally
+		{
+			com.dorteza.PaymentSdkV2.PaymentJoy.AnswerPaid = false;
+		}
+		Assert.Equal("initLogT(3)", Methods(log).First());
+		Assert.Contains("setChargeId(16)", Methods(log));
+		Assert.Equal("sendLogT(3, \"\")", Methods(log).Last());
+
+		var pages = com.joym.gamecenter.sdk.offline.api.LogAPI.Calls;
+		pages.Clear();
+		GameFixture.Run("click PanelSelectTank(Clone)/btnBack", "wait 2", "key Escape");
+		Assert.Equal(new[] { "com.joym.gamecenter.sdk.offline.api.LogAPI.sendPageLogT(10, \"{\"logid\":10,\"data\":\"2_1\"}\", \"\")" }, pages);
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void EachStartStepReachesTheServerOnceAndIsNotSentAgain()
+	{
+		string prefs = GameFixture.NewPrefs();
+		var forms = Host.GameStart.StartStepLog().Forms;
+		int before = forms.Count;
+		GameFixture.BootToMainMenu(prefs);
+		Assert.Equal(new[] { "1", "2", "3", "4", "5" }, forms.Skip(before).Select(f => f["type"]).OrderBy(t => t));
+		Assert.All(forms.Skip(before), f => Assert.Equal("269", f["app_id"]));
+
+		GameFixture.BootToMainMenu(prefs);
+		GameFixture.Run("wait 2");
+		Assert.Equal(before + 5, forms.Count);
+	}
+
+	[Fact]
+	public void SdkComponentsPlacedInASceneStartTheirSdks()
+	{
+		GameFixture.BootToMainMenu();
+		com.dorteza.baidusdk.api.BaiDuSDKAPI.Calls.Clear();
+		com.dorteza.sdk360.api.SDK360API.Calls.Clear();
+		com.dorteza.anzhisdk.AnZhiSDK.Calls.Clear();
+		var sdks = new GameObject("SDK");
+		sdks.AddComponent<BaiduInit>();
+		sdks.AddComponent<SanLiuLing>();
+		sdks.AddComponent<AnZhi>();
+		Assert.Equal(new[] { "com.dorteza.baidusdk.api.BaiDuSDKAPI.init(com.unity3d.player.UnityPlayerActivity, true)" },
+			com.dorteza.baidusdk.api.BaiDuSDKAPI.Calls);
+		Assert.Equal(new[] { "com.dorteza.sdk360.api.SDK360API.init(com.unity3d.player.UnityPlayerActivity)" },
+			com.dorteza.sdk360.api.SDK360API.Calls);
+		Assert.Equal(new[] { "com.dorteza.anzhisdk.AnZhiSDK.init(com.unity3d.player.UnityPlayerActivity)" },
+			com.dorteza.anzhisdk.AnZhiSDK.Calls);
+	}
+
+	/// <summary> The calls without their class name ("method(args)"). </summary>
+	static string[] Methods(System.Collections.Generic.List<string> calls)
+	{
+		return calls.Select(c => c.Substring(c.LastIndexOf('.', c.IndexOf('(')) + 1)).ToArray();
+	}
+
+	static void OpenChapterSelect()
+	{
+		GameFixture.Run("click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnStart", "wait 2",
+			"click PanelSelectPlane(Clone)/btnStart", "wait 8");
+	}
+
+	/// <summary> Chapter 1 from the chapter select, its scene holding only the start point the players spawn at. </summary>
+	static void StartChapterOne()
+	{
+		EngineHost.RegisterScene("Chapter1", () => new GameObject("StartPoint"));
+		OpenChapterSelect();
+		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 2", "click Panellevelgoal(Clone)/btnStart");
+		WaitFor(PanelStoryDialog.bePanelActive);
+	}
+
+	/// <summary> Frames until the condition holds (at most 10 s). </summary>
+	static void WaitFor(System.Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++)
+		{
+			GameFixture.Run("frames 1");
+		}
+	}
+
+	static Text Words(DialogRole role)
+	{
+		return PanelStoryDialog.self.dialogDetailsTF[(int)role].dialogText.GetComponent<Text>();
+	}
+}
