@@ -187,7 +187,8 @@ public class PanelSelectChapter : PanelBase
         {
             if (beShowGoal)
             {
-                PanelLevelGoal.OpenPanel(Data.self.savePassChapterI + 1);
+                Data.self.selectChapterI = Data.self.savePassChapterI + 1;
+                PanelLevelGoal.OpenPanel(Data.self.selectChapterI);
             }
             if (beShowEndlessGoal)
             {

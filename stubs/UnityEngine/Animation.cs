@@ -3,6 +3,8 @@
 // given to Play, and that state's normalizedTime grows by speed x scaled time, one second a loop.
 // A bool, int or trigger parameter set to a new value stands for the controller's transition: the
 // state becomes unknown, and the next state name asked about (IsName) is taken as the one entered.
+// An Animator whose updateMode (an inspector value) is UnscaledTime plays on unscaled time, as UI
+// animations shown during a pause do.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -45,8 +47,18 @@ namespace UnityEngine
 		}
 	}
 
+	public enum AnimatorUpdateMode
+	{
+		Normal = 0,
+		AnimatePhysics = 1,
+		UnscaledTime = 2,
+	}
+
 	public class Animator : Behaviour
 	{
+		/// <summary>The inspector's Update Mode: UnscaledTime plays on while the game is paused.</summary>
+		public AnimatorUpdateMode updateMode;
+
 		/// <summary>One layer's current state; the time is kept as a value at a moment plus the speed since then.</summary>
 		private class LayerState
 		{
@@ -70,7 +82,7 @@ namespace UnityEngine
 				foreach (LayerState state in layers.Values)
 				{
 					state.baseNormalizedTime = NormalizedTime(state);
-					state.baseTime = Time.time;
+					state.baseTime = Now();
 				}
 				playSpeed = value;
 			}
@@ -108,7 +120,7 @@ namespace UnityEngine
 			}
 			state.name = stateName;
 			state.baseNormalizedTime = normalizedTime;
-			state.baseTime = Time.time;
+			state.baseTime = Now();
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -182,8 +194,14 @@ namespace UnityEngine
 			{
 				state.name = null;
 				state.baseNormalizedTime = 0f;
-				state.baseTime = Time.time;
+				state.baseTime = Now();
 			}
+		}
+
+		/// <summary>The clock the states play on: scaled time, or unscaled time for UnscaledTime.</summary>
+		private float Now()
+		{
+			return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledTime : Time.time;
 		}
 
 		private LayerState Layer(int layer)
@@ -195,7 +213,7 @@ namespace UnityEngine
 			LayerState state;
 			if (!layers.TryGetValue(layer, out state))
 			{
-				state = new LayerState { baseTime = Time.time };
+				state = new LayerState { baseTime = Now() };
 				layers[layer] = state;
 			}
 			return state;
@@ -203,7 +221,7 @@ namespace UnityEngine
 
 		private float NormalizedTime(LayerState state)
 		{
-			return state.baseNormalizedTime + (Time.time - state.baseTime) * playSpeed;
+			return state.baseNormalizedTime + (Now() - state.baseTime) * playSpeed;
 		}
 	}
 

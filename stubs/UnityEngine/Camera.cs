@@ -31,9 +31,16 @@ namespace UnityEngine
 			get { return Screen.height; }
 		}
 
+		/// <summary>A new camera may be the main one: the next Camera.main looks again.</summary>
+		public Camera()
+		{
+			lastMain = null;
+		}
+
 		/// <summary>
-		/// The enabled camera of an active scene object tagged "MainCamera"; failing that, the first
-		/// enabled camera of an active scene object; null when there is none.
+		/// The enabled camera of an active scene object tagged "MainCamera", the last in scene order when
+		/// several are (a level's own camera rather than one kept from an earlier scene); failing that, the
+		/// first enabled camera of an active scene object; null when there is none.
 		/// </summary>
 		public static Camera main
 		{
@@ -43,6 +50,7 @@ namespace UnityEngine
 				{
 					return lastMain;
 				}
+				lastMain = null;
 				Camera first = null;
 				foreach (GameObject root in new List<GameObject>(EngineHost.RootObjects))
 				{
@@ -59,7 +67,6 @@ namespace UnityEngine
 						if (camera.CompareTag("MainCamera"))
 						{
 							lastMain = camera;
-							return camera;
 						}
 						if (first == null)
 						{
@@ -67,8 +74,7 @@ namespace UnityEngine
 						}
 					}
 				}
-				lastMain = null;
-				return first;
+				return lastMain ?? first;
 			}
 		}
 

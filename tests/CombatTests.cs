@@ -1,0 +1,567 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Host;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+// The jobs inside a level (J20-J22, J27). A level's scene is not written: each test builds the few objects it
+// would hold (the start point, the side camera, a room, an enemy, a path) and drives the game's own classes.
+public class CombatTests
+{
+	[Fact]
+	public void JoystickMovesAttackFiresSkillsCoolDownHitsHurtAndDeathOpensRelive()
+	{
+		StartLevel(1, () => BuildLevel());
+		Player tank = Player.self;
+		float z = tank.myTF.position.z;
+
+		// The finger held on the joystick, right of its centre: the tank drives right at RunSpeed until it is lifted.
+		EngineHost.HoldTouch(true, new Vector2(400, 0));
+		GamePanel.self.joystick.OnInitializePotentialDrag(new PointerEventData { position = new Vector2(400, 0) });
+		GameFixture.Run("wait 1");
+		Assert.InRange(tank.myTF.position.z - z, 9f, 11f);
+		EngineHost.HoldTouch(false, Vector2.zero);
+		GameFixture.Run("frames 2");
+		z = tank.myTF.position.z;
+		GameFixture.Run("wait 0.5");
+		Assert.Equal(z, tank.myTF.position.z);
+
+		// The attack button held: the tank attacks and its gun takes bullets from the pool.
+		EngineHost.HoldTouch(true, new Vector2(1200, 100));
+		GamePanel.self.AttackBtnDown();
+		GameFixture.Run("wait 1.5");
+		Assert.Equal(Player.StateEnum.Attack, tank.curStateType);
+		Assert.NotEmpty(Bullets());
+		EngineHost.HoldTouch(false, Vector2.zero);
+		GameFixture.Run("wait 2");
+		Assert.Equal(Player.StateEnum.Move, tank.curStateType);
+
+		// A skill shows its object and starts the shared cool-down: the other skill waits for it.
+		GamePanel.self.SetReleaseSkills(0);
+		GamePanel.self.SetReleaseSkills(1);
+		Assert.True(tank.MySkill[0].SkillTF.gameObject.activeSelf);
+		Assert.False(tank.MySkill[1].SkillTF.gameObject.activeSelf);
+		GameFixture.Run("wait 8.5");
+		GamePanel.self.SetReleaseSkills(1);
+		Assert.True(tank.MySkill[1].SkillTF.gameObject.activeSelf);
+
+		// Hits give rage; at full rage the special attack fires by itself and spends it.
+		for (int i = 0; i < 20; i++)
+		{
+			tank.SetAddAngle();
+		}
+		GameFixture.Run("frames 1");
+		Assert.Equal(Player.StateEnum.SpecialAttack, tank.curStateType);
+		Assert.Equal(0, tank.curAngry);
+		// The plane's skill has its own cool-down; its effect comes from the pool.
+		GamePanel.self.SetFollowCReleaseSkills(0);
+		Assert.Equal(10f, GamePanel.self.followCSkillIsInCD[0]);
+		Assert.NotNull(Data.self.objectPool.transform.Find("skilleffect"));
+
+		// A hit takes its damage off Hp; a stun holds the controls for its time; a lethal hit opens the relive panel.
+		GameFixture.Run("wait 1.5");
+		int hp = tank.curHp;
+		tank.SetReceiveAttack(15, Vector3.zero, true);
+		Assert.Equal(hp - 15, tank.curHp);
+		tank.SetReceiveAttack(5, Vector3.zero, false, HurtType.Stun, 1f);
+		Assert.Equal(Player.StateEnum.Stun, tank.curStateType);
+		Assert.True(tank.IsDisControl);
+		GameFixture.Run("wait 1.5");
+		Assert.Equal(Player.StateEnum.Move, tank.curStateType);
+		tank.SetReceiveAttack(tank.curHp, Vector3.zero, false);
+		Assert.True(tank.isDead);
+		GameFixture.Run("wait 0.5");
+		Assert.True(PanelGameRelive.bePanelActive());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void EnteringARoomClosesItsDoorsSpawnsItsWavesAndClearingTheLastRoomWins()
+	{
+		EnemyCreat room = null;
+		StartLevel(1, () =>
+		{
+			BuildLevel();
+			room = BuildRoom("Room1", 40, true, Enemies(2), Enemies(1));
+		});
+		Player tank = Player.self;
+		GameObject doorIn = room.DoorTFs[0].gameObject;
+		GameObject doorOut = room.DoorTFs[1].gameObject;
+		Assert.False(doorIn.activeSelf);
+
+		// The tank drives into the room: its entry door closes behind it and the first wave comes after FirstEnemyCreatTm.
+		Contact(room, "OnTriggerEnter", tank.GetComponent<CapsuleCollider>());
+		Assert.True(doorIn.activeSelf && doorOut.activeSelf);
+		Assert.True(Data.self.isAttackMode);
+		GameFixture.Run("wait 1");
+		Assert.Equal(1, ChapterMgr.self.CurResucedEnemyWaveNum);
+		Assert.Equal(2f, Data.self.curAttakEnemyNum);
+
+		// The tank shoots them down as they come into view: each kill is a rescue and counts in the combo; the second
+		// wave comes once the first is gone; the last room cleared opens its doors and wins the level.
+		EngineHost.HoldTouch(true, new Vector2(1200, 100));
+		GamePanel.self.AttackBtnDown();
+		for (int i = 0; i < 30 * 20 && !Data.self.isGameWin; i++)
+		{
+			EngineHost.Step(GameStart.FrameStep);
+		}
+		EngineHost.HoldTouch(false, Vector2.zero);
+		Assert.True(Data.self.isGameWin);
+		Assert.Equal(3, ChapterMgr.self.CurResucedEnemyNum);
+		Assert.InRange(ChapterMgr.self.CurEnemyComboNum, 1, 3);
+		// The wave number (the wave now coming) is past the last of the room's two.
+		Assert.Equal(3, ChapterMgr.self.CurResucedEnemyWaveNum);
+		Assert.False(doorIn.activeSelf || doorOut.activeSelf);
+		Assert.True(GamePanel.self.beGameWinAni);
+
+		// A coin the enemies dropped, picked up by the tank: silver adds 1, gold 3.
+		Coin coin = Data.self.objectPool.GetComponentsInChildren<Coin>().First();
+		int coins = (int)Data.self.saveCoin;
+		var touch = new Collision();
+		typeof(Collision).GetProperty("gameObject").SetValue(touch, tank.gameObject);
+		Contact(coin, "OnCollisionEnter", touch);
+		Assert.Equal(coins + (coin._coinEnum == Coin.CoinEnum.SilverCoin ? 1 : 3), (int)Data.self.saveCoin);
+		Assert.False(coin.gameObject.activeSelf);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void ABossWaveWarnsThenTheBossBarFollowsItsHpAndItsDeathClearsTheRoom()
+	{
+		Boss1 boss = null;
+		EnemyCreat room = null;
+		StartLevel(9, () =>
+		{
+			BuildLevel();
+			var prefab = (GameObject)Resources.Load("Boss1");
+			// Saved inactive, as the pool's enemies are: it wakes once, when the room shows it.
+			prefab.SetActive(false);
+			boss = prefab.GetComponent<Boss1>();
+			boss.bossType = BossType.Boss1;
+			boss.baseblood = 15000;
+			boss.MoveSpeed = 10;
+			boss.bossEndPosOfView = 0.5f;
+			room = BuildRoom("BossRoom", 40, true, new EnemyCreat.Wave
+			{
+				Enemys = new EnemyClass[0],
+				BossEnemys = new[] { new EnemyCreat.BossClass { Obj = prefab } },
+			});
+		});
+		Contact(room, "OnTriggerEnter", Player.self.GetComponent<CapsuleCollider>());
+		GameFixture.Run("wait 1");
+		Assert.True(GamePanel.self.BossComePanel.gameObject.activeSelf);
+
+		// After its warning the boss comes: the bar shows its Hp in layers of the chapter's BossHpOfOne (7500).
+		GameFixture.Run("wait 2");
+		boss = Data.self.objectPool.GetComponentsInChildren<Boss1>().Single();
+		Assert.True(GamePanel.self.bossHp.gameObject.activeSelf);
+		Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
+		GameFixture.Run("wait 4");
+		Assert.False(Player.self.IsDisControl);
+		boss.SetReceiveAttack(3750, Vector3.zero, false, HurtType.Red, 0, HurtEffectType.Normal);
+		Assert.Equal("75%", GamePanel.self.bossHp.hpB.text);
+		Assert.Equal(0.5f, GamePanel.self.bossHp.hpTop.fillAmount);
+		boss.SetReceiveAttack(11250, Vector3.zero, false, HurtType.Red, 0, HurtEffectType.Normal);
+		Assert.False(GamePanel.self.bossHp.gameObject.activeSelf);
+
+		// Its death ends the boss wave: the last room is clear and the level is won.
+		GameFixture.Run("wait 2");
+		Assert.False(boss.gameObject.activeSelf);
+		Assert.True(Data.self.isGameWin);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void TheFlyTriggerTurnsThePlaneLooseItsWavesFollowTheirPathsAndClearingThemWins()
+	{
+		FlyShootCollider trigger = null;
+		StartLevel(4, () =>
+		{
+			BuildLevel();
+			trigger = BuildFlyStage();
+		});
+
+		// The plane's fly-in camera looks at it from the side, as the ground camera does.
+		FollowC.self.flyInCamera.transform.eulerAngles = new Vector3(0, -90, 0);
+
+		// The tank touches the fly trigger: the plane takes off (its FlyShoot_Fly clip), the sky takes the
+		// ground's place and the tank leaves the scene.
+		Contact(trigger, "OnTriggerEnter", Player.self.GetComponent<CapsuleCollider>());
+		Assert.True(Data.self.beFlyModel);
+		Assert.Equal(FlyModelState.Fly_Start, FlyShootModel.self.curFlyModelState);
+		GameFixture.Run("wait 1.5");
+		Assert.Equal(FlyModelState.Fly_Idle, FlyShootModel.self.curFlyModelState);
+		Assert.False(Player.self.gameObject.activeSelf);
+
+		// The fly-move lines (the end of the boss's escape tutorial) put the plane in its ready clip, then in
+		// the run: the player steers it and it shoots, and the fly waves start.
+		Assert.True(PanelStoryDialog.OpenPanel(Data.self.selectChapterI, DialogPath.Path_FlyMoveTeach));
+		RunUntil(() => FlyShootModel.self.curFlyModelState == FlyModelState.Fly_Run, 20);
+		Assert.True(FollowC.self.BeFlyShoot());
+		Assert.True(FlyShootModel.self.flyEnemyWave.activeSelf);
+
+		// Wave 1: its enemy flies its path (two nodes ahead of where it spawned) and leaves at the end.
+		RunUntil(() => FlyEnemyWaveCreat.CurFlyEnemyNum == 1, 5);
+		SpecialEnemy first = FlyEnemyWaveCreat.enemyList[0].GetComponent<SpecialEnemy>();
+		Vector3 spawned = first.myTF.position;
+		GameFixture.Run("wait 0.2");
+		Assert.True(first.myTF.position.z < spawned.z);
+		RunUntil(() => !first.gameObject.activeSelf, 5);
+		Assert.InRange(Vector3.Distance(spawned + new Vector3(0, 5, -20), first.myTF.position), 0f, 1f);
+
+		// Wave 2 comes after its wait; its enemy shot down clears the last wave and wins.
+		RunUntil(() => FlyEnemyWaveCreat.CurFlyEnemyNum == 1, 5);
+		FlyEnemyWaveCreat[] waves = FlyShootModel.self.flyEnemyWave.GetComponent<FlyEnemyWave>().enemyCreatWaves;
+		Assert.True(waves[1].gameObject.activeSelf && !waves[0].gameObject.activeSelf);
+		SpecialEnemy second = FlyEnemyWaveCreat.enemyList[0].GetComponent<SpecialEnemy>();
+		second.SetReceiveAttack(second.curHp, Vector3.zero, false);
+		Assert.False(second.gameObject.activeSelf);
+		GameFixture.Run("frames 2");
+		Assert.True(Data.self.isGameWin);
+		Assert.True(GamePanel.self.beGameWinAni);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void EndlessRunsItsRoadsWavesChestsAndStationWhoseFirstRepairIsFree()
+	{
+		EndLessModeMgr mgr = StartEndless();
+		Player tank = Player.self;
+		Assert.True(Data.self.endlessMode);
+		Assert.Equal(4, EnargyMgr.self.curEnargy);
+		// The roads: roadLimit - 1 pieces, each put at the end of the one before; a road's trigger adds the next.
+		Assert.Equal(3, mgr.loadedRoadList.Count);
+		Assert.Equal(100f, mgr.loadedRoadList[2].transform.position.z);
+		Contact(mgr.loadedRoadList[0].GetComponent<SingleRoad>().trigger, "OnTriggerEnter", tank.GetComponent<CapsuleCollider>());
+		Assert.Equal(4, mgr.loadedRoadList.Count);
+
+		// 20 to 30 m on, the first wave comes ahead of the tank; its room cleared, the chest credits its coins once.
+		Drive(3);
+		Assert.Equal(1, mgr.waveNum);
+		EnemyCreat room = mgr.GetComponentsInChildren<EnemyCreat>().Single();
+		Contact(room, "OnTriggerEnter", tank.GetComponent<CapsuleCollider>());
+		EngineHost.HoldTouch(true, new Vector2(1200, 100));
+		GamePanel.self.AttackBtnDown();
+		int coins = (int)Data.self.saveCoin;
+		RunUntil(() => PanelEndLessGetTreasure.bePanelActive(), 20);
+		EngineHost.HoldTouch(false, Vector2.zero);
+		Assert.False(room.gameObject.activeInHierarchy);
+		RunUntil(() => !PanelEndLessGetTreasure.bePanelActive(), 10);
+		int credited = Data.self.endLessRewardItemData[0];
+		Assert.True(credited > 0);
+		Assert.Equal("X" + credited, PanelEndLessGetTreasure.self.rewardNumTX[0].text);
+		Assert.Equal(coins + credited, (int)Data.self.saveCoin);
+		Assert.Equal(2, Data.self.tankDebris[2]);
+		GameFixture.Run("wait 2");
+		Assert.Equal(coins + credited, (int)Data.self.saveCoin);
+		Assert.False(tank.IsDisControl);
+
+		// After the wave a supply station comes (every 1 wave here): it drives in, then its panel offers the repair of
+		// the damaged tank, free the first time, and it goes when the tank drives on; the next wave follows.
+		tank.SetReceiveAttack(30, Vector3.zero, false);
+		Drive(0.7f);
+		Assert.True(mgr.stationObj.activeSelf);
+		Drive(0.7f);
+		Assert.True(tank.IsDisControl);
+		// The station's animation (StationAni, a state script of its controller) gives the controls back on Idle1.
+		mgr.SetIsStationAni(false);
+		Drive(0.7f);
+		Assert.True(PanelSupply.bePanelActive());
+		Assert.Equal(0f, Time.timeScale);
+		GameFixture.Run("wait 1", "click btnRepair");
+		RunUntil(() => !PanelSupply.bePanelActive(), 5);
+		Assert.Equal((int)Data.self._savePlayers[Data.self.curPlayerI].MaxHp, tank.curHp);
+		Assert.Equal(coins + credited, (int)Data.self.saveCoin);
+		Assert.Equal(1f, Time.timeScale);
+		Drive(0.7f);
+		Assert.False(mgr.stationObj.activeSelf);
+		Drive(3);
+		Assert.Equal(2, mgr.waveNum);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void AnEndlessRunEndsOnTheSettleScreenWhichReturnsToTheGarage()
+	{
+		// A player who has had the death tutorial (Teach_Dead_UP, slot 6), which holds the relive panel otherwise.
+		string prefs = GameFixture.NewPrefs();
+		System.IO.File.WriteAllText(prefs, "i\tteachTimes7\t-2\n");
+		EndLessModeMgr mgr = StartEndless(prefs);
+		Drive(1.5f);
+		float driven = mgr.moveDistance;
+		Assert.InRange(driven, 14f, 16f);
+
+		// The tank dies; its relive panel's back button opens the endless result: the distance, the stations
+		// passed and the rescued, counted up while the game is paused.
+		Player.self.SetReceiveAttack(Player.self.curHp, Vector3.zero, false);
+		GameFixture.Run("wait 0.5", "click PanelGameRelive(Clone)/btnBack");
+		Assert.True(PanelEndLessSettle.bePanelActive());
+		GameFixture.Run("wait 3");
+		Assert.Equal("1.前进" + (int)driven + "米", PanelEndLessSettle.self.settleTarget.targetTexts[0].text);
+		Assert.Equal("2.通过第0站", PanelEndLessSettle.self.settleTarget.targetTexts[1].text);
+		Assert.Equal(0, (int)Data.self._savePlayers[Data.self.curPlayerI].Hp);
+
+		// Back: the level is thrown away (Clear) and the tank garage opens, out of endless mode.
+		GameFixture.Run("click PanelEndLessSettle(Clone)/btnBack", "wait 3");
+		Assert.Equal("Clear", GameStart.SceneName);
+		Assert.True(PanelSelectTank.bePanelActive());
+		Assert.False(Data.self.endlessMode);
+		Assert.False(GamePanel.bePanelActive());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	/// <summary>
+	/// A new player at the chapter map (the garages load the object pool), then chapter chapterI started as its
+	/// goal's start button does, with scene as the objects of its scene; runs until the opening lines have played.
+	/// </summary>
+	static void StartLevel(int chapterI, Action scene)
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnStart", "wait 5");
+		EngineHost.RegisterScene(ChapterMgr.self.chaptersCtrl[chapterI].chapterName, scene);
+		Data.self.selectChapterI = chapterI;
+		ChapterMgr.self.loadGameLevel(chapterI);
+		for (int i = 0; i < 30 * 30 && !ChapterMgr.self.GameStart; i++)
+		{
+			EngineHost.Step(GameStart.FrameStep);
+		}
+		Assert.True(ChapterMgr.self.GameStart, Commands.Screen());
+		// The tank prefab sits on the Player layer (rooms, coins and triggers check it).
+		Player.self.gameObject.layer = Data.self.playerLayer;
+	}
+
+	/// <summary> What a level scene holds for these jobs: the start point and the side camera with its two doors. </summary>
+	static void BuildLevel()
+	{
+		new GameObject("StartPoint");
+		var cam = new GameObject("LevelCamera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.transform.eulerAngles = new Vector3(0, -90, 0);
+		var doorS = new GameObject("doorS");
+		doorS.transform.position = new Vector3(0, 0, -10);
+		var doorE = new GameObject("doorE");
+		doorE.transform.position = new Vector3(0, 0, 1000);
+		CameraMgr mgr = cam.AddComponent<CameraMgr>();
+		mgr.doorS = doorS.transform;
+		mgr.doorE = doorE.transform;
+		mgr.Orideepth = 20;
+		mgr.Oriheigh = 3;
+		mgr.Oriwide = 5;
+	}
+
+	/// <summary> A physics message (a trigger or a collision) to target, as the physics engine sends it. </summary>
+	static void Contact(Component target, string message, object other)
+	{
+		target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.Invoke(target, new[] { other });
+	}
+
+	/// <summary> The player's bullets out of the object pool. </summary>
+	static FlyBullet0[] Bullets()
+	{
+		return Data.self.objectPool.GetComponentsInChildren<FlyBullet0>();
+	}
+
+	/// <summary> The finger held right on the joystick for seconds: the tank drives right. </summary>
+	static void Drive(float seconds)
+	{
+		EngineHost.HoldTouch(true, new Vector2(400, 0));
+		GamePanel.self.joystick.OnInitializePotentialDrag(new PointerEventData { position = new Vector2(400, 0) });
+		GameFixture.Run("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		EngineHost.HoldTouch(false, Vector2.zero);
+		GameFixture.Run("frames 1");
+	}
+
+	/// <summary> Frames until done holds, at most seconds of game time. </summary>
+	static void RunUntil(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds / GameStart.FrameStep && !done(); i++)
+		{
+			EngineHost.Step(GameStart.FrameStep);
+		}
+		Assert.True(done(), Commands.Screen());
+	}
+
+	/// <summary> A wave of count ground enemies, one every half second. </summary>
+	static EnemyCreat.Wave Enemies(int count)
+	{
+		var enemy = (GameObject)Resources.Load("LandEnemy");
+		enemy.SetActive(false);
+		LandEnemy e = enemy.GetComponent<LandEnemy>();
+		e.baseblood = 20;
+		e.MoveSpeed = 10;
+		e.canAttackDis = 2;
+		e.MinDropGold = 1;
+		e.MaxDropGold = 2;
+		Coin silver = e.silverCoinObj.AddComponent<Coin>();
+		silver._coinEnum = Coin.CoinEnum.SilverCoin;
+		silver.WaitForMoveTm = 10;
+		e.goldCoinObj.AddComponent<Coin>().WaitForMoveTm = 10;
+		return new EnemyCreat.Wave
+		{
+			Enemys = Enumerable.Range(0, count).Select(i => new EnemyClass { Obj = enemy, NextTime = 0.5f }).ToArray(),
+			BossEnemys = new EnemyCreat.BossClass[0],
+		};
+	}
+
+	/// <summary> A room of the level: its trigger from z to z + 30, the entry door open, the exit door shut. </summary>
+	static EnemyCreat BuildRoom(string name, float z, bool last, params EnemyCreat.Wave[] waves)
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.position = new Vector3(0, 0, z);
+		var doorIn = new GameObject("doorIn");
+		doorIn.transform.SetParent(go.transform, false);
+		doorIn.SetActive(false);
+		var doorOut = new GameObject("doorOut");
+		doorOut.transform.SetParent(go.transform, false);
+		doorOut.transform.localPosition = new Vector3(0, 0, 30);
+		go.AddComponent<BoxCollider>().isTrigger = true;
+		EnemyCreat room = go.AddComponent<EnemyCreat>();
+		room.DoorTFs = new[] { doorIn.transform, doorOut.transform };
+		room.EnemyWaves = waves;
+		room.isEndAttackRoom = last;
+		go.SetActive(true);
+		return room;
+	}
+
+	/// <summary>
+	/// The fly stage of a level: the trigger, and the FlyShootModel (inactive until the trigger) with its side
+	/// camera, the plane's spot, and two waves of one enemy each on a path of three nodes.
+	/// </summary>
+	static FlyShootCollider BuildFlyStage()
+	{
+		var model = new GameObject("FlyShootModel");
+		model.SetActive(false);
+		model.transform.position = new Vector3(0, 200, 0);
+		FlyShootModel fly = model.AddComponent<FlyShootModel>();
+		fly.targetPos = Child(model, "targetPos").transform;
+		GameObject cam = Child(model, "thisCamera");
+		cam.transform.localPosition = new Vector3(20, 0, 0);
+		cam.transform.eulerAngles = new Vector3(0, -90, 0);
+		cam.tag = "MainCamera";
+		fly.thisCamera = cam.AddComponent<Camera>();
+		fly.brackGround = Child(model, "brackGround");
+		fly.flyCloud = Child(model, "flyCloud");
+		fly.BrackGroundCamera = Child(model, "BrackGroundCamera");
+		fly.flyEnemyWave = Child(model, "flyEnemyWave");
+		FlyEnemyWave waves = fly.flyEnemyWave.AddComponent<FlyEnemyWave>();
+		waves.enemyCreatWaves = new[] { FlyWave(fly.flyEnemyWave, "wave1"), FlyWave(fly.flyEnemyWave, "wave2") };
+
+		var enemy = (GameObject)Resources.Load("SpecialEnemy");
+		enemy.SetActive(false);
+		SpecialEnemy e = enemy.GetComponent<SpecialEnemy>();
+		e.objEnum = ObjectEnum.OBJ_Enemy;
+		e.baseHp = 30;
+		// Its Hp bar comes from the UI pool when it shows (the prefab holds none).
+		e.myShowHpBar.MyHpTF.gameObject.SetActive(false);
+		var path = new GameObject("FlyPath");
+		path.SetActive(false);
+		Child(path, "mover").AddComponent<PathController>();
+		Child(path, "node0").AddComponent<PathPointItem>();
+		Child(path, "node1").AddComponent<PathPointItem>().transform.localPosition = new Vector3(0, 0, -10);
+		Child(path, "node2").AddComponent<PathPointItem>().transform.localPosition = new Vector3(0, 5, -20);
+		foreach (FlyEnemyWaveCreat w in waves.enemyCreatWaves)
+		{
+			w.waitTime = 0.5f;
+			w.enemyCreats = new[]
+			{
+				new EnemyInitial
+				{
+					enemyObj = enemy, CreatPositionOfViewX = 0.8f, CreatPositionOfViewY = 0.5f,
+					movePaths = new System.Collections.Generic.List<AddMovePath> { new AddMovePath { movePath = path.transform } },
+				},
+			};
+		}
+
+		var trigger = new GameObject("FlyTrigger");
+		trigger.SetActive(false);
+		trigger.AddComponent<BoxCollider>().isTrigger = true;
+		FlyShootCollider c = trigger.AddComponent<FlyShootCollider>();
+		c.flyShootModel = fly;
+		trigger.SetActive(true);
+		return c;
+	}
+
+	/// <summary> A fly wave under parent, inactive until FlyEnemyWave starts it. </summary>
+	static FlyEnemyWaveCreat FlyWave(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		go.SetActive(false);
+		return go.AddComponent<FlyEnemyWaveCreat>();
+	}
+
+	/// <summary> A new object under parent. </summary>
+	static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	/// <summary>
+	/// A new player at the chapter map, the endless goal (its button shows once chapter 6 is passed) and its start
+	/// button, with the endless scene built by BuildEndless; runs until the opening lines have played.
+	/// </summary>
+	static EndLessModeMgr StartEndless(string prefs = null)
+	{
+		EndLessModeMgr mgr = null;
+		GameFixture.BootToMainMenu(prefs);
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnStart", "wait 5");
+		EngineHost.RegisterScene("EndLess", () => mgr = BuildEndless());
+		PanelSelectChapter.self.BtnEndLessGoal();
+		GameFixture.Run("wait 2", "click btnEndless");
+		RunUntil(() => ChapterMgr.self.GameStart, 30);
+		Player.self.gameObject.layer = Data.self.playerLayer;
+		return mgr;
+	}
+
+	/// <summary>
+	/// The endless scene: the start point and camera, and its EndLessModeMgr with the pieces it shows by name: a road
+	/// of 50 m, a wave (a room of one enemy), the supply station (after every wave) and the distance sign.
+	/// </summary>
+	static EndLessModeMgr BuildEndless()
+	{
+		BuildLevel();
+		var go = new GameObject("EndLessModeMgr");
+		go.SetActive(false);
+		EndLessModeMgr mgr = go.AddComponent<EndLessModeMgr>();
+		mgr.roadLimit = 4;
+		mgr.randomRoad = "road";
+		mgr.randomEnemy = "wave";
+		mgr.door = Child(go, "door").transform;
+		mgr.levelOrigion = 1;
+		mgr.levelStep = 1;
+		mgr.randomStationData = new SupplyRandomStationClass
+		{
+			waveNumMin = 1, waveNumMax = 2, creatMileMin = 5, creatMileMax = 6, animationMileMin = 5, animationMileMax = 6,
+			showPanelMileMin = 5, showPanelMileMax = 6, destoryMileMin = 5, destoryMileMax = 6, type = new[] { StationType.Type1 },
+		};
+
+		GameObject road = Child(go, "road");
+		SingleRoad single = road.AddComponent<SingleRoad>();
+		single.lastRoad = Child(road, "lastRoad").transform;
+		single.lastRoad.localPosition = new Vector3(0, 0, 50);
+		single.trigger = Child(road, "trigger").AddComponent<RoadCreatTrigger>();
+
+		GameObject wave = Child(go, "wave");
+		GameObject rooms = Child(wave, "rooms");
+		EnemyCreat room = BuildRoom("room", 10, true, Enemies(1));
+		room.transform.SetParent(rooms.transform, false);
+
+		GameObject station = Child(go, "station");
+		station.AddComponent<Station>();
+		GameObject sign = Child(go, "RoadSigns");
+		sign.AddComponent<RoadSigns>();
+		EngineHost.FillPlaceholder(station);
+		EngineHost.FillPlaceholder(sign);
+		sign.GetComponent<RoadSigns>().icon = new[] { Child(sign, "icon") };
+		mgr.prefabList = new System.Collections.Generic.List<GameObject> { road, wave, station, sign };
+		go.SetActive(true);
+		return mgr;
+	}
+}
