@@ -58,13 +58,13 @@ public class ChanceTests
 	[Fact]
 	public void LuckyFindsStopAtTheDailyLimitUntilANewDay()
 	{
-		string prefs = Save(("Coin", 2000), ("Diamond", 100), ("curNomalLuckLimitNum", 5), ("curSpeicalLuckLimitNum", 5));
+		string prefs = GameFixture.SavedPrefs(("Coin", 2000), ("Diamond", 100), ("curNomalLuckLimitNum", 5), ("curSpeicalLuckLimitNum", 5));
 		PlayerPrefs.SetFloat("lastNomalLuckDayTm", DateTime.Now.DayOfYear);
 		GameFixture.BootToMainMenu(prefs);
 		GameFixture.Run(ToTreasure);
 		GameFixture.Run("click Lucky(Clone)/btnFind", "click Lucky(Clone)/btnSpecialFind");
 		Assert.Equal("今日普通寻宝次数已达上限", PanelLucky.self.nomalLimitNum.text);
-		Assert.True(Shows("今日神秘夺宝次数已达上限"));
+		Assert.True(GameFixture.Shown("今日神秘夺宝次数已达上限"));
 		Assert.False(PanelLuckyGet.bePanelActive());
 		Assert.Equal(2000, (int)Data.self.saveCoin);
 
@@ -110,7 +110,7 @@ public class ChanceTests
 	public void LotteryRefusesWhenShortOrCappedAndANewServerDayIsFreeAgain()
 	{
 		// Three spins taken on server day 2024-12-14 (the fourth costs 50 diamonds); four of today's five.
-		string prefs = Save(("getHasLotteryNum", 3), ("allGetLotteryNumSum", 3), ("beHasGetFirstLottery", 1), ("lotteryLimitNum", 4));
+		string prefs = GameFixture.SavedPrefs(("getHasLotteryNum", 3), ("allGetLotteryNumSum", 3), ("beHasGetFirstLottery", 1), ("lotteryLimitNum", 4));
 		PlayerPrefs.SetString("curDataTime_Lottery", "2024-12-14");
 		PlayerPrefs.SetFloat("lastLotteryDayTm", DateTime.Now.DayOfYear);
 		GameFixture.BootToMainMenu(prefs);
@@ -132,7 +132,7 @@ public class ChanceTests
 
 		// That was today's fifth: the next is refused by the daily cap, before any cost.
 		GameFixture.Run("wait 3", "click PanelLotteryModule(Clone)/btnStart");
-		Assert.True(Shows("今日抽奖次数已达上限"));
+		Assert.True(GameFixture.Shown("今日抽奖次数已达上限"));
 		Assert.False(PanelRMBTips.bePanelActive());
 		Assert.Equal(1, PlayerPrefs.GetInt("getHasLotteryNum"));
 	}
@@ -155,7 +155,7 @@ public class ChanceTests
 	[Fact]
 	public void FlowersUnlockATankOrBuyACard()
 	{
-		GameFixture.BootToMainMenu(Save(("Item140_Count", 120)));
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("Item140_Count", 120)));
 		OpenFlowerExchange();
 		PanelFlowerExchange panel = PanelFlowerExchange.self;
 		Assert.Equal("120", panel.flowerExchangeNum.text);
@@ -179,14 +179,14 @@ public class ChanceTests
 	public void FlowerExchangeRefusesWhenShortOrOwnedAndLevelPayoutsShrink()
 	{
 		// 120 flowers; the tank of the first slot is owned already, the second costs 150.
-		GameFixture.BootToMainMenu(Save(("Item140_Count", 120), ("Player4Level", 1)));
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("Item140_Count", 120), ("Player4Level", 1)));
 		// Out of the holiday a level pays no flowers.
 		Assert.Equal(0, PanelFlowerExchange.GetFlowerForEndLevel(7, false));
 		OpenFlowerExchange();
 		GameFixture.Run("click PanelFlowerExchange(Clone)/btnExchange1");
-		Assert.True(Shows("您已拥有解锁坦克5，请兑换其他物品！"));
+		Assert.True(GameFixture.Shown("您已拥有解锁坦克5，请兑换其他物品！"));
 		GameFixture.Run("click PanelFlowerExchange(Clone)/btnExchange2");
-		Assert.True(Shows("您拥有的小红花不足，请继续收集！"));
+		Assert.True(GameFixture.Shown("您拥有的小红花不足，请继续收集！"));
 		Assert.Equal(0, (int)Data.self._savePlayers[5].level);
 		Assert.Equal(120, ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Prop_Flower).Count);
 
@@ -200,18 +200,6 @@ public class ChanceTests
 			Assert.Equal(roll / part, PanelFlowerExchange.GetFlowerForEndLevel(7, false));
 			Assert.Equal(paid + roll / part, PlayerPrefs.GetInt("getFlowerNumInDay"));
 		}
-	}
-
-	// A save with these values, before the game starts on it.
-	static string Save(params (string key, int value)[] values)
-	{
-		string prefs = GameFixture.NewPrefs();
-		EngineHost.PrefsPath = prefs;
-		foreach (var v in values)
-		{
-			PlayerPrefs.SetInt(v.key, v.value);
-		}
-		return prefs;
 	}
 
 	static void OpenFlowerExchange()
@@ -231,12 +219,6 @@ public class ChanceTests
 	{
 		return Enumerable.Range(0, get.rewardItems.Length).Where(i => get.rewardItems[i].gameObject.activeSelf
 			&& get.rewardItemImg[i].sprite == Constant.getItemImg(kind)).Sum(i => int.Parse(get.rewardItemNum[i].text.Substring(1)));
-	}
-
-	// A text on the screen (a tip).
-	static bool Shows(string text)
-	{
-		return Commands.AllActive().Any(g => g.GetComponents<Text>().Any(t => t.text == text));
 	}
 
 	static string Spin()

@@ -198,21 +198,21 @@ public class CombatTests
 		// The fly-move lines (the end of the boss's escape tutorial) put the plane in its ready clip, then in
 		// the run: the player steers it and it shoots, and the fly waves start.
 		Assert.True(PanelStoryDialog.OpenPanel(Data.self.selectChapterI, DialogPath.Path_FlyMoveTeach));
-		RunUntil(() => FlyShootModel.self.curFlyModelState == FlyModelState.Fly_Run, 20);
+		GameFixture.RunUntil(() => FlyShootModel.self.curFlyModelState == FlyModelState.Fly_Run, 20);
 		Assert.True(FollowC.self.BeFlyShoot());
 		Assert.True(FlyShootModel.self.flyEnemyWave.activeSelf);
 
 		// Wave 1: its enemy flies its path (two nodes ahead of where it spawned) and leaves at the end.
-		RunUntil(() => FlyEnemyWaveCreat.CurFlyEnemyNum == 1, 5);
+		GameFixture.RunUntil(() => FlyEnemyWaveCreat.CurFlyEnemyNum == 1, 5);
 		SpecialEnemy first = FlyEnemyWaveCreat.enemyList[0].GetComponent<SpecialEnemy>();
 		Vector3 spawned = first.myTF.position;
 		GameFixture.Run("wait 0.2");
 		Assert.True(first.myTF.position.z < spawned.z);
-		RunUntil(() => !first.gameObject.activeSelf, 5);
+		GameFixture.RunUntil(() => !first.gameObject.activeSelf, 5);
 		Assert.InRange(Vector3.Distance(spawned + new Vector3(0, 5, -20), first.myTF.position), 0f, 1f);
 
 		// Wave 2 comes after its wait; its enemy shot down clears the last wave and wins.
-		RunUntil(() => FlyEnemyWaveCreat.CurFlyEnemyNum == 1, 5);
+		GameFixture.RunUntil(() => FlyEnemyWaveCreat.CurFlyEnemyNum == 1, 5);
 		FlyEnemyWaveCreat[] waves = FlyShootModel.self.flyEnemyWave.GetComponent<FlyEnemyWave>().enemyCreatWaves;
 		Assert.True(waves[1].gameObject.activeSelf && !waves[0].gameObject.activeSelf);
 		SpecialEnemy second = FlyEnemyWaveCreat.enemyList[0].GetComponent<SpecialEnemy>();
@@ -245,10 +245,10 @@ public class CombatTests
 		EngineHost.HoldTouch(true, new Vector2(1200, 100));
 		GamePanel.self.AttackBtnDown();
 		int coins = (int)Data.self.saveCoin;
-		RunUntil(() => PanelEndLessGetTreasure.bePanelActive(), 20);
+		GameFixture.RunUntil(() => PanelEndLessGetTreasure.bePanelActive(), 20);
 		EngineHost.HoldTouch(false, Vector2.zero);
 		Assert.False(room.gameObject.activeInHierarchy);
-		RunUntil(() => !PanelEndLessGetTreasure.bePanelActive(), 10);
+		GameFixture.RunUntil(() => !PanelEndLessGetTreasure.bePanelActive(), 10);
 		int credited = Data.self.endLessRewardItemData[0];
 		Assert.True(credited > 0);
 		Assert.Equal("X" + credited, PanelEndLessGetTreasure.self.rewardNumTX[0].text);
@@ -271,7 +271,7 @@ public class CombatTests
 		Assert.True(PanelSupply.bePanelActive());
 		Assert.Equal(0f, Time.timeScale);
 		GameFixture.Run("wait 1", "click btnRepair");
-		RunUntil(() => !PanelSupply.bePanelActive(), 5);
+		GameFixture.RunUntil(() => !PanelSupply.bePanelActive(), 5);
 		Assert.Equal((int)Data.self._savePlayers[Data.self.curPlayerI].MaxHp, tank.curHp);
 		Assert.Equal(coins + credited, (int)Data.self.saveCoin);
 		Assert.Equal(1f, Time.timeScale);
@@ -286,8 +286,7 @@ public class CombatTests
 	public void AnEndlessRunEndsOnTheSettleScreenWhichReturnsToTheGarage()
 	{
 		// A player who has had the death tutorial (Teach_Dead_UP, slot 6), which holds the relive panel otherwise.
-		string prefs = GameFixture.NewPrefs();
-		System.IO.File.WriteAllText(prefs, "i\tteachTimes7\t-2\n");
+		string prefs = GameFixture.SavedPrefs(("teachTimes7", -2));
 		EndLessModeMgr mgr = StartEndless(prefs);
 		Drive(1.5f);
 		float driven = mgr.moveDistance;
@@ -320,7 +319,7 @@ public class CombatTests
 	static void StartLevel(int chapterI, Action scene)
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnStart", "wait 5");
+		GameFixture.ToChapterMap();
 		EngineHost.RegisterScene(ChapterMgr.self.chaptersCtrl[chapterI].chapterName, scene);
 		Data.self.selectChapterI = chapterI;
 		ChapterMgr.self.loadGameLevel(chapterI);
@@ -374,16 +373,6 @@ public class CombatTests
 		GameFixture.Run("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		EngineHost.HoldTouch(false, Vector2.zero);
 		GameFixture.Run("frames 1");
-	}
-
-	/// <summary> Frames until done holds, at most seconds of game time. </summary>
-	static void RunUntil(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds / GameStart.FrameStep && !done(); i++)
-		{
-			EngineHost.Step(GameStart.FrameStep);
-		}
-		Assert.True(done(), Commands.Screen());
 	}
 
 	/// <summary> A wave of count ground enemies, one every half second. </summary>
@@ -511,11 +500,11 @@ public class CombatTests
 	{
 		EndLessModeMgr mgr = null;
 		GameFixture.BootToMainMenu(prefs);
-		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnStart", "wait 5");
+		GameFixture.ToChapterMap();
 		EngineHost.RegisterScene("EndLess", () => mgr = BuildEndless());
 		PanelSelectChapter.self.BtnEndLessGoal();
 		GameFixture.Run("wait 2", "click btnEndless");
-		RunUntil(() => ChapterMgr.self.GameStart, 30);
+		GameFixture.RunUntil(() => ChapterMgr.self.GameStart, 30);
 		Player.self.gameObject.layer = Data.self.playerLayer;
 		return mgr;
 	}

@@ -18,8 +18,23 @@ public static class GameFixture
 		return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 	}
 
-	/// <summary> Starts the game and plays the loader until the main menu is open and its intro is over. </summary>
-	public static void BootToMainMenu(string prefsPath = null)
+	/// <summary> A device whose earlier sessions saved these values (ints). </summary>
+	public static string SavedPrefs(params (string key, int value)[] saved)
+	{
+		string prefs = NewPrefs();
+		EngineHost.PrefsPath = prefs;
+		foreach (var kv in saved)
+		{
+			PlayerPrefs.SetInt(kv.key, kv.value);
+		}
+		return prefs;
+	}
+
+	/// <summary>
+	/// Starts the game and plays the loader until the main menu is open and its intro is over; beforeFirstFrame runs
+	/// once the first scene is built (a build's settings, an early answer of the server).
+	/// </summary>
+	public static void BootToMainMenu(string prefsPath = null, Action beforeFirstFrame = null)
 	{
 		// a new start of the app: no pause is left over from an earlier test's game (TimeScale counts them in a static)
 		while (TimeScale.GetCurIsPause())
@@ -27,6 +42,10 @@ public static class GameFixture
 			TimeScale.SetPause(false);
 		}
 		GameStart.Boot(prefsPath ?? NewPrefs());
+		if (beforeFirstFrame != null)
+		{
+			beforeFirstFrame();
+		}
 		for (int i = 0; i < 30 * 30 && !(PanelMainMenu.bePanelActive() && PanelMainMenu.self.canClick); i++)
 		{
 			EngineHost.Step(GameStart.FrameStep);
@@ -50,6 +69,34 @@ public static class GameFixture
 		{
 			Commands.Run(line);
 		}
+	}
+
+	/// <summary> Menu, tank garage, plane garage (its start loads the Data pool), chapter map. </summary>
+	public static void ToChapterMap()
+	{
+		Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnStart", "wait 5");
+		Assert(PanelSelectChapter.bePanelActive(), "the chapter map did not open");
+	}
+
+	/// <summary> Frames until done holds, at most seconds of game time; fails with the screen if it never does. </summary>
+	public static void RunUntil(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds / GameStart.FrameStep && !done(); i++)
+		{
+			EngineHost.Step(GameStart.FrameStep);
+		}
+		Assert(done(), Commands.Screen());
+	}
+
+	/// <summary> How many active objects show this text (a tip, a toast). </summary>
+	public static int ShownCount(string text)
+	{
+		return Commands.AllActive().Count(g => g.GetComponents<UnityEngine.UI.Text>().Any(t => t.text == text));
+	}
+
+	public static bool Shown(string text)
+	{
+		return ShownCount(text) > 0;
 	}
 
 	static void Assert(bool ok, string what)

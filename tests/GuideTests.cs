@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,7 +30,7 @@ public class GuideTests
 		var log = com.dorteza.gamecenter.sdk.offline.api.LogAPI.Calls;
 		log.Clear();
 		GamePanel.self.showGameWin();
-		WaitFor(PanelStoryDialog.bePanelActive);
+		GameFixture.RunUntil(PanelStoryDialog.bePanelActive, 10);
 		GameFixture.Run("wait 2");
 		Assert.Equal("小动物们都得救了！", Words(DialogRole.Role_XD).text);
 		PanelStoryDialog.self.BtnTouch();
@@ -48,10 +47,9 @@ public class GuideTests
 	[Fact]
 	public void EndlessTutorialShowsOnceAndIsSavedWhenDone()
 	{
-		string prefs = GameFixture.NewPrefs();
-		File.WriteAllText(prefs, "i\tsavePassChapterI\t4\ni\tselectChapterI\t4\n");
+		string prefs = GameFixture.SavedPrefs(("savePassChapterI", 4), ("selectChapterI", 4));
 		GameFixture.BootToMainMenu(prefs);
-		OpenChapterSelect();
+		GameFixture.ToChapterMap();
 		Assert.True(PanelTeach.bePanelActive());
 		Assert.Equal(TeachEnum.Teach_EndLess, PanelTeach.self.teachEnum);
 		Assert.Equal("无尽模式开启了，快来挑战！", PanelTeach.self.teachWordDaTX.text);
@@ -66,7 +64,7 @@ public class GuideTests
 		Assert.Equal(1f, Time.timeScale);
 
 		GameFixture.BootToMainMenu(prefs);
-		OpenChapterSelect();
+		GameFixture.ToChapterMap();
 		Assert.False(PanelTeach.bePanelActive());
 		Assert.True(PanelSelectChapter.self.btnWuJin.gameObject.activeSelf);
 	}
@@ -203,28 +201,13 @@ public class GuideTests
 		return calls.Select(c => c.Substring(c.LastIndexOf('.', c.IndexOf('(')) + 1)).ToArray();
 	}
 
-	static void OpenChapterSelect()
-	{
-		GameFixture.Run("click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnStart", "wait 2",
-			"click PanelSelectPlane(Clone)/btnStart", "wait 8");
-	}
-
 	/// <summary> Chapter 1 from the chapter select, its scene holding only the start point the players spawn at. </summary>
 	static void StartChapterOne()
 	{
 		EngineHost.RegisterScene("Chapter1", () => new GameObject("StartPoint"));
-		OpenChapterSelect();
+		GameFixture.ToChapterMap();
 		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 2", "click Panellevelgoal(Clone)/btnStart");
-		WaitFor(PanelStoryDialog.bePanelActive);
-	}
-
-	/// <summary> Frames until the condition holds (at most 10 s). </summary>
-	static void WaitFor(System.Func<bool> done)
-	{
-		for (int i = 0; i < 300 && !done(); i++)
-		{
-			GameFixture.Run("frames 1");
-		}
+		GameFixture.RunUntil(PanelStoryDialog.bePanelActive, 10);
 	}
 
 	static Text Words(DialogRole role)

@@ -12,7 +12,7 @@ public class LevelTests
 	public void ChapterSelectOpensOnlyUnlockedChaptersAndTheLimitPassGateOpensItsPack()
 	{
 		GameFixture.BootToMainMenu();
-		ToChapterMap();
+		GameFixture.ToChapterMap();
 		GameFixture.Run("click chapter2/btn", "wait 1");
 		Assert.False(PanelLevelGoal.bePanelActive());
 		GameFixture.Run("click chapter1/btn", "wait 1");
@@ -42,7 +42,7 @@ public class LevelTests
 		ClearChapterOne();
 		ItemManager.GetInstance.AddItem(LogmentItemEnum.Item_Card_Cion, 1);
 		EngineHost.RegisterScene("Chapter2", BuildLevelScene);
-		ToChapterMap();
+		GameFixture.ToChapterMap();
 		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 1", "click btnCard1");
 		Assert.Equal("拯救3波小动物", PanelLevelGoal.self.levelTarget.targetTX.text);
 		Assert.True(PanelLevelGoal.self.cardControl.beUseCardCoin);
@@ -52,7 +52,7 @@ public class LevelTests
 		Assert.True(Data.self.beUseCardAddCoin);
 		Assert.False(PanelLevelGoal.bePanelActive());
 		Assert.False(PanelSelectChapter.bePanelActive());
-		WaitUntil(() => GamePanel.bePanelActive() && Player.self != null, 10);
+		GameFixture.RunUntil(() => GamePanel.bePanelActive() && Player.self != null, 10);
 		Assert.Equal(1, Data.self.selectChapterI);
 	}
 
@@ -60,7 +60,7 @@ public class LevelTests
 	public void LevelGoalSendsABrokenTankToRepairAndAPlayerWithoutEnergyToTheEnergyPrompt()
 	{
 		GameFixture.BootToMainMenu();
-		ToChapterMap();
+		GameFixture.ToChapterMap();
 		GameFixture.Run("click chapter1/btn", "wait 1");
 		Data.self._savePlayers[Data.self.curPlayerI].Hp = 0;
 		GameFixture.Run("click Panellevelgoal(Clone)/btnStart", "wait 1");
@@ -81,14 +81,14 @@ public class LevelTests
 		GameFixture.BootToMainMenu();
 		ClearChapterOne();
 		EngineHost.RegisterScene("Chapter2", BuildLevelScene);
-		ToChapterMap();
+		GameFixture.ToChapterMap();
 		// Chapter 1 picked for a replay, then the tank garage from the map and its start: the next chapter's goal.
 		GameFixture.Run("click chapter1/btn", "wait 1", "click Panellevelgoal(Clone)/btnBack", "click PanelSelectChapter(Clone)/btnTank",
 			"wait 1", "click PanelSelectTank(Clone)/btnStart", "wait 1");
 		Assert.True(PanelLevelGoal.bePanelActive());
 		Assert.Equal("拯救3波小动物", PanelLevelGoal.self.levelTarget.targetTX.text);
 		GameFixture.Run("click Panellevelgoal(Clone)/btnStart");
-		WaitUntil(() => GamePanel.bePanelActive() && Player.self != null, 10);
+		GameFixture.RunUntil(() => GamePanel.bePanelActive() && Player.self != null, 10);
 		Assert.Equal(1, Data.self.selectChapterI);
 	}
 
@@ -105,7 +105,7 @@ public class LevelTests
 		Assert.Equal(4, EnargyMgr.self.curEnargy);
 		Assert.InRange(EnargyMgr.self.subTime, 195, 200);
 
-		ToChapterMap();
+		GameFixture.ToChapterMap();
 		GameFixture.Run("click PanelSelectChapter(Clone)/topCompent/enargyBtn", "wait 1", "click PanelheartTips(Clone)/btnBuy", "wait 1");
 		Assert.True(PanelRMBTips.bePanelActive());
 		Assert.Equal(4, EnargyMgr.self.curEnargy);
@@ -122,7 +122,7 @@ public class LevelTests
 	{
 		GameFixture.BootToMainMenu();
 		EngineHost.RegisterScene("Chapter1", BuildLevelScene);
-		ToChapterMap();
+		GameFixture.ToChapterMap();
 		GameFixture.Run("click chapter1/btn", "wait 1", "click Panellevelgoal(Clone)/btnStart", "wait 3");
 		Assert.True(GamePanel.bePanelActive());
 		Assert.Equal(GameObject.Find("StartPoint").transform.position.x, Player.self.transform.position.x);
@@ -130,7 +130,7 @@ public class LevelTests
 		Assert.Equal(0, FollowC.self.id);
 		Assert.True(PanelStoryDialog.bePanelActive());
 		// The opening dialog, the drive-in and the roles' lines, then the first tutorial (move) and the start.
-		WaitUntil(() => ChapterMgr.self.GameStart, 60);
+		GameFixture.RunUntil(() => ChapterMgr.self.GameStart, 60);
 		Assert.False(Data.self.beBtnDisable);
 		Assert.Equal(TeachEnum.Teach_Move, PanelTeach.self.teachEnum);
 		Assert.Empty(EngineHost.Exceptions);
@@ -145,7 +145,7 @@ public class LevelTests
 		int coins = Data.self.saveCoin;
 		int diamonds = Data.self.saveDiamond;
 		GamePanel.self.showGameWin();
-		WaitUntil(() => PanelGameSuccess.bePanelActive(), 10);
+		GameFixture.RunUntil(() => PanelGameSuccess.bePanelActive(), 10);
 		SettleReward reward = PanelGameSuccess.self.settleReward;
 		Assert.InRange(reward.gameItems[0].itemNum, 105, 124);
 		Assert.Equal(coins + reward.gameItems[0].itemNum, (int)Data.self.saveCoin);
@@ -156,7 +156,7 @@ public class LevelTests
 		Assert.Equal(5, EnargyMgr.self.curEnargy);
 		Assert.Equal(1, PlayerPrefs.GetInt("savePassChapterI"));
 
-		WaitUntil(() => PanelGameSuccess.self.canClick, 10);
+		GameFixture.RunUntil(() => PanelGameSuccess.self.canClick, 10);
 		GameFixture.Run("click PanelSuccess(Clone)/btnNext", "wait 3");
 		Assert.Equal("Clear", GameStart.SceneName);
 		Assert.True(PanelSelectTank.bePanelActive());
@@ -248,13 +248,6 @@ public class LevelTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	/// <summary> Menu, tank garage, plane garage (its start loads the Data pool), chapter map. </summary>
-	static void ToChapterMap()
-	{
-		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnStart", "wait 5");
-		Assert.True(PanelSelectChapter.bePanelActive(), "the chapter map did not open");
-	}
-
 	/// <summary> The saved progress of a player who has cleared chapter 1. </summary>
 	static void ClearChapterOne()
 	{
@@ -269,9 +262,9 @@ public class LevelTests
 	static void EnterChapterTwo()
 	{
 		EngineHost.RegisterScene("Chapter2", BuildLevelScene);
-		ToChapterMap();
+		GameFixture.ToChapterMap();
 		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 1", "click Panellevelgoal(Clone)/btnStart");
-		WaitUntil(() => ChapterMgr.self.GameStart, 60);
+		GameFixture.RunUntil(() => ChapterMgr.self.GameStart, 60);
 	}
 
 	/// <summary> The level scene's part the start needs: the start point and the level camera with its room's doors. </summary>
@@ -295,14 +288,5 @@ public class LevelTests
 	static bool Open(Component panel)
 	{
 		return panel != null && panel.gameObject.activeSelf;
-	}
-
-	static void WaitUntil(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds / GameStart.FrameStep && !done(); i++)
-		{
-			EngineHost.Step(GameStart.FrameStep);
-		}
-		Assert.True(done(), "waited " + seconds + " s in vain");
 	}
 }

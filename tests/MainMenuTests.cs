@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -59,16 +58,16 @@ public class MainMenuTests
 	public void SevenDayLoginDoublesForVipAndDaySevenOfTheFirstWeekUnlocksTheTank()
 	{
 		// A VIP player who claimed two days, the last one yesterday.
-		string prefs = Seed(("saveGetLoginRewardNum", 2), ("saveGetLoginRewardDay", DateTime.Now.DayOfYear - 1), ("saveVip1", 1));
+		string prefs = GameFixture.SavedPrefs(("saveGetLoginRewardNum", 2), ("saveGetLoginRewardDay", DateTime.Now.DayOfYear - 1), ("saveVip1", 1));
 		GameFixture.BootToMainMenu(prefs);
 		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnVipGet");
 		Assert.Equal(2 * 1000, (int)Data.self.saveCoin);
 		GameFixture.Run("wait 2", "click btnLogin", "wait 2", "click PanelSevenLogin(Clone)/btnVipGet");
 		Assert.Equal(2000, (int)Data.self.saveCoin);
-		Assert.True(Shown("您已领取，请明日继续！"));
+		Assert.True(GameFixture.Shown("您已领取，请明日继续！"));
 
 		// Six days claimed in the first week: the seventh unlocks tank 2 instead of paying its coins.
-		prefs = Seed(("saveGetLoginRewardNum", 6), ("saveGetLoginRewardDay", DateTime.Now.DayOfYear - 1));
+		prefs = GameFixture.SavedPrefs(("saveGetLoginRewardNum", 6), ("saveGetLoginRewardDay", DateTime.Now.DayOfYear - 1));
 		GameFixture.BootToMainMenu(prefs);
 		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnGet");
 		Assert.Equal(1, (int)Data.self._savePlayers[(int)Constant._TankParm.banshee].level);
@@ -86,7 +85,7 @@ public class MainMenuTests
 		Assert.True(PanelOnlineReward.self.gameObject.activeSelf);
 		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
 		Assert.Equal(100, (int)Data.self.saveCoin);
-		Assert.True(Shown("领取成功"));
+		Assert.True(GameFixture.Shown("领取成功"));
 		Assert.False(PanelOnlineReward.self.gameObject.activeSelf);
 		Assert.True(PanelSevenLogin.bePanelActive());
 		GameFixture.Run("quit");
@@ -96,7 +95,7 @@ public class MainMenuTests
 		Assert.True(PanelOnlineReward.hasGetOnlineReward);
 		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
 		Assert.Equal(100, (int)Data.self.saveCoin);
-		Assert.True(Shown("在线奖励已领取"));
+		Assert.True(GameFixture.Shown("在线奖励已领取"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -137,10 +136,10 @@ public class MainMenuTests
 		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack");
 		CDKeyPanel panel = PanelMainMenu.self.cdKeyPanel;
 		GameFixture.Run("click btnCDKey", "press CDKeyPanel.getCdKeyBack");
-		Assert.True(Shown("兑换码错误！"));
+		Assert.True(GameFixture.Shown("兑换码错误！"));
 		Assert.False(panel.gameObject.activeSelf);
 		GameFixture.Run("click btnCDKey", "press InputField.set_text TANK2024", "press CDKeyPanel.getCdKeyBack");
-		Assert.Equal(2, ShownCount("兑换码错误！"));
+		Assert.Equal(2, GameFixture.ShownCount("兑换码错误！"));
 		Assert.Equal(0, (int)Data.self.saveCoin);
 
 		// The server's accepting answer: 500 coins, tank 1 (code 12) and the chapters up to 5.
@@ -148,7 +147,7 @@ public class MainMenuTests
 		Assert.Equal(500, (int)Data.self.saveCoin);
 		Assert.Equal(1, (int)Data.self._savePlayers[1].level);
 		Assert.Equal(3, Data.self.savePassChapterI);
-		Assert.True(Shown("恭喜您获得金币X500," + Constant.self.tankNamesStr[1] + ",解锁到第5关"));
+		Assert.True(GameFixture.Shown("恭喜您获得金币X500," + Constant.self.tankNamesStr[1] + ",解锁到第5关"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -162,11 +161,11 @@ public class MainMenuTests
 		Assert.Contains(SdkAPI.JavaName + ".getMailPage()", SdkAPI.Calls);
 		Assert.Contains(SdkAPI.JavaName + ".showKefu()", SdkAPI.Calls);
 		Assert.Contains(SdkAPI.JavaName + ".getActivityPage()", SdkAPI.Calls);
-		Assert.True(Shown("暂无活动，敬请期待！"));
+		Assert.True(GameFixture.Shown("暂无活动，敬请期待！"));
 		Assert.True(PanelMainMenu.bePanelActive() && PanelMainMenu.self.canClick);
 
 		// The 360 build, whose SDK component sits with the other SDK objects: its button logs in.
-		BootToMainMenu(GameFixture.NewPrefs(), () =>
+		GameFixture.BootToMainMenu(GameFixture.NewPrefs(), () =>
 		{
 			InitSet.self.buildChannel = BuildChannnel.QH_360;
 			AldeniaManager.self.gameObject.AddComponent<SanLiuLing>();
@@ -208,7 +207,7 @@ public class MainMenuTests
 		// The answer comes while the loader plays, in the 4399 build.
 		string answer = "{\"param\":{\"RandomControl\":\"1\",\"is4399\":\"1\",\"bePopTwice\":\"0\",\"ShowBigGold\":\"1\","
 			+ "\"LimitPass\":\"1\",\"SmallBtUI\":\"2\",\"datetime\":\"2024-05-01 10:00:00\"}}";
-		BootToMainMenu(GameFixture.NewPrefs(), () =>
+		GameFixture.BootToMainMenu(GameFixture.NewPrefs(), () =>
 		{
 			InitSet.self.buildChannel = BuildChannnel.V_4399;
 			EngineHost.SendMessage("AldeniaManager", "getPacksListBack", answer);
@@ -228,44 +227,5 @@ public class MainMenuTests
 		Assert.Contains(SdkAPI.JavaName + ".getSignPage()", SdkAPI.Calls);
 		Assert.True(PanelLotteryModule.bePanelActive());
 		Assert.Empty(EngineHost.Exceptions);
-	}
-
-	/// <summary> A prefs file holding what an earlier session saved. </summary>
-	static string Seed(params (string key, int value)[] saved)
-	{
-		string prefs = GameFixture.NewPrefs();
-		EngineHost.PrefsPath = prefs;
-		foreach (var kv in saved)
-		{
-			PlayerPrefs.SetInt(kv.key, kv.value);
-		}
-		return prefs;
-	}
-
-	/// <summary> GameFixture.BootToMainMenu with something done before the first frame (a build's settings, an early answer). </summary>
-	static void BootToMainMenu(string prefs, Action beforeFirstFrame)
-	{
-		GameStart.Boot(prefs);
-		beforeFirstFrame();
-		for (int i = 0; i < 30 * 30 && !(PanelMainMenu.bePanelActive() && PanelMainMenu.self.canClick); i++)
-		{
-			EngineHost.Step(GameStart.FrameStep);
-		}
-		GameFixture.Run("wait 1");
-		for (int i = 0; i < 2000 && EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) < 5; i++)
-		{
-			Thread.Sleep(2);
-			EngineHost.Step(GameStart.FrameStep);
-		}
-	}
-
-	static bool Shown(string text)
-	{
-		return ShownCount(text) > 0;
-	}
-
-	static int ShownCount(string text)
-	{
-		return Commands.AllActive().Count(g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text == text);
 	}
 }
