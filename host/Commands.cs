@@ -110,7 +110,7 @@ namespace Host
                 }
                 foreach (IPointerClickHandler h in handlers)
                 {
-                    Guard(() => h.OnPointerClick(new PointerEventData()));
+                    EngineHost.Run(() => h.OnPointerClick(new PointerEventData()));
                 }
                 return;
             }
@@ -159,7 +159,7 @@ namespace Host
             {
                 values[i] = i < args.Length ? Parse(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
             }
-            Guard(() => method.Invoke(target, values));
+            EngineHost.Run(() => method.Invoke(target, values));
         }
 
         static object Parse(string s, Type t)
@@ -173,24 +173,6 @@ namespace Host
                 return s;
             }
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
-        }
-
-        /// <summary> An exception in the game's handler is logged and kept, as the engine does with its callbacks. </summary>
-        static void Guard(Action a)
-        {
-            try
-            {
-                a();
-            }
-            catch (Exception e)
-            {
-                if (e is TargetInvocationException && e.InnerException != null)
-                {
-                    e = e.InnerException;
-                }
-                EngineHost.Exceptions.Add(e);
-                Console.WriteLine(e.GetType().FullName + ": " + e.Message + "\n" + e.StackTrace);
-            }
         }
 
         // ---- eyes ----

@@ -113,10 +113,6 @@ namespace UnityEngine
 			{
 				return m.Invoke(mb, args);
 			}
-			catch (TargetInvocationException e)
-			{
-				Report(e.InnerException ?? e);
-			}
 			catch (Exception e)
 			{
 				Report(e);
@@ -126,6 +122,10 @@ namespace UnityEngine
 
 		internal static void Report(Exception e)
 		{
+			if (e is TargetInvocationException && e.InnerException != null)
+			{
+				e = e.InnerException;
+			}
 			exceptions.Add(e);
 			Console.WriteLine(e.GetType().FullName + ": " + e.Message + "\n" + e.StackTrace);
 		}

@@ -45,6 +45,13 @@ namespace UnityEngine
 			}
 		}
 
+		// a call into the game that the host makes for the player (a click, a pressed method): an exception is printed
+		// and kept, as with the engine's own callbacks
+		public static void Run(Action action)
+		{
+			Engine.Run(action);
+		}
+
 		// the PlayerPrefs file; set it before the first use (each test its own)
 		public static string PrefsPath
 		{
