@@ -15,7 +15,7 @@ namespace Host
     public static class Commands
     {
         public const string Help =
-            "commands: click NAME|PATH · press Type.Method [args] · wait SECONDS · frames N · key KEYCODE · screen · prefs [KEY] · quit";
+            "commands: click NAME|PATH · press Type.Method [args] · type NAME|PATH TEXT · wait SECONDS · frames N · key KEYCODE · screen · prefs [KEY] · quit";
 
         /// <summary> Runs one command line; false once the game is over (quit, or the game asked to exit). </summary>
         public static bool Run(string line)
@@ -54,6 +54,9 @@ namespace Host
                     break;
                 case "press":
                     Press(arg);
+                    break;
+                case "type":
+                    TypeText(arg);
                     break;
                 case "wait":
                     Frames((int)Math.Round(double.Parse(arg, CultureInfo.InvariantCulture) / GameStart.FrameStep));
@@ -117,7 +120,10 @@ namespace Host
             Console.WriteLine("[host] " + PathOf(go.transform) + " takes no click");
         }
 
-        /// <summary> Calls Type.Method(args) on the active component of that type (or a static method). </summary>
+        /// <summary>
+        /// A button whose binding stood in a missing prefab (settings.json "buttonBindings"): calls Type.Method(args) on
+        /// the active component of that type. Anything else is refused.
+        /// </summary>
         public static void Press(string arg)
         {
             string[] words = arg.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -130,12 +136,17 @@ namespace Host
             string typeName = words[0].Substring(0, dot);
             string methodName = words[0].Substring(dot + 1);
             string[] args = words.Skip(1).ToArray();
+            if (!Settings.Root.GetProperty("buttonBindings").EnumerateArray().Any(b => b.GetString() == words[0]))
+            {
+                Console.WriteLine("[host] " + words[0] + " is no button binding (settings.json buttonBindings)");
+                return;
+            }
             Type type = Settings.FindType(typeName);
             if (type == null)
             {
                 return;
             }
-            MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+            MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length
                     && m.GetParameters().Count(p => !p.IsOptional) <= args.Length);
             if (method == null)
@@ -143,15 +154,11 @@ namespace Host
                 Console.WriteLine("[host] no public " + typeName + "." + methodName + " taking " + args.Length + " arguments");
                 return;
             }
-            object target = null;
-            if (!method.IsStatic)
+            object target = AllActive().SelectMany(g => g.GetComponents<Component>()).LastOrDefault(c => type.IsInstanceOfType(c));
+            if (target == null)
             {
-                target = AllActive().SelectMany(g => g.GetComponents<Component>()).LastOrDefault(c => type.IsInstanceOfType(c));
-                if (target == null)
-                {
-                    Console.WriteLine("[host] no active " + typeName);
-                    return;
-                }
+                Console.WriteLine("[host] no active " + typeName);
+                return;
             }
             ParameterInfo[] ps = method.GetParameters();
             var values = new object[ps.Length];
@@ -160,6 +167,24 @@ namespace Host
                 values[i] = i < args.Length ? Parse(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
             }
             EngineHost.Run(() => method.Invoke(target, values));
+        }
+
+        /// <summary> Types TEXT into the active input field of that name or path. </summary>
+        public static void TypeText(string arg)
+        {
+            string[] words = arg.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+            GameObject go = words.Length == 0 ? null : FindActive(words[0]);
+            if (go == null)
+            {
+                return;
+            }
+            InputField field = go.GetComponent<InputField>();
+            if (field == null)
+            {
+                Console.WriteLine("[host] " + PathOf(go.transform) + " is no input field");
+                return;
+            }
+            field.text = words.Length > 1 ? words[1] : "";
         }
 
         static object Parse(string s, Type t)
@@ -282,6 +307,10 @@ namespace Host
             if (t.GetComponents<Component>().OfType<IPointerClickHandler>().Any())
             {
                 sb.Append(" [click]");
+            }
+            if (t.GetComponent<InputField>() != null)
+            {
+                sb.Append(" [type]");
             }
             Text text = t.GetComponent<Text>();
             if (text != null && !string.IsNullOrEmpty(text.text))

@@ -45,8 +45,8 @@ namespace Host
         public static StepLogServer StepLog { get; private set; }
 
         /// <summary>
-        /// Starts the step-log stand-in once and points the game's host name at it (WWW_HOST_MAP): the device then
-        /// reaches a network, this machine's.
+        /// Starts the step-log stand-in once and points the game's host name at it (WWW_HOST_MAP): the network the
+        /// device reaches, when it has one, is this machine's.
         /// </summary>
         public static StepLogServer StartStepLog()
         {
@@ -56,7 +56,6 @@ namespace Host
                 StepLog.Start();
             }
             Environment.SetEnvironmentVariable("WWW_HOST_MAP", StepLog.HostMap);
-            EngineHost.InternetReachable = true;
             return StepLog;
         }
 
@@ -76,6 +75,7 @@ namespace Host
             StartStepLog();
             EngineHost.PrefsPath = prefsPath;
             Settings.Load(settingsPath ?? Path.Combine(AppContext.BaseDirectory, "settings.json"));
+            ApplyDevice();
             JsonElement classes;
             foreach (KeyValuePair<string, string> kv in PrefabNames)
             {
@@ -93,6 +93,20 @@ namespace Host
             SceneName = "(first scene)";
             RegisterScenes();
             BuildFirstScene();
+        }
+
+        /// <summary>
+        /// The facts of the device and its servers that the Java stand-ins answer with: the network, the SIM card, the
+        /// channel id and the server's switches (settings.json "device").
+        /// </summary>
+        static void ApplyDevice()
+        {
+            JsonElement device = Settings.Root.GetProperty("device");
+            EngineHost.InternetReachable = device.GetProperty("internet").GetBoolean();
+            com.dorteza.PaymentSdkV2.PaymentJoy.PcardType = device.GetProperty("simCard").GetString();
+            com.joym.gamecenter.sdk.offline.api.SdkAPI.ChannelId = device.GetProperty("channelId").GetString();
+            JsonElement packs = device.GetProperty("packsList");
+            com.joym.gamecenter.sdk.offline.api.SdkAPI.PacksList = packs.ValueKind == JsonValueKind.Null ? null : packs.GetRawText();
         }
 
         static void OnPrefabLoaded(string name, GameObject prefab)

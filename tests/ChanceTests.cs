@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using com.dorteza.PaymentSdkV2;
+using com.joym.gamecenter.sdk.offline.api;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,10 +11,10 @@ using Xunit;
 // commands. The rolls are read from what the panels show, or seeded through UnityEngine.Random.
 public class ChanceTests
 {
-	// The platform server's answer to getPacksListT (no server here): the wheel's switch and the server day.
-	static string ServerDay(string day)
+	// The platform server's answer to getPacksListT, as the device setting gives it: the wheel's switch and the server day.
+	static Action ServerDay(string day)
 	{
-		return "press AldeniaManager.getPacksListBack {\"param\":{\"RandomControl\":\"1\",\"datetime\":\"" + day + "\"}}";
+		return () => SdkAPI.PacksList = "{\"param\":{\"RandomControl\":\"1\",\"datetime\":\"" + day + "\"}}";
 	}
 
 	static readonly string[] ToTreasure = { "click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnFindTreasure", "wait 1" };
@@ -83,8 +84,8 @@ public class ChanceTests
 	[Fact]
 	public void LotteryFirstSpinIsFreeAndTheNextPaysItsTier()
 	{
-		GameFixture.BootToMainMenu();
-		GameFixture.Run(ServerDay("2024-12-14"), "press PanelLotteryModule.OpenPanel", "wait 2");
+		GameFixture.BootToMainMenu(null, ServerDay("2024-12-14"));
+		GameFixture.Run("click btnLottery", "wait 2");
 		PanelLotteryModule wheel = PanelLotteryModule.self;
 		Assert.Equal("本次免费", wheel.costBtnTF.costTX.text);
 		// The first spin ever stops on slot 4: 2000 coins.
@@ -113,18 +114,19 @@ public class ChanceTests
 		string prefs = GameFixture.SavedPrefs(("getHasLotteryNum", 3), ("allGetLotteryNumSum", 3), ("beHasGetFirstLottery", 1), ("lotteryLimitNum", 4));
 		PlayerPrefs.SetString("curDataTime_Lottery", "2024-12-14");
 		PlayerPrefs.SetFloat("lastLotteryDayTm", DateTime.Now.DayOfYear);
-		GameFixture.BootToMainMenu(prefs);
-		GameFixture.Run(ServerDay("2024-12-14"), "press PanelLotteryModule.OpenPanel", "wait 2",
-			"click PanelLotteryModule(Clone)/btnStart");
+		GameFixture.BootToMainMenu(prefs, ServerDay("2024-12-14"));
+		GameFixture.Run("click btnLottery", "wait 2", "click PanelLotteryModule(Clone)/btnStart");
 		// Short: the top-up prompt, nothing spun; unpaid, it closes.
 		Assert.True(PanelRMBTips.bePanelActive());
 		GameFixture.Run("click PanelRMBTips(Clone)/btnBuy", "wait 8");
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(13) -> \"2\"", PaymentJoy.Calls.Last());
 		Assert.False(PanelRMBTips.bePanelActive());
 		Assert.False(PanelLotteryGet.bePanelActive());
 		Assert.Equal(3, PlayerPrefs.GetInt("getHasLotteryNum"));
 
-		// The server's next day: the day's spins start again, so this one is free.
-		GameFixture.Run(ServerDay("2024-12-15"), "click PanelLotteryModule(Clone)/btnBack", "press PanelLotteryModule.OpenPanel", "wait 2");
+		// The next start on the server's next day: the day's spins start again, so this one is free.
+		GameFixture.BootToMainMenu(prefs, ServerDay("2024-12-15"));
+		GameFixture.Run("click btnLottery", "wait 2");
 		Assert.Equal("本次免费", PanelLotteryModule.self.costBtnTF.costTX.text);
 		Spin();
 		Assert.Equal("2024-12-15", PlayerPrefs.GetString("curDataTime_Lottery"));
@@ -147,7 +149,8 @@ public class ChanceTests
 		int low = SeedRolling(r => r < 50);
 		int high = SeedRolling(r => r >= 50);
 		Assert.False(FailedPaymentOpensWheel(low));
-		GameFixture.Run(ServerDay("2024-12-14"));
+		GameFixture.BootToMainMenu(null, ServerDay("2024-12-14"));
+		GameFixture.Run(ToTreasure);
 		Assert.False(FailedPaymentOpensWheel(high));
 		Assert.True(FailedPaymentOpensWheel(low));
 	}
@@ -155,7 +158,7 @@ public class ChanceTests
 	[Fact]
 	public void FlowersUnlockATankOrBuyACard()
 	{
-		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("Item140_Count", 120)));
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("Item140_Count", 120)), Holiday);
 		OpenFlowerExchange();
 		PanelFlowerExchange panel = PanelFlowerExchange.self;
 		Assert.Equal("120", panel.flowerExchangeNum.text);
@@ -179,9 +182,11 @@ public class ChanceTests
 	public void FlowerExchangeRefusesWhenShortOrOwnedAndLevelPayoutsShrink()
 	{
 		// 120 flowers; the tank of the first slot is owned already, the second costs 150.
-		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("Item140_Count", 120), ("Player4Level", 1)));
+		string prefs = GameFixture.SavedPrefs(("Item140_Count", 120), ("Player4Level", 1));
+		GameFixture.BootToMainMenu(prefs);
 		// Out of the holiday a level pays no flowers.
 		Assert.Equal(0, PanelFlowerExchange.GetFlowerForEndLevel(7, false));
+		GameFixture.BootToMainMenu(prefs, Holiday);
 		OpenFlowerExchange();
 		GameFixture.Run("click PanelFlowerExchange(Clone)/btnExchange1");
 		Assert.True(GameFixture.Shown("您已拥有解锁坦克5，请兑换其他物品！"));
@@ -202,9 +207,15 @@ public class ChanceTests
 		}
 	}
 
+	// The platform server's holiday switch, as the device setting gives it.
+	static void Holiday()
+	{
+		SdkAPI.PacksList = "{\"param\":{\"beLaborDay\":\"1\"}}";
+	}
+
 	static void OpenFlowerExchange()
 	{
-		GameFixture.Run("press AldeniaManager.getPacksListBack {\"param\":{\"beLaborDay\":\"1\"}}", "click btnStartTF", "wait 2",
+		GameFixture.Run("click btnStartTF", "wait 2",
 			"click PanelSelectTank(Clone)/btnStart", "wait 2", "click PanelSelectPlane(Clone)/btnStart", "wait 5",
 			"click PanelSelectChapter(Clone)/btnFlowerExchange", "wait 1");
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using com.dorteza.PaymentSdkV2;
 using UnityEngine;
 using Xunit;
@@ -95,6 +96,7 @@ public class GarageTests
 		Assert.True(PanelRMBTips.bePanelActive());
 		Assert.Equal("您的金币不足，\n是否花费6元购买6000金币", PanelRMBTips.self.promptText.text);
 		GameFixture.Run("click PanelRMBTips(Clone)/btnBuy");
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(11) -> \"2\"", PaymentJoy.Calls.Last());
 		Assert.False(PanelRMBTips.bePanelActive());
 		Assert.Equal(0, (int)Data.self._savePlayers[1].level);
 		Assert.Equal(0, (int)Data.self.saveCoin);
@@ -103,6 +105,7 @@ public class GarageTests
 		GameFixture.Run("click btnRight", "wait 1.5", "click btnRight", "wait 1.5", "click btnRight", "wait 1.5");
 		Assert.Equal(4, Data.self.curPlayerI);
 		GameFixture.Run("click btnUnLockTF", "wait 0.5");
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(7) -> \"2\"", PaymentJoy.Calls.Last());
 		Assert.Equal(0, (int)Data.self._savePlayers[4].level);
 		Assert.False(Payment.self.isPaying);
 
@@ -110,7 +113,9 @@ public class GarageTests
 		AldeniaManager.self.beGetBWC = true;
 		GameFixture.Run("click btnUnLockTF");
 		Assert.True(PanelTryUseRole.bePanelActive());
+		PaymentJoy.Calls.Clear();
 		GameFixture.Run("click btnBuy_YG");
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(7) -> \"2\"", PaymentJoy.Calls.Last());
 		Assert.True(PanelTryUseRole.bePanelActive());
 		Assert.Equal(0, (int)Data.self._savePlayers[4].level);
 		Assert.Empty(EngineHost.Exceptions);
@@ -138,6 +143,7 @@ public class GarageTests
 
 		// Max level has an RMB price: billing answers unpaid, the level stays.
 		GameFixture.Run("wait 0.5", "click btnMaxLevelTF");
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(10) -> \"2\"", PaymentJoy.Calls.Last());
 		Assert.Equal(2, (int)Data.self._savePlayers[0].level);
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -194,6 +200,7 @@ public class GarageTests
 		GameFixture.Run("click tanksBtnContrl/btnRepair", "click PanelrepairTips(Clone)/btnRepair");
 		Assert.True(PanelRMBTips.bePanelActive());
 		GameFixture.Run("click PanelRMBTips(Clone)/btnBuy");
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(11) -> \"2\"", PaymentJoy.Calls.Last());
 		Assert.False(PanelRMBTips.bePanelActive());
 		Assert.Equal(100, PlayerPrefs.GetInt("Player0Hp"));
 		Assert.Equal(100, PlayerPrefs.GetInt("Coin"));
@@ -225,7 +232,7 @@ public class GarageTests
 		Assert.True(FollowC.self.istryfly);
 
 		// Leaving the level (pause, back to the menu) gives the own plane back.
-		GameFixture.Run("press GamePanel.GoBackCapter", "wait 3");
+		GameFixture.Run("press GamePanel.stopGame", "press GamePanel.reStartGame", "click backMainMenuTip/btnOK", "wait 3");
 		Assert.True(PanelSelectTank.bePanelActive());
 		Assert.Equal(0, Data.self.curFollowCI);
 		Assert.Equal(0, PlayerPrefs.GetInt("curFollowCI"));

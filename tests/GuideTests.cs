@@ -93,9 +93,10 @@ public class GuideTests
 	[Fact]
 	public void WordLevelUpAndFlowerToastsShowAndGo()
 	{
-		GameFixture.BootToMainMenu();
+		// offline, the offline reward's claim shows its word toast
+		GameFixture.BootToMainMenu(null, () => EngineHost.InternetReachable = false);
 		PanelShowTips tips = UiMgr.self.panelShowTips;
-		PanelOnlineReward.self.BtnReward();
+		GameFixture.Run("press PanelOnlineReward.BtnReward");
 		ShowWordTips word = tips.GetComponentInChildren<ShowWordTips>();
 		Assert.Equal("领取成功", word.wordTip.text);
 		GameFixture.Run("wait 3");

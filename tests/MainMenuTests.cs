@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using SdkAPI = com.joym.gamecenter.sdk.offline.api.SdkAPI;
 using SDK360API = com.dorteza.sdk360.api.SDK360API;
+using PaymentJoy = com.dorteza.PaymentSdkV2.PaymentJoy;
 
 // The main menu's jobs (J2-J9): its buttons, the seven-day login, the offline reward, options, CD key,
 // the platform pages, the saved progress and the server's switches.
@@ -17,7 +18,7 @@ public class MainMenuTests
 	public void MenuButtonsOpenTheirPanelsAndExitEndsTheProgram()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack");
 		Assert.False(PanelMainMenu.self.btnLottery.gameObject.activeSelf);
 
 		GameFixture.Run("click btnOption");
@@ -39,7 +40,7 @@ public class MainMenuTests
 	public void SevenDayLoginGrantsTodaysRewardOnce()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2");
+		GameFixture.Run("wait 2");
 		Assert.True(PanelSevenLogin.bePanelActive());
 
 		GameFixture.Run("click PanelSevenLogin(Clone)/btnGet", "wait 2");
@@ -60,7 +61,7 @@ public class MainMenuTests
 		// A VIP player who claimed two days, the last one yesterday.
 		string prefs = GameFixture.SavedPrefs(("saveGetLoginRewardNum", 2), ("saveGetLoginRewardDay", DateTime.Now.DayOfYear - 1), ("saveVip1", 1));
 		GameFixture.BootToMainMenu(prefs);
-		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnVipGet");
+		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnVipGet");
 		Assert.Equal(2 * 1000, (int)Data.self.saveCoin);
 		GameFixture.Run("wait 2", "click btnLogin", "wait 2", "click PanelSevenLogin(Clone)/btnVipGet");
 		Assert.Equal(2000, (int)Data.self.saveCoin);
@@ -69,7 +70,7 @@ public class MainMenuTests
 		// Six days claimed in the first week: the seventh unlocks tank 2 instead of paying its coins.
 		prefs = GameFixture.SavedPrefs(("saveGetLoginRewardNum", 6), ("saveGetLoginRewardDay", DateTime.Now.DayOfYear - 1));
 		GameFixture.BootToMainMenu(prefs);
-		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnGet");
+		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnGet");
 		Assert.Equal(1, (int)Data.self._savePlayers[(int)Constant._TankParm.banshee].level);
 		Assert.Equal(1, PlayerPrefs.GetInt("Player2Level"));
 		Assert.Equal(0, (int)Data.self.saveCoin);
@@ -80,8 +81,10 @@ public class MainMenuTests
 	[Fact]
 	public void OfflineRewardGrantsItsCoinsOnce()
 	{
+		// A device with no network: the offline reward opens instead of the seven-day login.
 		string prefs = GameFixture.NewPrefs();
-		GameFixture.BootToMainMenu(prefs);
+		GameFixture.BootToMainMenu(prefs, Offline);
+		Assert.False(PanelSevenLogin.bePanelActive());
 		Assert.True(PanelOnlineReward.self.gameObject.activeSelf);
 		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
 		Assert.Equal(100, (int)Data.self.saveCoin);
@@ -91,7 +94,7 @@ public class MainMenuTests
 		GameFixture.Run("quit");
 
 		// The next start (still offline) shows the panel again, but its coins were given.
-		GameFixture.BootToMainMenu(prefs);
+		GameFixture.BootToMainMenu(prefs, Offline);
 		Assert.True(PanelOnlineReward.hasGetOnlineReward);
 		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
 		Assert.Equal(100, (int)Data.self.saveCoin);
@@ -103,7 +106,7 @@ public class MainMenuTests
 	public void OptionsSwitchTheSoundAndShowTheSdkTexts()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack", "click btnOption");
+		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack", "click btnOption");
 		PanelGameOption option = PanelGameOption.self;
 		Assert.True(option.musicOn.gameObject.activeSelf);
 
@@ -133,12 +136,13 @@ public class MainMenuTests
 	public void CdKeysAreRefusedByTheServerAndAnAcceptedAnswerGrantsItsItems()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack");
 		CDKeyPanel panel = PanelMainMenu.self.cdKeyPanel;
 		GameFixture.Run("click btnCDKey", "press CDKeyPanel.getCdKeyBack");
 		Assert.True(GameFixture.Shown("兑换码错误！"));
 		Assert.False(panel.gameObject.activeSelf);
-		GameFixture.Run("click btnCDKey", "press InputField.set_text TANK2024", "press CDKeyPanel.getCdKeyBack");
+		GameFixture.Run("click btnCDKey", "type cdkeyInput TANK2024", "press CDKeyPanel.getCdKeyBack");
+		Assert.Contains(SdkAPI.JavaName + ".getCDKeyT(\"TANK2024\", \"getCdkeyBack\")", SdkAPI.Calls);
 		Assert.Equal(2, GameFixture.ShownCount("兑换码错误！"));
 		Assert.Equal(0, (int)Data.self.saveCoin);
 
@@ -155,7 +159,7 @@ public class MainMenuTests
 	public void PlatformPagesReachTheirSdkCallsAndTheMenuStays()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack");
 		SdkAPI.Calls.Clear();
 		GameFixture.Run("click btnEmail", "click btnService", "click btnActivity");
 		Assert.Contains(SdkAPI.JavaName + ".getMailPage()", SdkAPI.Calls);
@@ -184,19 +188,18 @@ public class MainMenuTests
 	{
 		string prefs = GameFixture.NewPrefs();
 		GameFixture.BootToMainMenu(prefs);
-		GameFixture.Run("press PanelOnlineReward.BtnReward", "wait 2", "click PanelSevenLogin(Clone)/btnGet", "wait 2");
+		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnGet", "wait 2");
 		EngineHost.SendMessage("AldeniaManager", "getCdkeyBack", AcceptedKey);
 		GameFixture.Run("click btnBackTF");
 		Assert.True(EngineHost.QuitRequested);
 
 		GameFixture.BootToMainMenu(prefs);
 		Assert.False(InitSet.self.beClearAllData);
-		Assert.Equal(100 + 500 + 500, (int)Data.self.saveCoin);
+		Assert.Equal(500 + 500, (int)Data.self.saveCoin);
 		Assert.Equal(1, (int)Data.self._savePlayers[1].level);
 		Assert.Equal(Data.self._savePlayers[1].MaxHp, Data.self._savePlayers[1].Hp);
 		Assert.Equal(3, Data.self.savePassChapterI);
 		Assert.Equal(1, PanelSevenLogin.saveGetLoginRewardNum);
-		Assert.True(PanelOnlineReward.hasGetOnlineReward);
 		Assert.False(PanelSevenLogin.bePanelActive());
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -204,13 +207,13 @@ public class MainMenuTests
 	[Fact]
 	public void ServerSwitchesAreSetByThePacksListAndThenByTheChannelRules()
 	{
-		// The answer comes while the loader plays, in the 4399 build.
+		// The server's answer to getPacksListT (the device setting), in the 4399 build.
 		string answer = "{\"param\":{\"RandomControl\":\"1\",\"is4399\":\"1\",\"bePopTwice\":\"0\",\"ShowBigGold\":\"1\","
 			+ "\"LimitPass\":\"1\",\"SmallBtUI\":\"2\",\"datetime\":\"2024-05-01 10:00:00\"}}";
 		GameFixture.BootToMainMenu(GameFixture.NewPrefs(), () =>
 		{
 			InitSet.self.buildChannel = BuildChannnel.V_4399;
-			EngineHost.SendMessage("AldeniaManager", "getPacksListBack", answer);
+			SdkAPI.PacksList = answer;
 		});
 		AldeniaManager am = AldeniaManager.self;
 		Assert.True(am.RandomControl && am.is4399 && am.ShowBigGold);
@@ -227,5 +230,24 @@ public class MainMenuTests
 		Assert.Contains(SdkAPI.JavaName + ".getSignPage()", SdkAPI.Calls);
 		Assert.True(PanelLotteryModule.bePanelActive());
 		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void TypedCommandsReachOnlyTheButtonBindingsAndGrantNothing()
+	{
+		GameFixture.BootToMainMenu();
+		PaymentJoy.Calls.Clear();
+		GameFixture.Run("press PaymentData.BuyPaymentItem 13", "press Payment.handleResult 1", "press PanelGiftQGLW.BuyBack",
+			"press AldeniaManager.getCdkeyBack " + AcceptedKey, "press Data.upateGameSaveData Coins 20000");
+		Assert.Empty(PaymentJoy.Calls);
+		Assert.Equal(0, (int)Data.self.saveCoin);
+		Assert.Equal(0, (int)Data.self.saveDiamond);
+		Assert.Equal(0, (int)Data.self._savePlayers[1].level);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	static void Offline()
+	{
+		EngineHost.InternetReachable = false;
 	}
 }

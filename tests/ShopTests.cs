@@ -1,5 +1,6 @@
 using System.Linq;
 using com.dorteza.PaymentSdkV2;
+using com.joym.gamecenter.sdk.offline.api;
 using UnityEngine;
 using Xunit;
 using ChargeCalls = com.dorteza.gamecenter.sdk.offline.api.LogAPI;
@@ -19,6 +20,7 @@ public class ShopTests
 		GameFixture.Run("click goldView/btnBuy2");
 		Assert.True(PanelRMBTips.bePanelActive());
 		GameFixture.Run("click PanelRMBTips(Clone)/btnBuy", "wait 1");
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(13) -> \"2\"", PaymentJoy.Calls.Last());
 		Assert.False(PanelRMBTips.bePanelActive());
 		Assert.Equal(0, (int)Data.self.saveDiamond);
 		Assert.Equal(0, (int)Data.self.saveCoin);
@@ -118,12 +120,18 @@ public class ShopTests
 	[Fact]
 	public void MonthCardBoughtFromTheGaragePaysOnceADayForThirtyDays()
 	{
+		// no SIM card: no month card in the garage
 		GameFixture.BootToMainMenu();
-		// a CU SIM card shows the month card (AldeniaManager.initPusePaymentData)
-		PanelBuyMonth.BeShowBuyMonthGift = true;
+		GameFixture.Run("click btnStartTF", "wait 2");
+		Assert.False(PanelSelectTank.self.btnMonth.gameObject.activeSelf);
+
+		// a CU SIM card shows it (AldeniaManager.initPusePaymentData)
+		GameFixture.BootToMainMenu(null, () => PaymentJoy.PcardType = PaymentSDK.CU);
 		GameFixture.Run("click btnStartTF", "wait 2", "click btnMonth", "wait 1");
 		Assert.True(PanelBuyMonth.self.buyMonthTF.gameObject.activeSelf);
+		PaymentJoy.Calls.Clear();
 		GameFixture.Run("click btnBuy_YG", "wait 1");
+		Assert.Equal(new[] { PaymentJoy.JavaName + ".doCharge(100) -> \"2\"" }, PaymentJoy.Calls);
 		Assert.False(PanelBuyMonth.beBuyMonthGift);
 
 		BuyPaid("click btnBuy_YG");
@@ -193,9 +201,11 @@ public class ShopTests
 	[Fact]
 	public void OtherPacksGrantWhatTheirBuyBackListsAndQglwOnlyOnce()
 	{
-		GameFixture.BootToMainMenu();
+		// a player at chapter 12, whose platform server sends the red packet (type 11 on path 4) in its gift-box table
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("savePassChapterI", 11), ("selectChapterI", 11)),
+			() => SdkAPI.PacksList = "{\"param\":{\"ShowGiftsbox\":\"11_4_100_1\"}}");
 		GameFixture.Run("click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnStart", "wait 3",
-			"click PanelSelectPlane(Clone)/btnStart", "wait 6", "click btnGift", "wait 1");
+			"click PanelSelectPlane(Clone)/btnStart", "wait 8", "click btnGift", "wait 1");
 		Assert.True(PanelGiftQGLW.self.gameObject.activeSelf);
 		GameFixture.Run("click btnBuy_YG", "wait 1");
 		Assert.False(Data.self.saveBuyGiftQGLW);
@@ -213,8 +223,8 @@ public class ShopTests
 		Assert.True(PanelGiftRole1CJ.self.gameObject.activeSelf);
 		GameFixture.Run("click PanelGiftRole1CJ_30(Clone)/btnBack");
 
-		// YSQ: the free claim first, then the paid offer
-		GameFixture.Run("press PanelSelectChapter.BtnYSQ", "wait 1", "click PanelGifYSQ_20(Clone)/btnGet", "wait 1");
+		// YSQ, from the red packet its tutorial step shows: the free claim first, then the paid offer
+		GameFixture.Run("click btnYSQTF", "wait 3", "click PanelGifYSQ_20(Clone)/btnGet", "wait 1");
 		Assert.Equal(30, (int)Data.self.saveDiamond);
 		Assert.Equal(7000, (int)Data.self.saveCoin);
 		Assert.True(PanelGiftYSQ.self.btnBuy.gameObject.activeSelf);

@@ -6,8 +6,11 @@ using UnityEngine;
 /// <summary> Formats a Java call as one line, prints it and keeps it in the class's list. </summary>
 internal static class JavaCallLog
 {
-    /// <summary> Prints "className.method(arg, ...)", adds the same line to calls, and answers null (void / the default). </summary>
-    internal static object Record(List<string> calls, string className, string method, object[] args)
+    /// <summary>
+    /// Prints "className.method(arg, ...)" (and " -> answer" where the call has one), adds the same line to calls, and
+    /// answers null (void / the default).
+    /// </summary>
+    internal static object Record(List<string> calls, string className, string method, object[] args, string answer = null)
     {
         var parts = new List<string>();
         if (args != null)
@@ -17,7 +20,7 @@ internal static class JavaCallLog
                 parts.Add(Format(arg));
             }
         }
-        string line = className + "." + method + "(" + string.Join(", ", parts) + ")";
+        string line = className + "." + method + "(" + string.Join(", ", parts) + ")" + (answer == null ? "" : " -> " + Format(answer));
         lock (calls)
         {
             calls.Add(line);

@@ -71,7 +71,7 @@ namespace UnityEngine
 		}
 
 		// where Resources.Load looks for data files
-		// a setting: the device reaches a network (the host sets it when it serves the step log on this machine)
+		// a setting: the device reaches a network (the host sets it from its device settings)
 		public static bool InternetReachable;
 
 		public static string ResourcesRoot
