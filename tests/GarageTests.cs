@@ -88,7 +88,8 @@ public class GarageTests
 	[Fact]
 	public void UnlockShortOfCoinsOrAtAnRmbPriceEndsUnpaidAndLocked()
 	{
-		GameFixture.BootToMainMenu();
+		string prefs = GameFixture.NewPrefs();
+		GameFixture.BootToMainMenu(prefs);
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnRight", "wait 1.5");
 
 		// Short of coins: the top-up prompt offers coins (sdk 11); billing answers unpaid and it closes.
@@ -109,9 +110,9 @@ public class GarageTests
 		Assert.Equal(0, (int)Data.self._savePlayers[4].level);
 		Assert.False(Payment.self.isPaying);
 
-		// Under BWC the buy offer comes first; its buy button goes to billing, unpaid.
-		AldeniaManager.self.beGetBWC = true;
-		GameFixture.Run("click btnUnLockTF");
+		// Under BWC (a test build's InitSet.beTestBWC) the buy offer comes first; its buy button goes to billing, unpaid.
+		GameFixture.BootToMainMenu(prefs, () => InitSet.self.beTestBWC = true);
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnUnLockTF");
 		Assert.True(PanelTryUseRole.bePanelActive());
 		PaymentJoy.Calls.Clear();
 		GameFixture.Run("click btnBuy_YG");

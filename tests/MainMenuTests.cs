@@ -233,6 +233,41 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void BuildSwitchesOfInitSetTakeEffect()
+	{
+		// beClearAllData: the save is wiped at the start
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("Coin", 500)), () => InitSet.self.beClearAllData = true);
+		Assert.Equal(0, (int)Data.self.saveCoin);
+
+		// popUpPayment turns the sales switches on, beTestBWC the special offers, passAllChapter shows the endless
+		// button, LimitLuckNum sets the finds a day
+		GameFixture.BootToMainMenu(null, () =>
+		{
+			InitSet.self.popUpPayment = true;
+			InitSet.self.beTestBWC = true;
+			InitSet.self.passAllChapter = true;
+			InitSet.self.LimitLuckNum = 2;
+		});
+		AldeniaManager am = AldeniaManager.self;
+		Assert.True(am.RandomControl && am.bePopRole && am.beStationBuy && am.beGetBWC && PanelBuyMonth.BeShowBuyMonthGift);
+		Assert.True(PanelMainMenu.self.btnLottery.gameObject.activeSelf);
+		GameFixture.Run("click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnFindTreasure", "wait 1");
+		Assert.Equal("今日还可普通寻宝2次", PanelLucky.self.nomalLimitNum.text);
+		GameFixture.Run("click Lucky(Clone)/btnBack", "click PanelSelectTank(Clone)/btnStart", "wait 2",
+			"click PanelSelectPlane(Clone)/btnStart", "wait 5");
+		Assert.True(PanelSelectChapter.self.btnWuJin.gameObject.activeSelf);
+
+		// beCloseBWC wins over beTestBWC
+		GameFixture.BootToMainMenu(null, () =>
+		{
+			InitSet.self.beTestBWC = true;
+			InitSet.self.beCloseBWC = true;
+		});
+		Assert.False(AldeniaManager.self.beGetBWC);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
 	public void TypedCommandsReachOnlyTheButtonBindingsAndGrantNothing()
 	{
 		GameFixture.BootToMainMenu();

@@ -48,7 +48,8 @@ public class ShopTests
 	[Fact]
 	public void TopUpPromptAsksTwiceOrBuysAtOnceAndBwcGoesToTheSpecialOffer()
 	{
-		GameFixture.BootToMainMenu();
+		string prefs = GameFixture.NewPrefs();
+		GameFixture.BootToMainMenu(prefs);
 		GameFixture.Run("click btnStartTF", "wait 2", "click coinsBtn", "wait 1");
 		int charges = ChargeCount(13);
 
@@ -61,18 +62,19 @@ public class ShopTests
 		Assert.Equal(180, (int)Data.self.saveDiamond);
 		Assert.Equal(charges + 1, ChargeCount(13));
 
-		// not bePopTwice: short again (180 spent), billing is asked at once, with no prompt
+		// the server's bePopTwice "0" at the next start: short again (180 spent), billing is asked at once, with no prompt
 		GameFixture.Run("click goldView/btnBuy3");
 		Assert.Equal(0, (int)Data.self.saveDiamond);
-		AldeniaManager.self.bePopTwice = false;
+		GameFixture.BootToMainMenu(prefs, () => SdkAPI.PacksList = "{\"param\":{\"bePopTwice\":\"0\"}}");
+		GameFixture.Run("click btnStartTF", "wait 2", "click coinsBtn", "wait 1");
 		BuyPaid("click goldView/btnBuy2");
 		Assert.False(PanelRMBTips.bePanelActive());
 		Assert.Equal(180, (int)Data.self.saveDiamond);
 
-		// BWC: the special offer of the same sdk comes instead, and its buy grants the same
+		// BWC (a test build's InitSet.beTestBWC): the special offer of the same sdk comes instead, and its buy grants the same
 		GameFixture.Run("click goldView/btnBuy3");
-		AldeniaManager.self.beGetBWC = true;
-		GameFixture.Run("click goldView/btnBuy2");
+		GameFixture.BootToMainMenu(prefs, () => InitSet.self.beTestBWC = true);
+		GameFixture.Run("click btnStartTF", "wait 2", "click coinsBtn", "wait 1", "click goldView/btnBuy2");
 		Assert.True(PanelGiftNoNormal.bePanelActive());
 		Assert.Equal("点击即为确认花费30元购买180钻石", PanelGiftNoNormal.self.buyText.text);
 		BuyPaid("click PanelGiftNoNormal(Clone)/btnBuyObj");
