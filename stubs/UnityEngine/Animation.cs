@@ -49,9 +49,8 @@ namespace UnityEngine
 
 	public enum AnimatorUpdateMode
 	{
-		Normal = 0,
-		AnimatePhysics = 1,
-		UnscaledTime = 2,
+		Normal,
+		UnscaledTime,
 	}
 
 	public class Animator : Behaviour

@@ -8,7 +8,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Length in seconds (0 for a blank clip).</summary>
-		public float length { get; internal set; }
+		public float length { get; }
 	}
 
 	public class AudioSource : Behaviour

@@ -13,7 +13,7 @@ namespace UnityEngine
 		private static Camera lastMain;
 
 		/// <summary>Vertical field of view in degrees.</summary>
-		public float fieldOfView { get; set; } = 60f;
+		public float fieldOfView { get; } = 60f;
 
 		/// <summary>Width over height of the screen.</summary>
 		public float aspect

@@ -15,11 +15,6 @@ namespace UnityEngine.Events
 			listeners.Add(call);
 		}
 
-		public void RemoveAllListeners()
-		{
-			listeners.Clear();
-		}
-
 		/// <summary>Calls each listener; a listener added or removed meanwhile takes effect from the next Invoke.</summary>
 		public void Invoke()
 		{

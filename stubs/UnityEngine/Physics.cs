@@ -35,12 +35,12 @@ namespace UnityEngine
 	{
 		public Vector3 center { get; set; }
 
-		public float radius { get; set; } = 0.5f;
+		public float radius { get; } = 0.5f;
 
-		public float height { get; set; } = 2f;
+		public float height { get; } = 2f;
 
 		/// <summary>Axis of the capsule: 0 x, 1 y, 2 z.</summary>
-		public int direction { get; set; } = 1;
+		public int direction { get; } = 1;
 	}
 
 	/// <summary>What OnCollisionEnter receives; no collisions happen here.</summary>
@@ -51,9 +51,9 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; internal set; }
+		public Vector3 point { get; }
 
-		public Transform transform { get; internal set; }
+		public Transform transform { get; }
 	}
 
 	public static class Physics

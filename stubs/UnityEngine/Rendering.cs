@@ -22,14 +22,12 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return Materials()[0]; }
-			set { Materials()[0] = value; }
 		}
 
 		/// <summary>A new array of this renderer's materials each time, as in the engine.</summary>
 		public Material[] materials
 		{
 			get { return (Material[])Materials().Clone(); }
-			set { rendererMaterials = (Material[])value.Clone(); }
 		}
 
 		public int sortingOrder { get; set; }
@@ -104,9 +102,9 @@ namespace UnityEngine
 		{
 		}
 
-		public int width { get; internal set; }
+		public int width { get; }
 
-		public int height { get; internal set; }
+		public int height { get; }
 	}
 
 	public class Texture2D : Texture

@@ -40,11 +40,6 @@ namespace UnityEngine
             _ = Post(MapHost(url), form.fields);
         }
 
-        public bool isDone
-        {
-            get { return done; }
-        }
-
         public string error
         {
             get { return _error; }

@@ -11,9 +11,8 @@ namespace UnityEngine
 
 	public enum NetworkReachability
 	{
-		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
-		ReachableViaLocalAreaNetwork = 2,
+		NotReachable,
+		ReachableViaLocalAreaNetwork,
 	}
 
 	public static class Application

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Component and Behaviour (enabled drives OnEnable/OnDisable).
-using System;
 
 namespace UnityEngine
 {
@@ -30,11 +29,6 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			return m_GameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return m_GameObject.GetComponent(type);
 		}
 
 		public T[] GetComponents<T>()

@@ -377,11 +377,6 @@ namespace UnityEngine
 				{
 					co.resumeAt = Time.time + ws.m_Seconds;
 				}
-				WaitForSecondsRealtime wr = y as WaitForSecondsRealtime;
-				if (wr != null)
-				{
-					co.resumeAt = Time.realtimeSinceStartup + wr.m_Seconds;
-				}
 				return;
 			}
 		}
@@ -422,10 +417,6 @@ namespace UnityEngine
 			if (w is WaitForSeconds)
 			{
 				return Time.time >= co.resumeAt;
-			}
-			if (w is WaitForSecondsRealtime)
-			{
-				return Time.realtimeSinceStartup >= co.resumeAt;
 			}
 			AsyncOperation op = w as AsyncOperation;
 			if (op != null)

@@ -77,7 +77,6 @@ namespace UnityEngine
 		public static string ResourcesRoot
 		{
 			get { return s_ResourcesRoot; }
-			set { s_ResourcesRoot = value; }
 		}
 
 		// prefab name -> the game's component class, for placeholders whose name differs from their class

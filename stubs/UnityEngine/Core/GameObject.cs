@@ -19,10 +19,6 @@ namespace UnityEngine
 		internal bool m_Placeholder;
 		string m_Tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
 		}

@@ -92,16 +92,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal float m_Seconds;
-
-		public WaitForSecondsRealtime(float time)
-		{
-			m_Seconds = time;
-		}
-	}
-
 	public sealed class WaitForEndOfFrame : YieldInstruction
 	{
 	}

@@ -215,7 +215,6 @@ namespace UnityEngine
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation(value); }
 		}
 
 		public Vector3 right
@@ -293,6 +292,7 @@ namespace UnityEngine
 	// every GameObject's transform; the anchored position is the local position (anchors and pivot at the centre)
 	public sealed class RectTransform : Transform
 	{
+		// the size of the rectangle: 100 x 100 (nothing sets it)
 		internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
 
 		internal RectTransform()
@@ -309,13 +309,6 @@ namespace UnityEngine
 		{
 			get { return m_LocalPosition; }
 			set { m_LocalPosition = value; }
-		}
-
-		// the size of the rectangle (100 x 100 unless set)
-		public Vector2 sizeDelta
-		{
-			get { return m_SizeDelta; }
-			set { m_SizeDelta = value; }
 		}
 
 		public Rect rect

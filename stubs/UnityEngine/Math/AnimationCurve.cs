@@ -8,23 +8,12 @@ namespace UnityEngine
 	{
 		public float time;
 		public float value;
-
-		public Keyframe(float time, float value)
-		{
-			this.time = time;
-			this.value = value;
-		}
 	}
 
 	[Serializable]
 	public class AnimationCurve
 	{
 		public Keyframe[] keys;
-
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			this.keys = keys ?? new Keyframe[0];
-		}
 
 		// linear between the keys, clamped to the first and last key; 0 without keys
 		public float Evaluate(float time)

@@ -24,15 +24,12 @@ namespace UnityEngine.UI
 				}
 				return clicked;
 			}
-			set { clicked = value; }
 		}
 
-		public bool interactable { get; set; } = true;
-
-		/// <summary>A click counts only on an enabled, interactable button of an active object.</summary>
+		/// <summary>A click counts only on an enabled button of an active object.</summary>
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
-			if (!enabled || !gameObject.activeInHierarchy || !interactable)
+			if (!enabled || !gameObject.activeInHierarchy)
 			{
 				return;
 			}
