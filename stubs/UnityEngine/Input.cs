@@ -6,23 +6,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>The keys src/ reads (values as the engine numbers them: the key's ASCII code).</summary>
+	/// <summary>The keys src/ reads.</summary>
 	public enum KeyCode
 	{
-		Escape = 27,
-		Space = 32,
-		Alpha1 = 49,
-		A = 97,
-		D = 100,
-		J = 106,
-		K = 107,
-		L = 108,
-		M = 109,
+		Escape,
+		Space,
+		Alpha1,
+		A,
+		D,
+		J,
+		K,
+		L,
+		M,
 	}
 
 	public enum TouchPhase
 	{
-		Moved = 1,
+		Moved,
 	}
 
 	public struct Touch

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Impulse = 1,
+		Impulse,
 	}
 
 	public class Rigidbody : Component

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		Android = 11,
+		Android,
 	}
 
 	public enum NetworkReachability
