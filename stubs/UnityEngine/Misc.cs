@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: ParticleSystem, GUI, GUIStyle, GUIStyleState, Gizmos, SystemInfo and
 // Profiler, plus the empty namespace UnityEngine.SceneManagement that src/ names in a using line.
-// Plain holders: nothing is simulated or drawn, and the device and memory figures are fixed values.
+// Plain holders: nothing is simulated or drawn, the device figures are fixed values and the memory figures
+// are the .NET runtime's.
 namespace UnityEngine.SceneManagement
 {
 }
@@ -78,39 +79,48 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Memory figures in bytes: all 0 here.</summary>
+	/// <summary>
+	/// Memory figures in bytes, from the .NET runtime: the managed objects in use (GC.GetTotalMemory) stand for
+	/// the used and allocated memory, the GC heap's size at the last collection (at least what is in use) for the
+	/// Mono heap, the process's working set for the reserved memory. No profiler log is written.
+	/// </summary>
 	public static class Profiler
 	{
-		public static string logFile { get; set; } = string.Empty;
+		public static string logFile { get; } = string.Empty;
 
 		public static uint usedHeapSize
 		{
-			get { return 0; }
+			get { return Bytes(System.GC.GetTotalMemory(false)); }
 		}
 
 		public static uint GetMonoHeapSize()
 		{
-			return 0;
+			return Bytes(System.Math.Max(System.GC.GetGCMemoryInfo().HeapSizeBytes, System.GC.GetTotalMemory(false)));
 		}
 
 		public static uint GetMonoUsedSize()
 		{
-			return 0;
+			return Bytes(System.GC.GetTotalMemory(false));
 		}
 
 		public static uint GetTotalAllocatedMemory()
 		{
-			return 0;
+			return Bytes(System.GC.GetTotalMemory(false));
 		}
 
 		public static uint GetTotalReservedMemory()
 		{
-			return 0;
+			return Bytes(System.Environment.WorkingSet);
 		}
 
 		public static uint GetTotalUnusedReservedMemory()
 		{
-			return 0;
+			return Bytes(System.Environment.WorkingSet - System.GC.GetTotalMemory(false));
+		}
+
+		static uint Bytes(long n)
+		{
+			return (uint)System.Math.Clamp(n, 0L, uint.MaxValue);
 		}
 	}
 }
