@@ -277,7 +277,8 @@ namespace UnityEngine
 			}
 		}
 
-		// OnDisable (if enabled), OnDestroy (if it was ever awake), then nothing more runs for it
+		// OnDisable (if enabled), OnDestroy (if it was ever awake), then nothing more runs for it (no coroutine,
+		// including one that either message started)
 		static void EndBehaviour(MonoBehaviour mb)
 		{
 			if (mb.m_EnabledCalled)
@@ -285,7 +286,6 @@ namespace UnityEngine
 				mb.m_EnabledCalled = false;
 				Message(mb, "OnDisable");
 			}
-			StopCoroutines(mb);
 			if (mb.m_Awoken && !mb.m_DestroyCalled)
 			{
 				mb.m_DestroyCalled = true;

@@ -70,10 +70,10 @@ namespace UnityEngine
 			return PlayerPrefs.ValueText(key);
 		}
 
-		// where Resources.Load looks for data files
 		// a setting: the device reaches a network (the host sets it when it serves the step log on this machine)
 		public static bool InternetReachable;
 
+		// where Resources.Load looks for data files (Resources/ beside the program)
 		public static string ResourcesRoot
 		{
 			get { return s_ResourcesRoot; }

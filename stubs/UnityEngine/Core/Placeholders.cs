@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's missing assets: blank placeholders for prefabs and their serialized references
-// (design.md, "Missing assets"). EngineHost.FillPlaceholder and Resources.Load use them.
+// (a null field gets a blank child carrying its component, a blank asset, or an empty array or list).
+// EngineHost.FillPlaceholder and Resources.Load use them.
 using System;
 using System.Collections;
 using System.Reflection;

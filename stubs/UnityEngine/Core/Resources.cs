@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Resources — data files under EngineHost.ResourcesRoot as TextAssets;
-// any other path is a blank placeholder prefab carrying the game's component of that name (design.md).
+// any other path is a blank placeholder prefab carrying the game's component of that name (or of the class
+// EngineHost.PrefabClassNames gives for it), its null references filled by Placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
