@@ -16,28 +16,6 @@ namespace Host
         /// <summary> One frame of the fixed-step loop. </summary>
         public const float FrameStep = 1f / 30f;
 
-        /// <summary> Prefabs whose name differs from their class (jobs.md section 3), and the role prefabs. </summary>
-        public static readonly Dictionary<string, string> PrefabNames = new Dictionary<string, string>
-        {
-            { "Shop", "PanelGameShop" },
-            { "Lucky", "PanelLucky" },
-            { "Panellevelgoal", "PanelLevelGoal" },
-            { "PanelSuccess", "PanelGameSuccess" },
-            { "PanelFail", "PanelGameFail" },
-            { "PanelMonthGift", "PanelBuyMonth" },
-            { "PanelJiHuo", "PanelGiftJiHuo" },
-            { "PanelGiftSpecial11", "PanelDynamicGift" },
-            { "PanelEndLessGoal", "PanelLevelGoalEndLess" },
-            { "PanelEndLessSupply", "PanelSupply" },
-            { "PanelGiftRole1CJ_30", "PanelGiftRole1CJ" },
-            { "PanelGiftRole2WD_30", "PanelGiftRole2WD" },
-            { "PanelGiftQGLW_0.1", "PanelGiftQGLW" },
-            { "PanelGifYSQ_20", "PanelGiftYSQ" },
-            { "PanelGiftXEZY_0.01", "PanelGiftRole2ZY_001" },
-            { "PanelrepairTips", "PanelRepairTips" },
-            { "PanelheartTips", "PanelHeartTips" },
-        };
-
         /// <summary> The scene loaded last (the first scene has no name in the code). </summary>
         public static string SceneName { get; private set; }
 
@@ -77,10 +55,6 @@ namespace Host
             EngineHost.PrefsPath = prefsPath;
             Settings.Load(settingsPath ?? Path.Combine(AppContext.BaseDirectory, "settings.json"));
             JsonElement classes;
-            foreach (KeyValuePair<string, string> kv in PrefabNames)
-            {
-                EngineHost.PrefabClassNames[kv.Key] = kv.Value;
-            }
             if (Settings.Root.TryGetProperty("prefabClasses", out classes))
             {
                 foreach (JsonProperty p in classes.EnumerateObject())
