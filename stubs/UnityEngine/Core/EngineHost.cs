@@ -9,7 +9,7 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		static string s_PrefsPath = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
-		static string s_ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+		static readonly string s_ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static readonly Dictionary<string, string> s_PrefabClassNames = new Dictionary<string, string>();
 		static bool s_QuitRequested;
 
@@ -79,7 +79,8 @@ namespace UnityEngine
 			get { return s_ResourcesRoot; }
 		}
 
-		// prefab name -> the game's component class, for placeholders whose name differs from their class
+		// prefab name -> the game's component class, for placeholders whose name differs from their class (the host
+		// fills it from its settings' prefabClasses)
 		public static Dictionary<string, string> PrefabClassNames
 		{
 			get { return s_PrefabClassNames; }
