@@ -6,14 +6,13 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		Android = 11,
+		Android,
 	}
 
 	public enum NetworkReachability
 	{
-		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
-		ReachableViaLocalAreaNetwork = 2,
+		NotReachable,
+		ReachableViaLocalAreaNetwork,
 	}
 
 	public static class Application

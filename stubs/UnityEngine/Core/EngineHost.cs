@@ -9,7 +9,7 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		static string s_PrefsPath = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
-		static string s_ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+		static readonly string s_ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static readonly Dictionary<string, string> s_PrefabClassNames = new Dictionary<string, string>();
 		static bool s_QuitRequested;
 
@@ -70,17 +70,17 @@ namespace UnityEngine
 			return PlayerPrefs.ValueText(key);
 		}
 
-		// where Resources.Load looks for data files
 		// a setting: the device reaches a network (the host sets it from its device settings)
 		public static bool InternetReachable;
 
+		// where Resources.Load looks for data files (Resources/ beside the program)
 		public static string ResourcesRoot
 		{
 			get { return s_ResourcesRoot; }
-			set { s_ResourcesRoot = value; }
 		}
 
-		// prefab name -> the game's component class, for placeholders whose name differs from their class
+		// prefab name -> the game's component class, for placeholders whose name differs from their class (the host
+		// fills it from its settings' prefabClasses)
 		public static Dictionary<string, string> PrefabClassNames
 		{
 			get { return s_PrefabClassNames; }
