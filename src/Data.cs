@@ -851,7 +851,7 @@ public class Data : MonoBehaviour
 		returnItemsStr += 102+"_"+ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Card_Cion).Count+(belevel?"_1":string.Empty)+",";
 		returnItemsStr += 103+"_"+ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Card_Shield).Count+(belevel?"_1":string.Empty)+",";
 		returnItemsStr += 104+"_"+ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Card_Time).Count+(belevel?"_1":string.Empty)+",";
-		returnItemsStr += 104+"_"+ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Prop_Flower).Count+(belevel?"_1":string.Empty)+",";
+		returnItemsStr += 140+"_"+ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Prop_Flower).Count+(belevel?"_1":string.Empty)+",";
 
 		returnItemsStr += 33+"_"+EnargyMgr.self.curEnargy+ (belevel ? "_1" : string.Empty);
 
