@@ -493,7 +493,7 @@ public class CombatTests
 	}
 
 	/// <summary>
-	/// A new player at the chapter map, the endless goal (its button shows once chapter 6 is passed) and its start
+	/// A new player at the chapter map, the endless goal (its button shows once chapter 5 is passed) and its start
 	/// button, with the endless scene built by BuildEndless; runs until the opening lines have played.
 	/// </summary>
 	static EndLessModeMgr StartEndless(string prefs = null)
