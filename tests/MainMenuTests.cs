@@ -130,6 +130,22 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void BackKeyClosesTheTopPanelAndTheGameRunsOn()
+	{
+		GameFixture.BootToMainMenu();
+		GameFixture.Run("press PanelOnlineReward.BtnBack", "wait 2", "key Escape", "wait 1");
+		Assert.False(PanelSevenLogin.bePanelActive());
+
+		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1");
+		Assert.True(PanelSelectPlane.bePanelActive());
+		GameFixture.Run("key Escape", "wait 1");
+		Assert.False(PanelSelectPlane.bePanelActive());
+		Assert.True(PanelSelectTank.bePanelActive());
+		Assert.False(EngineHost.QuitRequested);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
 	public void CdKeysAreRefusedByTheServerAndAnAcceptedAnswerGrantsItsItems()
 	{
 		GameFixture.BootToMainMenu();
