@@ -18,8 +18,9 @@ namespace Host
     /// game's [Serializable] classes. For a reference to an engine object a string names it: a GameObject or a
     /// component is the prefab of that name (a Resources placeholder), "./name" is a new child of the object being
     /// set, "@path" an object already below the top of the same prefab or scene object, and a Sprite, AudioClip or
-    /// other asset is a blank one of that name. In a prefab's entry, "path:Type" sets (and makes if missing) the
-    /// component on the object at that path, and "_inactive": [paths] are parts saved inactive ("" the prefab itself).
+    /// other asset is a blank one of that name. In a prefab's or a scene object's entry, "path:Type" sets (and makes if
+    /// missing) the component on the object at that path; in a prefab's, "_inactive": [paths] are parts saved inactive
+    /// ("" the prefab itself).
     /// </summary>
     public static class Settings
     {
@@ -69,12 +70,7 @@ namespace Host
                 int colon = comp.Name.IndexOf(':');
                 if (colon >= 0)
                 {
-                    // "path:Type": that component on the object at that path, both made if the prefab lacks them.
-                    Type partType = FindType(comp.Name.Substring(colon + 1));
-                    GameObject part = Part(go, comp.Name.Substring(0, colon));
-                    target = partType == null ? null : (part.GetComponent(partType) ?? part.AddComponent(partType));
-                    // Deep parts were left with empty references (the placeholders stop at a depth): filled here.
-                    EngineHost.FillPlaceholder(part);
+                    target = PartComponent(go, comp.Name);
                 }
                 else
                 {
@@ -88,6 +84,18 @@ namespace Host
                 }
                 ApplyFields(target, comp.Value, target.gameObject);
             }
+        }
+
+        /// <summary> "path:Type": that component on the object at that path below go, both made if the prefab lacks them. </summary>
+        static Component PartComponent(GameObject go, string name)
+        {
+            int colon = name.IndexOf(':');
+            Type partType = FindType(name.Substring(colon + 1));
+            GameObject part = Part(go, name.Substring(0, colon));
+            Component target = partType == null ? null : (part.GetComponent(partType) ?? part.AddComponent(partType));
+            // Deep parts were left with empty references (the placeholders stop at a depth): filled here.
+            EngineHost.FillPlaceholder(part);
+            return target;
         }
 
         /// <summary> The object at path below go, made (with its parents) as blank placeholders where missing. </summary>
@@ -136,6 +144,13 @@ namespace Host
             {
                 if (p.Name.StartsWith("//"))
                 {
+                    continue;
+                }
+                if (p.Name.IndexOf(':') >= 0)
+                {
+                    // A part below a scene object, as in a prefab's entry.
+                    Component part = PartComponent(owner, p.Name);
+                    ApplyFields(part, p.Value, part.gameObject);
                     continue;
                 }
                 SetPath(target, p.Name, p.Value, owner);
