@@ -157,7 +157,7 @@ public class GuideTests
 		var pages = com.joym.gamecenter.sdk.offline.api.LogAPI.Calls;
 		pages.Clear();
 		GameFixture.Run("click PanelSelectTank(Clone)/btnBack", "wait 2", "key Escape");
-		Assert.Equal(new[] { "com.joym.gamecenter.sdk.offline.api.LogAPI.sendPageLogT(10, \"{\"logid\":10,\"data\":\"2_1\"}\", \"\")" }, pages);
+		Assert.Equal(new[] { "com.joym.gamecenter.sdk.offline.api.LogAPI.sendPageLogT(10, \"{\"logid\":10,\"data\":\"1_1,2_1\"}\", \"\")" }, pages);
 		Assert.True(EngineHost.QuitRequested);
 	}
 
