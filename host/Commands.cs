@@ -178,7 +178,7 @@ namespace Host
             {
                 return;
             }
-            InputField field = go.GetComponent<InputField>();
+            InputField field = go.GetComponents<Component>().OfType<InputField>().FirstOrDefault();
             if (field == null)
             {
                 Console.WriteLine("[host] " + PathOf(go.transform) + " is no input field");
@@ -308,7 +308,7 @@ namespace Host
             {
                 sb.Append(" [click]");
             }
-            if (t.GetComponent<InputField>() != null)
+            if (t.GetComponents<Component>().OfType<InputField>().Any())
             {
                 sb.Append(" [type]");
             }

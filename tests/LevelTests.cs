@@ -13,6 +13,14 @@ public class LevelTests
 	{
 		GameFixture.BootToMainMenu();
 		GameFixture.ToChapterMap();
+		// The arrows turn the map by its viewport's width; the first page has no left arrow.
+		ChaptersMap map = PanelSelectChapter.self.chapterMap;
+		float first = map.chaptersTF.anchoredPosition3D.x;
+		Assert.False(map.btnLeft.gameObject.activeSelf);
+		GameFixture.Run("click PanelSelectChapter(Clone)/btnRight", "wait 1");
+		Assert.Equal(first - map.viewPort.rect.width, map.chaptersTF.anchoredPosition3D.x, 1);
+		Assert.True(map.viewPort.rect.width > 100 && map.btnLeft.gameObject.activeSelf);
+		GameFixture.Run("click PanelSelectChapter(Clone)/btnLeft", "wait 1");
 		GameFixture.Run("click chapter2/btn", "wait 1");
 		Assert.False(PanelLevelGoal.bePanelActive());
 		GameFixture.Run("click chapter1/btn", "wait 1");

@@ -68,6 +68,7 @@ namespace UnityEngine
 			dt.m_LocalPosition = st.m_LocalPosition;
 			dt.m_LocalRotation = st.m_LocalRotation;
 			dt.m_LocalScale = st.m_LocalScale;
+			dt.m_SizeDelta = st.m_SizeDelta;
 			if (parent != null)
 			{
 				dt.m_Parent = parent;

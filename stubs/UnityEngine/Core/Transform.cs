@@ -292,7 +292,7 @@ namespace UnityEngine
 	// every GameObject's transform; the anchored position is the local position (anchors and pivot at the centre)
 	public sealed class RectTransform : Transform
 	{
-		// the size of the rectangle: 100 x 100 (nothing sets it)
+		// the size of the rectangle: 100 x 100 unless the settings give it
 		internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
 
 		internal RectTransform()
