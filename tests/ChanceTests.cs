@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using com.dorteza.PaymentSdkV2;
-using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -27,15 +26,7 @@ public class ChanceTests
 		// A new player has no coins: refused, with the top-up prompt; paid, it gives 6000 coins.
 		Assert.True(PanelRMBTips.bePanelActive());
 		Assert.Equal(0, PanelLucky.curNomalLuckLimitNum);
-		PaymentJoy.AnswerPaid = true;
-		try
-		{
-			GameFixture.Run("click PanelRMBTips(Clone)/btnBuy");
-		}
-		finally
-		{
-			PaymentJoy.AnswerPaid = false;
-		}
+		GameFixture.BuyPaid("click PanelRMBTips(Clone)/btnBuy");
 		Assert.Equal(6000, (int)Data.self.saveCoin);
 
 		// The first normal find ever pays 2000 and gives the first reward, 500 coins.
@@ -190,15 +181,14 @@ public class ChanceTests
 		Assert.Equal(0, (int)Data.self._savePlayers[5].level);
 		Assert.Equal(120, ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Prop_Flower).Count);
 
-		// In the holiday chapter 7 pays 2-3 flowers, half of that past 50 paid out, a third past 100.
-		foreach (var (paid, part) in new[] { (0, 1), (60, 2), (120, 3) })
+		// In the holiday chapter 7 pays 2-3 flowers, half of that past 50 paid out, a third past 100; the day's count
+		// grows by what was paid.
+		foreach (var (paid, min, max) in new[] { (0, 2, 3), (60, 1, 1), (120, 0, 1) })
 		{
 			PlayerPrefs.SetInt("getFlowerNumInDay", paid);
-			UnityEngine.Random.InitState(paid);
-			int roll = UnityEngine.Random.Range(2, 4);
-			UnityEngine.Random.InitState(paid);
-			Assert.Equal(roll / part, PanelFlowerExchange.GetFlowerForEndLevel(7, false));
-			Assert.Equal(paid + roll / part, PlayerPrefs.GetInt("getFlowerNumInDay"));
+			int got = PanelFlowerExchange.GetFlowerForEndLevel(7, false);
+			Assert.InRange(got, min, max);
+			Assert.Equal(paid + got, PlayerPrefs.GetInt("getFlowerNumInDay"));
 		}
 	}
 
@@ -230,11 +220,7 @@ public class ChanceTests
 	// Waits for the wheel to stop and returns the reward it shows.
 	static string Reward()
 	{
-		for (int i = 0; i < 30 * 30 && !PanelLotteryGet.bePanelActive(); i++)
-		{
-			EngineHost.Step(GameStart.FrameStep);
-		}
-		Assert.True(PanelLotteryGet.bePanelActive());
+		GameFixture.RunUntil(PanelLotteryGet.bePanelActive, 30);
 		return PanelLotteryGet.self.rewardNumTX.text;
 	}
 

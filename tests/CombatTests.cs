@@ -13,7 +13,7 @@ public class CombatTests
 	[Fact]
 	public void JoystickMovesAttackFiresSkillsCoolDownHitsHurtAndDeathOpensRelive()
 	{
-		StartLevel(1, () => BuildLevel());
+		StartLevel(1, GameFixture.BuildLevelScene);
 		Player tank = Player.self;
 		float z = tank.myTF.position.z;
 
@@ -83,7 +83,7 @@ public class CombatTests
 		EnemyCreat room = null;
 		StartLevel(1, () =>
 		{
-			BuildLevel();
+			GameFixture.BuildLevelScene();
 			room = BuildRoom("Room1", 40, true, Enemies(2), Enemies(1));
 		});
 		Player tank = Player.self;
@@ -103,12 +103,8 @@ public class CombatTests
 		// wave comes once the first is gone; the last room cleared opens its doors and wins the level.
 		EngineHost.HoldTouch(true, new Vector2(1200, 100));
 		GamePanel.self.AttackBtnDown();
-		for (int i = 0; i < 30 * 20 && !Data.self.isGameWin; i++)
-		{
-			EngineHost.Step(GameStart.FrameStep);
-		}
+		GameFixture.RunUntil(() => Data.self.isGameWin, 20);
 		EngineHost.HoldTouch(false, Vector2.zero);
-		Assert.True(Data.self.isGameWin);
 		Assert.Equal(3, ChapterMgr.self.CurResucedEnemyNum);
 		Assert.InRange(ChapterMgr.self.CurEnemyComboNum, 1, 3);
 		// The wave number (the wave now coming) is past the last of the room's two.
@@ -134,7 +130,7 @@ public class CombatTests
 		EnemyCreat room = null;
 		StartLevel(9, () =>
 		{
-			BuildLevel();
+			GameFixture.BuildLevelScene();
 			var prefab = (GameObject)Resources.Load("Boss1");
 			// Saved inactive, as the pool's enemies are: it wakes once, when the room shows it.
 			prefab.SetActive(false);
@@ -179,7 +175,7 @@ public class CombatTests
 		FlyShootCollider trigger = null;
 		StartLevel(4, () =>
 		{
-			BuildLevel();
+			GameFixture.BuildLevelScene();
 			trigger = BuildFlyStage();
 		});
 
@@ -323,33 +319,9 @@ public class CombatTests
 		EngineHost.RegisterScene(ChapterMgr.self.chaptersCtrl[chapterI].chapterName, scene);
 		Data.self.selectChapterI = chapterI;
 		ChapterMgr.self.loadGameLevel(chapterI);
-		for (int i = 0; i < 30 * 30 && !ChapterMgr.self.GameStart; i++)
-		{
-			EngineHost.Step(GameStart.FrameStep);
-		}
-		Assert.True(ChapterMgr.self.GameStart, Commands.Screen());
+		GameFixture.RunUntil(() => ChapterMgr.self.GameStart, 30);
 		// The tank prefab sits on the Player layer (rooms, coins and triggers check it).
 		Player.self.gameObject.layer = Data.self.playerLayer;
-	}
-
-	/// <summary> What a level scene holds for these jobs: the start point and the side camera with its two doors. </summary>
-	static void BuildLevel()
-	{
-		new GameObject("StartPoint");
-		var cam = new GameObject("LevelCamera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		cam.transform.eulerAngles = new Vector3(0, -90, 0);
-		var doorS = new GameObject("doorS");
-		doorS.transform.position = new Vector3(0, 0, -10);
-		var doorE = new GameObject("doorE");
-		doorE.transform.position = new Vector3(0, 0, 1000);
-		CameraMgr mgr = cam.AddComponent<CameraMgr>();
-		mgr.doorS = doorS.transform;
-		mgr.doorE = doorE.transform;
-		mgr.Orideepth = 20;
-		mgr.Oriheigh = 3;
-		mgr.Oriwide = 5;
 	}
 
 	/// <summary> A physics message (a trigger or a collision) to target, as the physics engine sends it. </summary>
@@ -515,7 +487,7 @@ public class CombatTests
 	/// </summary>
 	static EndLessModeMgr BuildEndless()
 	{
-		BuildLevel();
+		GameFixture.BuildLevelScene();
 		var go = new GameObject("EndLessModeMgr");
 		go.SetActive(false);
 		EndLessModeMgr mgr = go.AddComponent<EndLessModeMgr>();

@@ -88,6 +88,43 @@ public static class GameFixture
 		Assert(done(), Commands.Screen());
 	}
 
+	/// <summary> Runs host commands while billing answers paid (only a test's own call sets it so). </summary>
+	public static void BuyPaid(params string[] commands)
+	{
+		com.dorteza.PaymentSdkV2.PaymentJoy.AnswerPaid = true;
+		try
+		{
+			Run(commands);
+		}
+		finally
+		{
+			com.dorteza.PaymentSdkV2.PaymentJoy.AnswerPaid = false;
+		}
+	}
+
+	/// <summary>
+	/// What a level scene holds for the start and the jobs in it: the start point and the level camera (tagged main)
+	/// looking at the tank from the side, its CameraMgr holding the room's two doors.
+	/// </summary>
+	public static void BuildLevelScene()
+	{
+		new GameObject("StartPoint");
+		var cam = new GameObject("LevelCamera");
+		cam.SetActive(false);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.transform.eulerAngles = new Vector3(0, -90, 0);
+		CameraMgr mgr = cam.AddComponent<CameraMgr>();
+		mgr.doorS = new GameObject("doorS").transform;
+		mgr.doorS.position = new Vector3(0, 0, -10);
+		mgr.doorE = new GameObject("doorE").transform;
+		mgr.doorE.position = new Vector3(0, 0, 1000);
+		mgr.Orideepth = 20;
+		mgr.Oriheigh = 3;
+		mgr.Oriwide = 5;
+		cam.SetActive(true);
+	}
+
 	/// <summary> How many active objects show this text (a tip, a toast). </summary>
 	public static int ShownCount(string text)
 	{

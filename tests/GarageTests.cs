@@ -130,11 +130,18 @@ public class GarageTests
 		Assert.Equal(1, (int)Data.self._savePlayers[0].level);
 
 		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 1200);
+		var log = com.dorteza.gamecenter.sdk.offline.api.LogAPI.Calls;
+		log.Clear();
 		GameFixture.Run("click btnUpdate");
 		Assert.Equal(2, PlayerPrefs.GetInt("Player0Level"));
 		Assert.Equal(100 + 20 * 2, PlayerPrefs.GetInt("Player0MaxHp"));
 		Assert.Equal(140, PlayerPrefs.GetInt("Player0Hp"));
 		Assert.Equal(200, PlayerPrefs.GetInt("Coin"));
+		// The level-up toast shows; the spend reaches the log SDK as a consume log (J41).
+		Assert.StartsWith("showRoleUpLvAni", UiMgr.self.panelShowTips.GetComponentInChildren<ShowTips>().name);
+		Assert.EndsWith(".initLogT(2)", log[0]);
+		Assert.Contains(log, c => c.EndsWith(".setConsumeDiamondNum(1000)"));
+		Assert.EndsWith(".sendLogT(2, \"\")", log[log.Count - 1]);
 
 		// Max level has an RMB price: billing answers unpaid, the level stays.
 		GameFixture.Run("wait 0.5", "click btnMaxLevelTF");
@@ -148,15 +155,7 @@ public class GarageTests
 		GameFixture.BootToMainMenu();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnUpdate", "wait 1");
 		Data.self.upateGameSaveData(Constant.T_IitemType.Diamonds, 500);
-		PaymentJoy.AnswerPaid = true;
-		try
-		{
-			GameFixture.Run("click btnMaxLevelTF");
-		}
-		finally
-		{
-			PaymentJoy.AnswerPaid = false;
-		}
+		GameFixture.BuyPaid("click btnMaxLevelTF");
 		Assert.Equal(10, PlayerPrefs.GetInt("Player0Level"));
 		Assert.Equal(100 + 20 * 10, PlayerPrefs.GetInt("Player0MaxHp"));
 		Assert.Equal(3, PlayerPrefs.GetInt("AllPayRmbNum"));
@@ -204,7 +203,7 @@ public class GarageTests
 	public void TrialSwapsThePlaneInForTheLevelAndBackAfterAndIsNotOfferedAgainOnceTried()
 	{
 		GameFixture.BootToMainMenu();
-		BuildLevelStart("Chapter1");
+		EngineHost.RegisterScene("Chapter1", GameFixture.BuildLevelScene);
 		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 15000);
 		// Plane 2 bought with coins, then the first plane chosen again and chapter 1 started.
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnRight", "wait 1",
@@ -234,21 +233,6 @@ public class GarageTests
 		PanelTryUseRole.OpenPanel(RoleType.T_Plane, 1, false, false);
 		Assert.False(PanelTryUseRole.bePanelActive());
 		Assert.Empty(EngineHost.Exceptions);
-	}
-
-	/// <summary> The two objects of a level scene that loading it and starting the roles need: the start point and the camera. </summary>
-	static void BuildLevelStart(string scene)
-	{
-		EngineHost.RegisterScene(scene, () =>
-		{
-			new GameObject("StartPoint");
-			var cam = new GameObject("Main Camera");
-			cam.SetActive(false);
-			cam.AddComponent<Camera>();
-			cam.AddComponent<CameraMgr>();
-			EngineHost.FillPlaceholder(cam);
-			cam.SetActive(true);
-		});
 	}
 
 	/// <summary> The first tank's Hp as a played level leaves it (saved). </summary>

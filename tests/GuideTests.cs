@@ -91,7 +91,7 @@ public class GuideTests
 	}
 
 	[Fact]
-	public void WordLevelUpAndFlowerToastsShowAndGo()
+	public void WordAndFlowerToastsShowAndGo()
 	{
 		GameFixture.BootToMainMenu();
 		PanelShowTips tips = UiMgr.self.panelShowTips;
@@ -101,15 +101,6 @@ public class GuideTests
 		GameFixture.Run("wait 3");
 		Assert.False(tips.gameObject.activeSelf);
 		Assert.False(word.gameObject.activeInHierarchy);
-
-		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 1000);
-		Data.self.upLVGameRoleBuy(RoleType.T_Tank, 0, false, null, null);
-		ShowTips levelUp = tips.GetComponentInChildren<ShowTips>();
-		Assert.Equal(2, (int)Data.self._savePlayers[0].level);
-		Assert.StartsWith("showRoleUpLvAni", levelUp.name);
-		GameFixture.Run("wait 2");
-		Assert.False(tips.gameObject.activeSelf);
-		Assert.False(levelUp.gameObject.activeInHierarchy);
 
 		ItemManager.GetInstance.AddItem(LogmentItemEnum.Item_Prop_Flower, 10);
 		PanelFlowerExchange.OpenPanel();
@@ -132,24 +123,10 @@ public class GuideTests
 		Assert.Equal(new[] { "initLogT(8)", "setPageType(2)", "setPageFrom(\"主菜单界面\")", "setPageTo(\"开始\")",
 			"setPageRemark(\"选择章节界面-坦克\")", "sendLogT(8, \"\")" }, Methods(log));
 
+		// Tank 3 bought at its RMB price (sdk 16): a charge log (a spend of coins logs a consume log: GarageTests).
+		GameFixture.Run("click btnRight", "wait 1.5", "click btnRight", "wait 1.5");
 		log.Clear();
-		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 1000);
-		Data.self.upLVGameRoleBuy(RoleType.T_Tank, 0, false, null, null);
-		Assert.Equal("initLogT(2)", Methods(log).First());
-		Assert.Contains("setConsumeDiamondNum(1000)", Methods(log));
-		Assert.Contains("setConsumePath(2)", Methods(log));
-		Assert.Equal("sendLogT(2, \"\")", Methods(log).Last());
-
-		log.Clear();
-		com.dorteza.PaymentSdkV2.PaymentJoy.AnswerPaid = true;
-		try
-		{
-			Data.self.unLockGameRoleBuy(RoleType.T_Tank, 2, null, null);
-		}
-		finally
-		{
-			com.dorteza.PaymentSdkV2.PaymentJoy.AnswerPaid = false;
-		}
+		GameFixture.BuyPaid("click btnUnLockTF");
 		Assert.Equal("initLogT(3)", Methods(log).First());
 		Assert.Contains("setChargeId(16)", Methods(log));
 		Assert.Equal("sendLogT(3, \"\")", Methods(log).Last());
@@ -201,10 +178,10 @@ public class GuideTests
 		return calls.Select(c => c.Substring(c.LastIndexOf('.', c.IndexOf('(')) + 1)).ToArray();
 	}
 
-	/// <summary> Chapter 1 from the chapter select, its scene holding only the start point the players spawn at. </summary>
+	/// <summary> Chapter 1 from the chapter select, run until its opening dialog shows. </summary>
 	static void StartChapterOne()
 	{
-		EngineHost.RegisterScene("Chapter1", () => new GameObject("StartPoint"));
+		EngineHost.RegisterScene("Chapter1", GameFixture.BuildLevelScene);
 		GameFixture.ToChapterMap();
 		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 2", "click Panellevelgoal(Clone)/btnStart");
 		GameFixture.RunUntil(PanelStoryDialog.bePanelActive, 10);

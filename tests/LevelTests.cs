@@ -41,7 +41,7 @@ public class LevelTests
 		GameFixture.BootToMainMenu();
 		ClearChapterOne();
 		ItemManager.GetInstance.AddItem(LogmentItemEnum.Item_Card_Cion, 1);
-		EngineHost.RegisterScene("Chapter2", BuildLevelScene);
+		EngineHost.RegisterScene("Chapter2", GameFixture.BuildLevelScene);
 		GameFixture.ToChapterMap();
 		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 1", "click btnCard1");
 		Assert.Equal("拯救3波小动物", PanelLevelGoal.self.levelTarget.targetTX.text);
@@ -80,7 +80,7 @@ public class LevelTests
 	{
 		GameFixture.BootToMainMenu();
 		ClearChapterOne();
-		EngineHost.RegisterScene("Chapter2", BuildLevelScene);
+		EngineHost.RegisterScene("Chapter2", GameFixture.BuildLevelScene);
 		GameFixture.ToChapterMap();
 		// Chapter 1 picked for a replay, then the tank garage from the map and its start: the next chapter's goal.
 		GameFixture.Run("click chapter1/btn", "wait 1", "click Panellevelgoal(Clone)/btnBack", "click PanelSelectChapter(Clone)/btnTank",
@@ -121,7 +121,7 @@ public class LevelTests
 	public void StartingChapterOneSpawnsTheTankAndPlaneAtTheStartPointAndStartsTheLevel()
 	{
 		GameFixture.BootToMainMenu();
-		EngineHost.RegisterScene("Chapter1", BuildLevelScene);
+		EngineHost.RegisterScene("Chapter1", GameFixture.BuildLevelScene);
 		GameFixture.ToChapterMap();
 		GameFixture.Run("click chapter1/btn", "wait 1", "click Panellevelgoal(Clone)/btnStart", "wait 3");
 		Assert.True(GamePanel.bePanelActive());
@@ -261,28 +261,10 @@ public class LevelTests
 	/// </summary>
 	static void EnterChapterTwo()
 	{
-		EngineHost.RegisterScene("Chapter2", BuildLevelScene);
+		EngineHost.RegisterScene("Chapter2", GameFixture.BuildLevelScene);
 		GameFixture.ToChapterMap();
 		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 1", "click Panellevelgoal(Clone)/btnStart");
 		GameFixture.RunUntil(() => ChapterMgr.self.GameStart, 60);
-	}
-
-	/// <summary> The level scene's part the start needs: the start point and the level camera with its room's doors. </summary>
-	static void BuildLevelScene()
-	{
-		new GameObject("StartPoint").transform.position = new Vector3(0, 0, 10);
-		var cam = new GameObject("Main Camera");
-		cam.SetActive(false);
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		CameraMgr mgr = cam.AddComponent<CameraMgr>();
-		mgr.Orideepth = -20;
-		mgr.Oriheigh = 5;
-		mgr.Oriwide = 8;
-		mgr.doorS = new GameObject("doorS").transform;
-		mgr.doorE = new GameObject("doorE").transform;
-		mgr.doorE.position = new Vector3(0, 0, 100);
-		cam.SetActive(true);
 	}
 
 	static bool Open(Component panel)

@@ -30,7 +30,7 @@ public class ShopTests
 		GameFixture.Run("click diamondView/btnBuy2", "wait 1");
 		Assert.Equal(0, (int)Data.self.saveDiamond);
 		Assert.False(Payment.beBillingUsers);
-		BuyPaid("click diamondView/btnBuy2");
+		GameFixture.BuyPaid("click diamondView/btnBuy2");
 		Assert.Equal(180, (int)Data.self.saveDiamond);
 		Assert.True(Payment.beBillingUsers);
 		Assert.Equal(1, PlayerPrefs.GetInt("beBillingUsers"));
@@ -54,7 +54,7 @@ public class ShopTests
 		GameFixture.Run("click goldView/btnBuy2");
 		Assert.True(PanelRMBTips.bePanelActive());
 		Assert.Equal("您的钻石不足，\n是否花费30元购买180钻石", PanelRMBTips.self.promptText.text);
-		BuyPaid("click PanelRMBTips(Clone)/btnBuy");
+		GameFixture.BuyPaid("click PanelRMBTips(Clone)/btnBuy");
 		Assert.False(PanelRMBTips.bePanelActive());
 		Assert.Equal(180, (int)Data.self.saveDiamond);
 		Assert.Equal(charges + 1, ChargeCount(13));
@@ -63,7 +63,7 @@ public class ShopTests
 		GameFixture.Run("click goldView/btnBuy3");
 		Assert.Equal(0, (int)Data.self.saveDiamond);
 		AldeniaManager.self.bePopTwice = false;
-		BuyPaid("click goldView/btnBuy2");
+		GameFixture.BuyPaid("click goldView/btnBuy2");
 		Assert.False(PanelRMBTips.bePanelActive());
 		Assert.Equal(180, (int)Data.self.saveDiamond);
 
@@ -73,7 +73,7 @@ public class ShopTests
 		GameFixture.Run("click goldView/btnBuy2");
 		Assert.True(PanelGiftNoNormal.bePanelActive());
 		Assert.Equal("点击即为确认花费30元购买180钻石", PanelGiftNoNormal.self.buyText.text);
-		BuyPaid("click PanelGiftNoNormal(Clone)/btnBuyObj");
+		GameFixture.BuyPaid("click PanelGiftNoNormal(Clone)/btnBuyObj");
 		Assert.False(PanelGiftNoNormal.bePanelActive());
 		Assert.Equal(180, (int)Data.self.saveDiamond);
 		Assert.Equal(charges + 3, ChargeCount(13));
@@ -92,7 +92,7 @@ public class ShopTests
 		Assert.False(Data.self.saveVip1);
 		Assert.Equal(0, (int)Data.self.saveDiamond);
 
-		BuyPaid("click btnHVip1");
+		GameFixture.BuyPaid("click btnHVip1");
 		Assert.True(Data.self.saveVip1);
 		Assert.Equal(1, PlayerPrefs.GetInt("saveVip1"));
 		Assert.Equal(1, (int)Data.self._saveFollowC[1].level);
@@ -107,7 +107,7 @@ public class ShopTests
 
 		// VIP3 from its pop-up panel: tank 6 and 300 diamonds, and the panel closes
 		PanelVip_ZhiZun.OpenPanel(false);
-		BuyPaid("click PanelVip_ZhiZun(Clone)/btnVIP_YG");
+		GameFixture.BuyPaid("click PanelVip_ZhiZun(Clone)/btnVIP_YG");
 		Assert.Equal(1, PlayerPrefs.GetInt("saveVip3"));
 		Assert.Equal(1, (int)Data.self._savePlayers[5].level);
 		Assert.Equal(320, (int)Data.self.saveDiamond);
@@ -126,7 +126,7 @@ public class ShopTests
 		GameFixture.Run("click btnBuy_YG", "wait 1");
 		Assert.False(PanelBuyMonth.beBuyMonthGift);
 
-		BuyPaid("click btnBuy_YG");
+		GameFixture.BuyPaid("click btnBuy_YG");
 		Assert.True(PanelBuyMonth.self.rewardMonthTF.gameObject.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("beBuyMonthGift"));
 		System.DateTime bought = System.DateTime.Now;
@@ -164,7 +164,7 @@ public class ShopTests
 		GameFixture.Run("click giftView/item0/btnBuy", "wait 1");
 		Assert.False(Data.self.saveBuyGiftCJX_30);
 		Assert.Equal(0, (int)Data.self._savePlayers[1].level);
-		BuyPaid("click giftView/item0/btnBuy");
+		GameFixture.BuyPaid("click giftView/item0/btnBuy");
 		Assert.Equal(1, PlayerPrefs.GetInt("saveBuyGiftCJX_30"));
 		Assert.All(Enumerable.Range(0, 6), i => Assert.Equal(1, (int)Data.self._savePlayers[i].level));
 		Assert.Equal(0, (int)Data.self._savePlayers[6].level);
@@ -175,7 +175,7 @@ public class ShopTests
 		// the plane pack through its own panel (as the gift button and the pop-ups open it): it also asks for the best plane
 		GameFixture.Run("press PanelGameShop.BtnBack");
 		PanelGiftRole2WD.OpenPanel(false);
-		BuyPaid("click PanelGiftRole2WD_30(Clone)/btnBuy_YG");
+		GameFixture.BuyPaid("click PanelGiftRole2WD_30(Clone)/btnBuy_YG");
 		Assert.False(PanelGiftRole2WD.self.gameObject.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("saveBuyGiftWDX_30"));
 		Assert.All(Enumerable.Range(0, 5), i => Assert.Equal(1, (int)Data.self._saveFollowC[i].level));
@@ -200,7 +200,7 @@ public class ShopTests
 		GameFixture.Run("click btnBuy_YG", "wait 1");
 		Assert.False(Data.self.saveBuyGiftQGLW);
 
-		BuyPaid("click btnBuy_YG");
+		GameFixture.BuyPaid("click btnBuy_YG");
 		Assert.False(PanelGiftQGLW.self.gameObject.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("saveBuyGiftQGLW"));
 		Assert.Equal(10, (int)Data.self.saveDiamond);
@@ -218,7 +218,7 @@ public class ShopTests
 		Assert.Equal(30, (int)Data.self.saveDiamond);
 		Assert.Equal(7000, (int)Data.self.saveCoin);
 		Assert.True(PanelGiftYSQ.self.btnBuy.gameObject.activeSelf);
-		BuyPaid("click PanelGifYSQ_20(Clone)/btnBuy");
+		GameFixture.BuyPaid("click PanelGifYSQ_20(Clone)/btnBuy");
 		Assert.Equal(330, (int)Data.self.saveDiamond);
 		Assert.Equal(27000, (int)Data.self.saveCoin);
 		Assert.Equal(50, (int)Data.self.tankDebris[3]);
@@ -254,20 +254,6 @@ public class ShopTests
 		lock (ChargeCalls.Calls)
 		{
 			return ChargeCalls.Calls.Count(c => c.EndsWith(".setChargeId(" + sdkId + ")"));
-		}
-	}
-
-	/// <summary> Runs host commands while billing answers paid. </summary>
-	static void BuyPaid(params string[] commands)
-	{
-		PaymentJoy.AnswerPaid = true;
-		try
-		{
-			GameFixture.Run(commands);
-		}
-		finally
-		{
-			PaymentJoy.AnswerPaid = false;
 		}
 	}
 }
