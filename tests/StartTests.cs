@@ -1,3 +1,4 @@
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +10,7 @@ public class StartTests
 	{
 		GameFixture.BootToMainMenu();
 		Assert.Empty(EngineHost.Exceptions);
-		Assert.Equal("Clear", Host.GameStart.SceneName);
+		Assert.Equal("Clear", GameStart.SceneName);
 		Assert.NotNull(Data.self.uiPool);
 		Assert.NotNull(PanelTeach.self);
 		Assert.True(PanelMainMenu.bePanelActive());
@@ -17,5 +18,35 @@ public class StartTests
 		Assert.Equal("1", PlayerPrefs.GetString("version"));
 		Assert.Equal("269", PlayerPrefs.GetString("appId"));
 		Assert.False(string.IsNullOrEmpty(PlayerPrefs.GetString("imei")));
+	}
+
+	[Fact]
+	public void TheIntroPlaysOnlyOnTheFirstStartAndItsSkipButtonWorksAfterTwoSeconds()
+	{
+		// The first start: the intro's two parts (1 s each here, a loop of their clips), saved as seen at once.
+		string prefs = GameFixture.NewPrefs();
+		GameFixture.BootToMainMenu(prefs, () =>
+		{
+			InitGame loader = GameStart.Loader;
+			GameFixture.Run("frames 1");
+			Assert.True(loader.animation1TF.gameObject.activeSelf);
+			Assert.False(loader.progress.gameObject.activeSelf);
+			Assert.Equal("1", PlayerPrefs.GetString("beShowAnimation"));
+			// The skip button is refused for its first 2 s; then it ends the intro at once and goes away.
+			GameFixture.Run("wait 1.5", "click btnBack", "frames 1");
+			Assert.True(loader.animation2TF.gameObject.activeSelf);
+			GameFixture.Run("wait 0.5", "click btnBack", "frames 1");
+			Assert.False(loader.animation2TF.gameObject.activeSelf);
+			Assert.True(loader.progress.gameObject.activeSelf);
+			Assert.False(loader.btnBack.gameObject.activeSelf);
+		});
+
+		// The next start goes straight to the progress bar.
+		GameFixture.BootToMainMenu(prefs, () =>
+		{
+			GameFixture.Run("frames 1");
+			Assert.False(GameStart.Loader.animation1TF.gameObject.activeSelf);
+			Assert.True(GameStart.Loader.progress.gameObject.activeSelf);
+		});
 	}
 }
