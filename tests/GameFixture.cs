@@ -91,10 +91,16 @@ public static class GameFixture
 	/// <summary> Runs host commands while billing answers paid (only a test's own call sets it so). </summary>
 	public static void BuyPaid(params string[] commands)
 	{
+		BuyPaid(() => Run(commands));
+	}
+
+	/// <summary> Runs buy (a message of the device, say) while billing answers paid. </summary>
+	public static void BuyPaid(Action buy)
+	{
 		com.dorteza.PaymentSdkV2.PaymentJoy.AnswerPaid = true;
 		try
 		{
-			Run(commands);
+			buy();
 		}
 		finally
 		{

@@ -7,8 +7,8 @@ using Xunit;
 using SdkAPI = com.joym.gamecenter.sdk.offline.api.SdkAPI;
 using SDK360API = com.dorteza.sdk360.api.SDK360API;
 
-// The main menu's jobs (J2-J9): its buttons, the seven-day login, the offline reward, options, CD key,
-// the platform pages, the saved progress and the server's switches.
+// The main menu's jobs (J2-J9, J43): its buttons, the seven-day login, the offline reward, options, CD key,
+// the platform's grants and pages, the saved progress and the server's switches.
 public class MainMenuTests
 {
 	const string AcceptedKey = "{\"status\":1,\"data\":[\"1_2_500\",\"1_12_1\",\"3_1_5\"]}";
@@ -148,6 +148,32 @@ public class MainMenuTests
 		Assert.Equal(1, (int)Data.self._savePlayers[1].level);
 		Assert.Equal(3, Data.self.savePassChapterI);
 		Assert.True(GameFixture.Shown("恭喜您获得金币X500," + Constant.self.tankNamesStr[1] + ",解锁到第5关"));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void ThePlatformGrantsItemsOnlyWithStatusOneAndItsDiscountOfferOnlyWhenPaid()
+	{
+		GameFixture.BootToMainMenu();
+		// The platform's messages, as the device sends them: a status other than 1 grants nothing; of a list granted,
+		// only the item entries (type 1) count, not a chapter unlock (type 3).
+		EngineHost.SendMessage("AldeniaManager", "addUserItem", "{\"status\":0,\"data\":[\"1_2_500\"]}");
+		EngineHost.SendMessage("AldeniaManager", "giveUserReward", "{\"status\":2,\"data\":[\"1_1_30\"]}");
+		Assert.Equal(0, (int)Data.self.saveCoin);
+		Assert.Equal(0, (int)Data.self.saveDiamond);
+		EngineHost.SendMessage("AldeniaManager", "addUserItem", "{\"status\":1,\"data\":[\"1_2_500\",\"3_1_5\"]}");
+		EngineHost.SendMessage("AldeniaManager", "giveUserReward", "{\"status\":1,\"data\":[\"1_1_30\"]}");
+		Assert.Equal(500, (int)Data.self.saveCoin);
+		Assert.Equal(30, (int)Data.self.saveDiamond);
+		Assert.Equal(-1, Data.self.savePassChapterI);
+
+		// A discount offer is charged at its charge point: unpaid it grants nothing, paid its goods.
+		const string offer = "{\"chargeId\":13,\"data\":\"1_2_1000,1_1_5\"}";
+		EngineHost.SendMessage("AldeniaManager", "discount", offer);
+		Assert.Equal(500, (int)Data.self.saveCoin);
+		GameFixture.BuyPaid(() => EngineHost.SendMessage("AldeniaManager", "discount", offer));
+		Assert.Equal(1500, (int)Data.self.saveCoin);
+		Assert.Equal(35, (int)Data.self.saveDiamond);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
