@@ -139,11 +139,7 @@ public class CombatTests
 			boss.baseblood = 15000;
 			boss.MoveSpeed = 10;
 			boss.bossEndPosOfView = 0.5f;
-			room = BuildRoom("BossRoom", 40, true, new EnemyCreat.Wave
-			{
-				Enemys = new EnemyClass[0],
-				BossEnemys = new[] { new EnemyCreat.BossClass { Obj = prefab } },
-			});
+			room = BuildRoom("BossRoom", 40, true, Boss(prefab));
 		});
 		Contact(room, "OnTriggerEnter", Player.self.GetComponent<CapsuleCollider>());
 		GameFixture.Run("wait 1");
@@ -170,30 +166,42 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void TheFlyTriggerTurnsThePlaneLooseItsWavesFollowTheirPathsAndClearingThemWins()
+	public void TheFlyBossFleesToTheSkyThePlaneTakesOverFliesItsWavesAndShootsTheBossDownToWin()
 	{
-		FlyShootCollider trigger = null;
+		EnemyCreat room = null;
 		StartLevel(4, () =>
 		{
 			GameFixture.BuildLevelScene();
-			trigger = BuildFlyStage();
+			BuildFlyStage();
+			room = BuildRoom("BossRoom", 40, true, Boss((GameObject)Resources.Load("BossFly")));
 		});
-
 		// The plane's fly-in camera looks at it from the side, as the ground camera does.
 		FollowC.self.flyInCamera.transform.eulerAngles = new Vector3(0, -90, 0);
 
-		// The tank touches the fly trigger: the plane takes off (its FlyShoot_Fly clip), the sky takes the
-		// ground's place and the tank leaves the scene.
-		Contact(trigger, "OnTriggerEnter", Player.self.GetComponent<CapsuleCollider>());
-		Assert.True(Data.self.beFlyModel);
+		// The tank enters the boss room: after the warning the fly boss drives in, changes and taunts.
+		Contact(room, "OnTriggerEnter", Player.self.GetComponent<CapsuleCollider>());
+		BossFly boss = null;
+		GameFixture.RunUntil(() => (boss = Data.self.objectPool.GetComponentsInChildren<BossFly>().SingleOrDefault()) != null && !boss.BeInvincible, 15);
+		Assert.Equal(BossFlyState.T_LandIdle, boss.curEnemyState);
+
+		// Hit below half its Hp it taunts, gasses and rises; the fly lines (Path_FlySky) then open the fly stage: the
+		// plane takes off (its FlyShoot_Fly clip), the sky takes the ground's place and the tank leaves the scene.
+		boss.SetReceiveAttack(2000, Vector3.zero, false);
+		GameFixture.RunUntil(() => boss.curEnemyState == BossFlyState.T_SkyIdle, 10);
+		Assert.True(PanelStoryDialog.bePanelActive());
+		GameFixture.RunUntil(() => Data.self.beFlyModel, 10);
 		Assert.Equal(FlyModelState.Fly_Start, FlyShootModel.self.curFlyModelState);
-		GameFixture.Run("wait 1.5");
-		Assert.Equal(FlyModelState.Fly_Idle, FlyShootModel.self.curFlyModelState);
+		GameFixture.RunUntil(() => FlyShootModel.self.curFlyModelState == FlyModelState.Fly_Idle, 3);
 		Assert.False(Player.self.gameObject.activeSelf);
 
-		// The fly-move lines (the end of the boss's escape tutorial) put the plane in its ready clip, then in
-		// the run: the player steers it and it shoots, and the fly waves start.
-		Assert.True(PanelStoryDialog.OpenPanel(Data.self.selectChapterI, DialogPath.Path_FlyMoveTeach));
+		// Up there it gasses (the script of its SkyGas states) and flees with its camera; the fly-move lesson shows
+		// for its 3 s, then its lines; the plane's ready clip, then the run: the player steers it and it shoots, and
+		// the fly waves start.
+		GameFixture.RunUntil(() => boss.curEnemyState == BossFlyState.T_SkyGas, 3);
+		StateScript(new Animator_BossFlyGas(), boss.GetAnimator(), "SkyGas_01", "SkyGas_02", "SkyGas_03");
+		GameFixture.RunUntil(PanelTeach.bePanelActive, 3);
+		Assert.Equal(TeachEnum.Teach_FlyModelMove, PanelTeach.self.teachEnum);
+		Assert.False(boss.gameObject.activeSelf);
 		GameFixture.RunUntil(() => FlyShootModel.self.curFlyModelState == FlyModelState.Fly_Run, 20);
 		Assert.True(FollowC.self.BeFlyShoot());
 		Assert.True(FlyShootModel.self.flyEnemyWave.activeSelf);
@@ -207,15 +215,34 @@ public class CombatTests
 		GameFixture.RunUntil(() => !first.gameObject.activeSelf, 5);
 		Assert.InRange(Vector3.Distance(spawned + new Vector3(0, 5, -20), first.myTF.position), 0f, 1f);
 
-		// Wave 2 comes after its wait; its enemy shot down clears the last wave and wins.
-		GameFixture.RunUntil(() => FlyEnemyWaveCreat.CurFlyEnemyNum == 1, 5);
-		FlyEnemyWaveCreat[] waves = FlyShootModel.self.flyEnemyWave.GetComponent<FlyEnemyWave>().enemyCreatWaves;
-		Assert.True(waves[1].gameObject.activeSelf && !waves[0].gameObject.activeSelf);
-		SpecialEnemy second = FlyEnemyWaveCreat.enemyList[0].GetComponent<SpecialEnemy>();
-		second.SetReceiveAttack(second.curHp, Vector3.zero, false);
-		Assert.False(second.gameObject.activeSelf);
-		GameFixture.Run("frames 2");
-		Assert.True(Data.self.isGameWin);
+		// Wave 2, after its wait: the boss flies back in; at its path's taunt node it taunts, then throws an enemy
+		// (its attack states' script drives the throw).
+		GameFixture.RunUntil(() => boss.gameObject.activeSelf && boss.curEnemyState == BossFlyState.T_Attack1, 10);
+		Animator model = boss.GetAnimator();
+		var attack = new BossAttackThrow();
+		attack.OnStateEnter(model, model.GetCurrentAnimatorStateInfo(0), 0);
+		GameFixture.RunUntil(() =>
+		{
+			attack.OnStateUpdate(model, model.GetCurrentAnimatorStateInfo(0), 0);
+			return boss.curEnemyState == BossFlyState.T_SkyMove;
+		}, 5);
+		Assert.Contains(Data.self.curSkyEnemyBionts, b => b is SpecialEnemy);
+
+		// Shot at, it offers the robot plane's trial below 80% (taken: the robot plane flies on) and the plane's skill
+		// lesson below half (ended by the skill's button); shot down, its death states' script makes it fall, the last
+		// wave is clear and the level won.
+		boss.SetReceiveAttack(1000, Vector3.zero, false);
+		Assert.True(PanelTryUseRole.bePanelActive());
+		GameFixture.Run("click btnTry_YG", "wait 1");
+		Assert.Equal(4, FollowC.self.id);
+		boss.SetReceiveAttack(1000, Vector3.zero, false);
+		Assert.Equal(TeachEnum.Teach_FlyModelSkill, PanelTeach.self.teachEnum);
+		GamePanel.self.SetFlySkill();
+		Assert.False(PanelTeach.bePanelActive());
+		boss.SetReceiveAttack(boss.curHp, Vector3.zero, false);
+		StateScript(new Animator_BossFlyDeadReady(), model, "DeadReady1", "DeadReady2", "DeadReady3");
+		GameFixture.RunUntil(() => Data.self.isGameWin, 5);
+		Assert.False(boss.gameObject.activeSelf);
 		Assert.True(GamePanel.self.beGameWinAni);
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -324,6 +351,26 @@ public class CombatTests
 		Player.self.gameObject.layer = Data.self.playerLayer;
 	}
 
+	/// <summary> A room's boss wave: prefab comes after the warning. </summary>
+	static EnemyCreat.Wave Boss(GameObject prefab)
+	{
+		return new EnemyCreat.Wave { Enemys = new EnemyClass[0], BossEnemys = new[] { new EnemyCreat.BossClass { Obj = prefab } } };
+	}
+
+	/// <summary>
+	/// A state script of a boss's animator controller (there are no controllers here): each of the states entered in
+	/// turn and run at the end of its clip, where the script sets the parameter that takes the controller on.
+	/// </summary>
+	static void StateScript(StateMachineBehaviour script, Animator animator, params string[] states)
+	{
+		foreach (string state in states)
+		{
+			animator.Play(state, 0, 1f);
+			script.OnStateEnter(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+			script.OnStateUpdate(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+		}
+	}
+
 	/// <summary> A physics message (a trigger or a collision) to target, as the physics engine sends it. </summary>
 	static void Contact(Component target, string message, object other)
 	{
@@ -391,10 +438,11 @@ public class CombatTests
 	}
 
 	/// <summary>
-	/// The fly stage of a level: the trigger, and the FlyShootModel (inactive until the trigger) with its side
-	/// camera, the plane's spot, and two waves of one enemy each on a path of three nodes.
+	/// The fly stage of a level: the FlyShootModel (its camera, backgrounds and waves wait for the fly mode) with its
+	/// side camera and the plane's spot, and its two waves: one enemy on a path of three nodes, then the fly boss back
+	/// on a path that has it taunt at its second node.
 	/// </summary>
-	static FlyShootCollider BuildFlyStage()
+	static void BuildFlyStage()
 	{
 		var model = new GameObject("FlyShootModel");
 		model.SetActive(false);
@@ -420,32 +468,41 @@ public class CombatTests
 		e.baseHp = 30;
 		// Its Hp bar comes from the UI pool when it shows (the prefab holds none).
 		e.myShowHpBar.MyHpTF.gameObject.SetActive(false);
-		var path = new GameObject("FlyPath");
+		GameObject bossPath = FlyPath("BossPath", new Vector3(0, 0, -5), new Vector3(0, 0, -300));
+		PathPointItem taunt = bossPath.transform.Find("node1").GetComponent<PathPointItem>();
+		taunt.BeChangeAni = true;
+		taunt.changeAnimaType = new ChangeAnimaType { bossFlyST = BossFlyState.T_Happy1 };
+		FlyWaveOf(waves.enemyCreatWaves[0], enemy, FlyPath("FlyPath", new Vector3(0, 0, -10), new Vector3(0, 5, -20)));
+		FlyWaveOf(waves.enemyCreatWaves[1], (GameObject)Resources.Load("BossFly"), bossPath);
+		model.SetActive(true);
+	}
+
+	/// <summary> A path (a prefab of the path pool) from its start through the nodes at these local positions. </summary>
+	static GameObject FlyPath(string name, params Vector3[] nodes)
+	{
+		var path = new GameObject(name);
 		path.SetActive(false);
 		Child(path, "mover").AddComponent<PathController>();
 		Child(path, "node0").AddComponent<PathPointItem>();
-		Child(path, "node1").AddComponent<PathPointItem>().transform.localPosition = new Vector3(0, 0, -10);
-		Child(path, "node2").AddComponent<PathPointItem>().transform.localPosition = new Vector3(0, 5, -20);
-		foreach (FlyEnemyWaveCreat w in waves.enemyCreatWaves)
+		for (int i = 0; i < nodes.Length; i++)
 		{
-			w.waitTime = 0.5f;
-			w.enemyCreats = new[]
-			{
-				new EnemyInitial
-				{
-					enemyObj = enemy, CreatPositionOfViewX = 0.8f, CreatPositionOfViewY = 0.5f,
-					movePaths = new System.Collections.Generic.List<AddMovePath> { new AddMovePath { movePath = path.transform } },
-				},
-			};
+			Child(path, "node" + (i + 1)).AddComponent<PathPointItem>().transform.localPosition = nodes[i];
 		}
+		return path;
+	}
 
-		var trigger = new GameObject("FlyTrigger");
-		trigger.SetActive(false);
-		trigger.AddComponent<BoxCollider>().isTrigger = true;
-		FlyShootCollider c = trigger.AddComponent<FlyShootCollider>();
-		c.flyShootModel = fly;
-		trigger.SetActive(true);
-		return c;
+	/// <summary> The wave's one enemy, shown after half a second at the right of the view, on path. </summary>
+	static void FlyWaveOf(FlyEnemyWaveCreat wave, GameObject enemy, GameObject path)
+	{
+		wave.waitTime = 0.5f;
+		wave.enemyCreats = new[]
+		{
+			new EnemyInitial
+			{
+				enemyObj = enemy, CreatPositionOfViewX = 0.8f, CreatPositionOfViewY = 0.5f,
+				movePaths = new System.Collections.Generic.List<AddMovePath> { new AddMovePath { movePath = path.transform } },
+			},
+		};
 	}
 
 	/// <summary> A fly wave under parent, inactive until FlyEnemyWave starts it. </summary>
