@@ -166,6 +166,54 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void EachKindOfEnemyAndBossComesInItsRoomAttacksAndDies()
+	{
+		// Chapter 15, 强哥's (its robots read their Hp layers from it).
+		StartLevel(14, GameFixture.BuildLevelScene);
+		Collider tank = Player.self.GetComponent<CapsuleCollider>();
+		// The kinds the chapters use besides the ground enemy, Boss1 and the fly boss (the tests above), each in a room
+		// of its own, with what happens as it comes and what shows it attacking; each is shot down, and its room clears.
+		// The small robot's big one comes on its death, in its room.
+		Func<Biont, bool> attacks = b => ((Enemy)b).curStateType == Enemy.StateEnum.Attack;
+		int hp = 0;
+		var kinds = new (string kind, EnemyCreat.Wave wave, Action<Biont> comes, Func<Biont, bool> attacking)[]
+		{
+			("SkyEnemy", One("SkyEnemy"), null, attacks), ("Monster1", One("Monster1"), null, attacks),
+			("Monster2", One("Monster2"), null, attacks), ("Monster3", One("Monster3"), null, attacks),
+			("Monster4", One("Monster4"), null, attacks), ("Monster5", One("Monster5"), null, attacks),
+			// its entrance clip's event (every body is seen here, so the entrance is skipped) ends its invincibility
+			("Monster6", One("Monster6"), b => ((Enemy)b).setcurstate(), attacks),
+			("Monster7", One("Monster7"), null, attacks), ("Monster8", One("Monster8"), null, attacks),
+			("Monster9", One("Monster9"), null, attacks),
+			// it hurts the plane that touches it
+			("EliteEnemy", One("EliteEnemy"), b => { hp = FollowC.self.curHp; Contact(b, "OnTriggerEnter", FollowC.self.GetComponent<CapsuleCollider>()); },
+				b => FollowC.self.curHp < hp),
+			("Boss0_0", Boss((GameObject)Resources.Load("Boss0_0")), null, b => ((Boss0_0)b).curStateEnum == Boss0_0.StateEnum.RightAttack),
+			("Boss0_1", null, null, b => ((Boss0_1)b).curStateEnum == Boss0_1.StateEnum.Attack),
+		};
+		EnemyCreat room = null;
+		Func<bool> cleared = () => !room.DoorTFs[1].gameObject.activeSelf;
+		foreach (var (kind, wave, comes, attacking) in kinds)
+		{
+			if (wave != null)
+			{
+				// the room before is clear: its doors open
+				GameFixture.RunUntil(() => room == null || cleared(), 5);
+				room = BuildRoom(kind + "Room", 40, false, wave);
+				Contact(room, "OnTriggerEnter", tank);
+			}
+			Biont enemy = null;
+			GameFixture.RunUntil(() => (enemy = Data.self.objectPool.GetComponentsInChildren<Biont>().FirstOrDefault(b => b.GetType().Name == kind)) != null, 10);
+			comes?.Invoke(enemy);
+			GameFixture.RunUntil(() => attacking(enemy), 20);
+			enemy.SetReceiveAttack(100000, Vector3.zero, false);
+			GameFixture.RunUntil(() => !enemy.gameObject.activeSelf, 5);
+		}
+		GameFixture.RunUntil(cleared, 5);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
 	public void TheFlyBossFleesToTheSkyThePlaneTakesOverFliesItsWavesAndShootsTheBossDownToWin()
 	{
 		EnemyCreat room = null;
@@ -347,8 +395,16 @@ public class CombatTests
 		Data.self.selectChapterI = chapterI;
 		ChapterMgr.self.loadGameLevel(chapterI);
 		GameFixture.RunUntil(() => ChapterMgr.self.GameStart, 30);
-		// The tank prefab sits on the Player layer (rooms, coins and triggers check it).
+		// The tank prefab sits on the Player layer (rooms, coins and triggers check it); the plane carries the Player tag
+		// (the fly enemies hurt what has it on touch).
 		Player.self.gameObject.layer = Data.self.playerLayer;
+		FollowC.self.gameObject.tag = "Player";
+	}
+
+	/// <summary> A room's wave of one enemy of that kind (its prefab). </summary>
+	static EnemyCreat.Wave One(string kind)
+	{
+		return new EnemyCreat.Wave { Enemys = new[] { new EnemyClass { Obj = (GameObject)Resources.Load(kind) } }, BossEnemys = new EnemyCreat.BossClass[0] };
 	}
 
 	/// <summary> A room's boss wave: prefab comes after the warning. </summary>

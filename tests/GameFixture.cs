@@ -110,7 +110,7 @@ public static class GameFixture
 
 	/// <summary>
 	/// What a level scene holds for the start and the jobs in it: the start point and the level camera (tagged main)
-	/// looking at the tank from the side, its CameraMgr holding the room's two doors.
+	/// looking at the tank from the side, its CameraMgr holding the room's two doors and the camera that shakes.
 	/// </summary>
 	public static void BuildLevelScene()
 	{
@@ -125,6 +125,8 @@ public static class GameFixture
 		mgr.doorS.position = new Vector3(0, 0, -10);
 		mgr.doorE = new GameObject("doorE").transform;
 		mgr.doorE.position = new Vector3(0, 0, 1000);
+		mgr.ShakeScreenCamera = new GameObject("ShakeScreenCamera").transform;
+		mgr.ShakeScreenCamera.gameObject.SetActive(false);
 		mgr.Orideepth = 20;
 		mgr.Oriheigh = 3;
 		mgr.Oriwide = 5;
