@@ -517,18 +517,11 @@ public class CombatTests
 		FlyEnemyWave waves = fly.flyEnemyWave.AddComponent<FlyEnemyWave>();
 		waves.enemyCreatWaves = new[] { FlyWave(fly.flyEnemyWave, "wave1"), FlyWave(fly.flyEnemyWave, "wave2") };
 
-		var enemy = (GameObject)Resources.Load("SpecialEnemy");
-		enemy.SetActive(false);
-		SpecialEnemy e = enemy.GetComponent<SpecialEnemy>();
-		e.objEnum = ObjectEnum.OBJ_Enemy;
-		e.baseHp = 30;
-		// Its Hp bar comes from the UI pool when it shows (the prefab holds none).
-		e.myShowHpBar.MyHpTF.gameObject.SetActive(false);
 		GameObject bossPath = FlyPath("BossPath", new Vector3(0, 0, -5), new Vector3(0, 0, -300));
 		PathPointItem taunt = bossPath.transform.Find("node1").GetComponent<PathPointItem>();
 		taunt.BeChangeAni = true;
 		taunt.changeAnimaType = new ChangeAnimaType { bossFlyST = BossFlyState.T_Happy1 };
-		FlyWaveOf(waves.enemyCreatWaves[0], enemy, FlyPath("FlyPath", new Vector3(0, 0, -10), new Vector3(0, 5, -20)));
+		FlyWaveOf(waves.enemyCreatWaves[0], (GameObject)Resources.Load("SpecialEnemy"), FlyPath("FlyPath", new Vector3(0, 0, -10), new Vector3(0, 5, -20)));
 		FlyWaveOf(waves.enemyCreatWaves[1], (GameObject)Resources.Load("BossFly"), bossPath);
 		model.SetActive(true);
 	}
