@@ -13,7 +13,7 @@ public class CombatTests
 	[Fact]
 	public void JoystickMovesAttackFiresSkillsCoolDownHitsHurtAndDeathOpensRelive()
 	{
-		StartLevel(1, () => BuildLevel());
+		StartLevel(1, GameFixture.BuildLevelScene);
 		Player tank = Player.self;
 		float z = tank.myTF.position.z;
 
@@ -83,7 +83,7 @@ public class CombatTests
 		EnemyCreat room = null;
 		StartLevel(1, () =>
 		{
-			BuildLevel();
+			GameFixture.BuildLevelScene();
 			room = BuildRoom("Room1", 40, true, Enemies(2), Enemies(1));
 		});
 		Player tank = Player.self;
@@ -103,12 +103,8 @@ public class CombatTests
 		// wave comes once the first is gone; the last room cleared opens its doors and wins the level.
 		EngineHost.HoldTouch(true, new Vector2(1200, 100));
 		GamePanel.self.AttackBtnDown();
-		for (int i = 0; i < 30 * 20 && !Data.self.isGameWin; i++)
-		{
-			EngineHost.Step(GameStart.FrameStep);
-		}
+		GameFixture.RunUntil(() => Data.self.isGameWin, 20);
 		EngineHost.HoldTouch(false, Vector2.zero);
-		Assert.True(Data.self.isGameWin);
 		Assert.Equal(3, ChapterMgr.self.CurResucedEnemyNum);
 		Assert.InRange(ChapterMgr.self.CurEnemyComboNum, 1, 3);
 		// The wave number (the wave now coming) is past the last of the room's two.
@@ -134,7 +130,7 @@ public class CombatTests
 		EnemyCreat room = null;
 		StartLevel(9, () =>
 		{
-			BuildLevel();
+			GameFixture.BuildLevelScene();
 			var prefab = (GameObject)Resources.Load("Boss1");
 			// Saved inactive, as the pool's enemies are: it wakes once, when the room shows it.
 			prefab.SetActive(false);
@@ -143,11 +139,7 @@ public class CombatTests
 			boss.baseblood = 15000;
 			boss.MoveSpeed = 10;
 			boss.bossEndPosOfView = 0.5f;
-			room = BuildRoom("BossRoom", 40, true, new EnemyCreat.Wave
-			{
-				Enemys = new EnemyClass[0],
-				BossEnemys = new[] { new EnemyCreat.BossClass { Obj = prefab } },
-			});
+			room = BuildRoom("BossRoom", 40, true, Boss(prefab));
 		});
 		Contact(room, "OnTriggerEnter", Player.self.GetComponent<CapsuleCollider>());
 		GameFixture.Run("wait 1");
@@ -174,30 +166,90 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void TheFlyTriggerTurnsThePlaneLooseItsWavesFollowTheirPathsAndClearingThemWins()
+	public void EachKindOfEnemyAndBossComesInItsRoomAttacksAndDies()
 	{
-		FlyShootCollider trigger = null;
+		// Chapter 15, 强哥's (its robots read their Hp layers from it).
+		StartLevel(14, GameFixture.BuildLevelScene);
+		Collider tank = Player.self.GetComponent<CapsuleCollider>();
+		// The kinds the chapters use besides the ground enemy, Boss1 and the fly boss (the tests above), each in a room
+		// of its own, with what happens as it comes and what shows it attacking; each is shot down, and its room clears.
+		// The small robot's big one comes on its death, in its room.
+		Func<Biont, bool> attacks = b => ((Enemy)b).curStateType == Enemy.StateEnum.Attack;
+		int hp = 0;
+		var kinds = new (string kind, EnemyCreat.Wave wave, Action<Biont> comes, Func<Biont, bool> attacking)[]
+		{
+			("SkyEnemy", One("SkyEnemy"), null, attacks), ("Monster1", One("Monster1"), null, attacks),
+			("Monster2", One("Monster2"), null, attacks), ("Monster3", One("Monster3"), null, attacks),
+			("Monster4", One("Monster4"), null, attacks), ("Monster5", One("Monster5"), null, attacks),
+			// its entrance clip's event (every body is seen here, so the entrance is skipped) ends its invincibility
+			("Monster6", One("Monster6"), b => ((Enemy)b).setcurstate(), attacks),
+			("Monster7", One("Monster7"), null, attacks), ("Monster8", One("Monster8"), null, attacks),
+			("Monster9", One("Monster9"), null, attacks),
+			// it hurts the plane that touches it
+			("EliteEnemy", One("EliteEnemy"), b => { hp = FollowC.self.curHp; Contact(b, "OnTriggerEnter", FollowC.self.GetComponent<CapsuleCollider>()); },
+				b => FollowC.self.curHp < hp),
+			("Boss0_0", Boss((GameObject)Resources.Load("Boss0_0")), null, b => ((Boss0_0)b).curStateEnum == Boss0_0.StateEnum.RightAttack),
+			("Boss0_1", null, null, b => ((Boss0_1)b).curStateEnum == Boss0_1.StateEnum.Attack),
+		};
+		EnemyCreat room = null;
+		Func<bool> cleared = () => !room.DoorTFs[1].gameObject.activeSelf;
+		foreach (var (kind, wave, comes, attacking) in kinds)
+		{
+			if (wave != null)
+			{
+				// the room before is clear: its doors open
+				GameFixture.RunUntil(() => room == null || cleared(), 5);
+				room = BuildRoom(kind + "Room", 40, false, wave);
+				Contact(room, "OnTriggerEnter", tank);
+			}
+			Biont enemy = null;
+			GameFixture.RunUntil(() => (enemy = Data.self.objectPool.GetComponentsInChildren<Biont>().FirstOrDefault(b => b.GetType().Name == kind)) != null, 10);
+			comes?.Invoke(enemy);
+			GameFixture.RunUntil(() => attacking(enemy), 20);
+			enemy.SetReceiveAttack(100000, Vector3.zero, false);
+			GameFixture.RunUntil(() => !enemy.gameObject.activeSelf, 5);
+		}
+		GameFixture.RunUntil(cleared, 5);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void TheFlyBossFleesToTheSkyThePlaneTakesOverFliesItsWavesAndShootsTheBossDownToWin()
+	{
+		EnemyCreat room = null;
 		StartLevel(4, () =>
 		{
-			BuildLevel();
-			trigger = BuildFlyStage();
+			GameFixture.BuildLevelScene();
+			BuildFlyStage();
+			room = BuildRoom("BossRoom", 40, true, Boss((GameObject)Resources.Load("BossFly")));
 		});
-
 		// The plane's fly-in camera looks at it from the side, as the ground camera does.
 		FollowC.self.flyInCamera.transform.eulerAngles = new Vector3(0, -90, 0);
 
-		// The tank touches the fly trigger: the plane takes off (its FlyShoot_Fly clip), the sky takes the
-		// ground's place and the tank leaves the scene.
-		Contact(trigger, "OnTriggerEnter", Player.self.GetComponent<CapsuleCollider>());
-		Assert.True(Data.self.beFlyModel);
+		// The tank enters the boss room: after the warning the fly boss drives in, changes and taunts.
+		Contact(room, "OnTriggerEnter", Player.self.GetComponent<CapsuleCollider>());
+		BossFly boss = null;
+		GameFixture.RunUntil(() => (boss = Data.self.objectPool.GetComponentsInChildren<BossFly>().SingleOrDefault()) != null && !boss.BeInvincible, 15);
+		Assert.Equal(BossFlyState.T_LandIdle, boss.curEnemyState);
+
+		// Hit below half its Hp it taunts, gasses and rises; the fly lines (Path_FlySky) then open the fly stage: the
+		// plane takes off (its FlyShoot_Fly clip), the sky takes the ground's place and the tank leaves the scene.
+		boss.SetReceiveAttack(2000, Vector3.zero, false);
+		GameFixture.RunUntil(() => boss.curEnemyState == BossFlyState.T_SkyIdle, 10);
+		Assert.True(PanelStoryDialog.bePanelActive());
+		GameFixture.RunUntil(() => Data.self.beFlyModel, 10);
 		Assert.Equal(FlyModelState.Fly_Start, FlyShootModel.self.curFlyModelState);
-		GameFixture.Run("wait 1.5");
-		Assert.Equal(FlyModelState.Fly_Idle, FlyShootModel.self.curFlyModelState);
+		GameFixture.RunUntil(() => FlyShootModel.self.curFlyModelState == FlyModelState.Fly_Idle, 3);
 		Assert.False(Player.self.gameObject.activeSelf);
 
-		// The fly-move lines (the end of the boss's escape tutorial) put the plane in its ready clip, then in
-		// the run: the player steers it and it shoots, and the fly waves start.
-		Assert.True(PanelStoryDialog.OpenPanel(Data.self.selectChapterI, DialogPath.Path_FlyMoveTeach));
+		// Up there it gasses (the script of its SkyGas states) and flees with its camera; the fly-move lesson shows
+		// for its 3 s, then its lines; the plane's ready clip, then the run: the player steers it and it shoots, and
+		// the fly waves start.
+		GameFixture.RunUntil(() => boss.curEnemyState == BossFlyState.T_SkyGas, 3);
+		StateScript(new Animator_BossFlyGas(), boss.GetAnimator(), "SkyGas_01", "SkyGas_02", "SkyGas_03");
+		GameFixture.RunUntil(PanelTeach.bePanelActive, 3);
+		Assert.Equal(TeachEnum.Teach_FlyModelMove, PanelTeach.self.teachEnum);
+		Assert.False(boss.gameObject.activeSelf);
 		GameFixture.RunUntil(() => FlyShootModel.self.curFlyModelState == FlyModelState.Fly_Run, 20);
 		Assert.True(FollowC.self.BeFlyShoot());
 		Assert.True(FlyShootModel.self.flyEnemyWave.activeSelf);
@@ -211,15 +263,34 @@ public class CombatTests
 		GameFixture.RunUntil(() => !first.gameObject.activeSelf, 5);
 		Assert.InRange(Vector3.Distance(spawned + new Vector3(0, 5, -20), first.myTF.position), 0f, 1f);
 
-		// Wave 2 comes after its wait; its enemy shot down clears the last wave and wins.
-		GameFixture.RunUntil(() => FlyEnemyWaveCreat.CurFlyEnemyNum == 1, 5);
-		FlyEnemyWaveCreat[] waves = FlyShootModel.self.flyEnemyWave.GetComponent<FlyEnemyWave>().enemyCreatWaves;
-		Assert.True(waves[1].gameObject.activeSelf && !waves[0].gameObject.activeSelf);
-		SpecialEnemy second = FlyEnemyWaveCreat.enemyList[0].GetComponent<SpecialEnemy>();
-		second.SetReceiveAttack(second.curHp, Vector3.zero, false);
-		Assert.False(second.gameObject.activeSelf);
-		GameFixture.Run("frames 2");
-		Assert.True(Data.self.isGameWin);
+		// Wave 2, after its wait: the boss flies back in; at its path's taunt node it taunts, then throws an enemy
+		// (its attack states' script drives the throw).
+		GameFixture.RunUntil(() => boss.gameObject.activeSelf && boss.curEnemyState == BossFlyState.T_Attack1, 10);
+		Animator model = boss.GetAnimator();
+		var attack = new BossAttackThrow();
+		attack.OnStateEnter(model, model.GetCurrentAnimatorStateInfo(0), 0);
+		GameFixture.RunUntil(() =>
+		{
+			attack.OnStateUpdate(model, model.GetCurrentAnimatorStateInfo(0), 0);
+			return boss.curEnemyState == BossFlyState.T_SkyMove;
+		}, 5);
+		Assert.Contains(Data.self.curSkyEnemyBionts, b => b is SpecialEnemy);
+
+		// Shot at, it offers the robot plane's trial below 80% (taken: the robot plane flies on) and the plane's skill
+		// lesson below half (ended by the skill's button); shot down, its death states' script makes it fall, the last
+		// wave is clear and the level won.
+		boss.SetReceiveAttack(1000, Vector3.zero, false);
+		Assert.True(PanelTryUseRole.bePanelActive());
+		GameFixture.Run("click btnTry_YG", "wait 1");
+		Assert.Equal(4, FollowC.self.id);
+		boss.SetReceiveAttack(1000, Vector3.zero, false);
+		Assert.Equal(TeachEnum.Teach_FlyModelSkill, PanelTeach.self.teachEnum);
+		GamePanel.self.SetFlySkill();
+		Assert.False(PanelTeach.bePanelActive());
+		boss.SetReceiveAttack(boss.curHp, Vector3.zero, false);
+		StateScript(new Animator_BossFlyDeadReady(), model, "DeadReady1", "DeadReady2", "DeadReady3");
+		GameFixture.RunUntil(() => Data.self.isGameWin, 5);
+		Assert.False(boss.gameObject.activeSelf);
 		Assert.True(GamePanel.self.beGameWinAni);
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -323,33 +394,37 @@ public class CombatTests
 		EngineHost.RegisterScene(ChapterMgr.self.chaptersCtrl[chapterI].chapterName, scene);
 		Data.self.selectChapterI = chapterI;
 		ChapterMgr.self.loadGameLevel(chapterI);
-		for (int i = 0; i < 30 * 30 && !ChapterMgr.self.GameStart; i++)
-		{
-			EngineHost.Step(GameStart.FrameStep);
-		}
-		Assert.True(ChapterMgr.self.GameStart, Commands.Screen());
-		// The tank prefab sits on the Player layer (rooms, coins and triggers check it).
+		GameFixture.RunUntil(() => ChapterMgr.self.GameStart, 30);
+		// The tank prefab sits on the Player layer (rooms, coins and triggers check it); the plane carries the Player tag
+		// (the fly enemies hurt what has it on touch).
 		Player.self.gameObject.layer = Data.self.playerLayer;
+		FollowC.self.gameObject.tag = "Player";
 	}
 
-	/// <summary> What a level scene holds for these jobs: the start point and the side camera with its two doors. </summary>
-	static void BuildLevel()
+	/// <summary> A room's wave of one enemy of that kind (its prefab). </summary>
+	static EnemyCreat.Wave One(string kind)
 	{
-		new GameObject("StartPoint");
-		var cam = new GameObject("LevelCamera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		cam.transform.eulerAngles = new Vector3(0, -90, 0);
-		var doorS = new GameObject("doorS");
-		doorS.transform.position = new Vector3(0, 0, -10);
-		var doorE = new GameObject("doorE");
-		doorE.transform.position = new Vector3(0, 0, 1000);
-		CameraMgr mgr = cam.AddComponent<CameraMgr>();
-		mgr.doorS = doorS.transform;
-		mgr.doorE = doorE.transform;
-		mgr.Orideepth = 20;
-		mgr.Oriheigh = 3;
-		mgr.Oriwide = 5;
+		return new EnemyCreat.Wave { Enemys = new[] { new EnemyClass { Obj = (GameObject)Resources.Load(kind) } }, BossEnemys = new EnemyCreat.BossClass[0] };
+	}
+
+	/// <summary> A room's boss wave: prefab comes after the warning. </summary>
+	static EnemyCreat.Wave Boss(GameObject prefab)
+	{
+		return new EnemyCreat.Wave { Enemys = new EnemyClass[0], BossEnemys = new[] { new EnemyCreat.BossClass { Obj = prefab } } };
+	}
+
+	/// <summary>
+	/// A state script of a boss's animator controller (there are no controllers here): each of the states entered in
+	/// turn and run at the end of its clip, where the script sets the parameter that takes the controller on.
+	/// </summary>
+	static void StateScript(StateMachineBehaviour script, Animator animator, params string[] states)
+	{
+		foreach (string state in states)
+		{
+			animator.Play(state, 0, 1f);
+			script.OnStateEnter(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+			script.OnStateUpdate(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+		}
 	}
 
 	/// <summary> A physics message (a trigger or a collision) to target, as the physics engine sends it. </summary>
@@ -419,10 +494,11 @@ public class CombatTests
 	}
 
 	/// <summary>
-	/// The fly stage of a level: the trigger, and the FlyShootModel (inactive until the trigger) with its side
-	/// camera, the plane's spot, and two waves of one enemy each on a path of three nodes.
+	/// The fly stage of a level: the FlyShootModel (its camera, backgrounds and waves wait for the fly mode) with its
+	/// side camera and the plane's spot, and its two waves: one enemy on a path of three nodes, then the fly boss back
+	/// on a path that has it taunt at its second node.
 	/// </summary>
-	static FlyShootCollider BuildFlyStage()
+	static void BuildFlyStage()
 	{
 		var model = new GameObject("FlyShootModel");
 		model.SetActive(false);
@@ -441,39 +517,41 @@ public class CombatTests
 		FlyEnemyWave waves = fly.flyEnemyWave.AddComponent<FlyEnemyWave>();
 		waves.enemyCreatWaves = new[] { FlyWave(fly.flyEnemyWave, "wave1"), FlyWave(fly.flyEnemyWave, "wave2") };
 
-		var enemy = (GameObject)Resources.Load("SpecialEnemy");
-		enemy.SetActive(false);
-		SpecialEnemy e = enemy.GetComponent<SpecialEnemy>();
-		e.objEnum = ObjectEnum.OBJ_Enemy;
-		e.baseHp = 30;
-		// Its Hp bar comes from the UI pool when it shows (the prefab holds none).
-		e.myShowHpBar.MyHpTF.gameObject.SetActive(false);
-		var path = new GameObject("FlyPath");
+		GameObject bossPath = FlyPath("BossPath", new Vector3(0, 0, -5), new Vector3(0, 0, -300));
+		PathPointItem taunt = bossPath.transform.Find("node1").GetComponent<PathPointItem>();
+		taunt.BeChangeAni = true;
+		taunt.changeAnimaType = new ChangeAnimaType { bossFlyST = BossFlyState.T_Happy1 };
+		FlyWaveOf(waves.enemyCreatWaves[0], (GameObject)Resources.Load("SpecialEnemy"), FlyPath("FlyPath", new Vector3(0, 0, -10), new Vector3(0, 5, -20)));
+		FlyWaveOf(waves.enemyCreatWaves[1], (GameObject)Resources.Load("BossFly"), bossPath);
+		model.SetActive(true);
+	}
+
+	/// <summary> A path (a prefab of the path pool) from its start through the nodes at these local positions. </summary>
+	static GameObject FlyPath(string name, params Vector3[] nodes)
+	{
+		var path = new GameObject(name);
 		path.SetActive(false);
 		Child(path, "mover").AddComponent<PathController>();
 		Child(path, "node0").AddComponent<PathPointItem>();
-		Child(path, "node1").AddComponent<PathPointItem>().transform.localPosition = new Vector3(0, 0, -10);
-		Child(path, "node2").AddComponent<PathPointItem>().transform.localPosition = new Vector3(0, 5, -20);
-		foreach (FlyEnemyWaveCreat w in waves.enemyCreatWaves)
+		for (int i = 0; i < nodes.Length; i++)
 		{
-			w.waitTime = 0.5f;
-			w.enemyCreats = new[]
-			{
-				new EnemyInitial
-				{
-					enemyObj = enemy, CreatPositionOfViewX = 0.8f, CreatPositionOfViewY = 0.5f,
-					movePaths = new System.Collections.Generic.List<AddMovePath> { new AddMovePath { movePath = path.transform } },
-				},
-			};
+			Child(path, "node" + (i + 1)).AddComponent<PathPointItem>().transform.localPosition = nodes[i];
 		}
+		return path;
+	}
 
-		var trigger = new GameObject("FlyTrigger");
-		trigger.SetActive(false);
-		trigger.AddComponent<BoxCollider>().isTrigger = true;
-		FlyShootCollider c = trigger.AddComponent<FlyShootCollider>();
-		c.flyShootModel = fly;
-		trigger.SetActive(true);
-		return c;
+	/// <summary> The wave's one enemy, shown after half a second at the right of the view, on path. </summary>
+	static void FlyWaveOf(FlyEnemyWaveCreat wave, GameObject enemy, GameObject path)
+	{
+		wave.waitTime = 0.5f;
+		wave.enemyCreats = new[]
+		{
+			new EnemyInitial
+			{
+				enemyObj = enemy, CreatPositionOfViewX = 0.8f, CreatPositionOfViewY = 0.5f,
+				movePaths = new System.Collections.Generic.List<AddMovePath> { new AddMovePath { movePath = path.transform } },
+			},
+		};
 	}
 
 	/// <summary> A fly wave under parent, inactive until FlyEnemyWave starts it. </summary>
@@ -515,7 +593,7 @@ public class CombatTests
 	/// </summary>
 	static EndLessModeMgr BuildEndless()
 	{
-		BuildLevel();
+		GameFixture.BuildLevelScene();
 		var go = new GameObject("EndLessModeMgr");
 		go.SetActive(false);
 		EndLessModeMgr mgr = go.AddComponent<EndLessModeMgr>();
