@@ -178,7 +178,7 @@ namespace Host
             {
                 return;
             }
-            InputField field = go.GetComponents<Component>().OfType<InputField>().FirstOrDefault();
+            InputField field = go.GetComponents<InputField>().FirstOrDefault();
             if (field == null)
             {
                 Console.WriteLine("[host] " + PathOf(go.transform) + " is no input field");
@@ -308,11 +308,12 @@ namespace Host
             {
                 sb.Append(" [click]");
             }
-            if (t.GetComponents<Component>().OfType<InputField>().Any())
+            if (t.GetComponents<InputField>().Length > 0)
             {
                 sb.Append(" [type]");
             }
-            Text text = t.GetComponent<Text>();
+            // GetComponent would give a placeholder a blank Text: the eyes only read what is there
+            Text text = t.GetComponents<Text>().FirstOrDefault();
             if (text != null && !string.IsNullOrEmpty(text.text))
             {
                 sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
