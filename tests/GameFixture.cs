@@ -62,6 +62,12 @@ public static class GameFixture
 		Assert(EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) == 5, "the step log did not reach its server");
 	}
 
+	/// <summary> A device with no network (a boot's early step, as the host's device setting "internet": false). </summary>
+	public static void Offline()
+	{
+		EngineHost.InternetReachable = false;
+	}
+
 	/// <summary> Runs host commands, one per string, as the player types them. </summary>
 	public static void Run(params string[] lines)
 	{

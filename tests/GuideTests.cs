@@ -94,7 +94,7 @@ public class GuideTests
 	public void WordAndFlowerToastsShowAndGo()
 	{
 		// offline, the offline reward's claim shows its word toast
-		GameFixture.BootToMainMenu(null, () => EngineHost.InternetReachable = false);
+		GameFixture.BootToMainMenu(null, GameFixture.Offline);
 		PanelShowTips tips = UiMgr.self.panelShowTips;
 		GameFixture.Run("press PanelOnlineReward.BtnReward");
 		ShowWordTips word = tips.GetComponentInChildren<ShowWordTips>();

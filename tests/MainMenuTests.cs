@@ -83,7 +83,7 @@ public class MainMenuTests
 	{
 		// A device with no network: the offline reward opens instead of the seven-day login.
 		string prefs = GameFixture.NewPrefs();
-		GameFixture.BootToMainMenu(prefs, Offline);
+		GameFixture.BootToMainMenu(prefs, GameFixture.Offline);
 		Assert.False(PanelSevenLogin.bePanelActive());
 		Assert.True(PanelOnlineReward.self.gameObject.activeSelf);
 		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
@@ -94,7 +94,7 @@ public class MainMenuTests
 		GameFixture.Run("quit");
 
 		// The next start (still offline) shows the panel again, but its coins were given.
-		GameFixture.BootToMainMenu(prefs, Offline);
+		GameFixture.BootToMainMenu(prefs, GameFixture.Offline);
 		Assert.True(PanelOnlineReward.hasGetOnlineReward);
 		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
 		Assert.Equal(100, (int)Data.self.saveCoin);
@@ -321,10 +321,5 @@ public class MainMenuTests
 		Assert.Equal(0, (int)Data.self.saveDiamond);
 		Assert.Equal(0, (int)Data.self._savePlayers[1].level);
 		Assert.Empty(EngineHost.Exceptions);
-	}
-
-	static void Offline()
-	{
-		EngineHost.InternetReachable = false;
 	}
 }
