@@ -1,5 +1,7 @@
-// Plays the part of the player's hands and eyes on the phone: typed commands that click, press the back key, let time
-// pass, and look at the screen and the saved values. The game only moves on while time passes (wait, frames, key).
+// Plays the part of the player's hands and eyes on the phone: typed commands that click, type into an input field,
+// press a button whose binding stood in a missing prefab (only those listed in settings.json "buttonBindings"), press
+// the back key, let time pass, and look at the screen and the saved values. The game only moves on while time passes
+// (wait, frames, key).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -254,7 +256,7 @@ namespace Host
             return path;
         }
 
-        /// <summary> The open panels, then the active objects under the canvas (and the loader), with their texts. </summary>
+        /// <summary> The open panels, then the active objects under the canvas and of any other open top-level object that shows a picture or text (the loader), with their texts. </summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -278,7 +280,7 @@ namespace Host
             foreach (GameObject root in EngineHost.RootObjects.ToArray())
             {
                 if (root.activeSelf && (canvas == null || root.transform != canvas.root)
-                    && root.GetComponentsInChildren<Text>().Length > 0)
+                    && root.GetComponentsInChildren<Graphic>().Length > 0)
                 {
                     Tree(root.transform, 0, sb);
                 }

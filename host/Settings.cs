@@ -13,7 +13,9 @@ namespace Host
 {
     /// <summary>
     /// settings.json: { "scene": { "ComponentType": { "field.path": value, ... } }, "prefabs": { "prefabName":
-    /// { "ComponentType": { ... } } }, "pools": { "PoolObjectName": { ... } }, "endlessScene": "name" }.
+    /// { "ComponentType": { ... } } }, "pools": { "PoolObjectName": { ... } }, "endlessScene": "name",
+    /// "prefabClasses": { "prefabName": "ClassName" }, "device": { "internet", "simCard", "channelId", "packsList" },
+    /// "buttonBindings": [ "Type.Method", ... ] } (the last three read by GameStart and Commands).
     /// Values: numbers, strings, true/false, enum names, [x,y,z] for vectors and colors, arrays, objects for the
     /// game's [Serializable] classes. For a reference to an engine object a string names it: a GameObject or a
     /// component is the prefab of that name (a Resources placeholder), "./name" is a new child of the object being

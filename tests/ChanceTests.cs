@@ -16,7 +16,7 @@ public class ChanceTests
 		return () => SdkAPI.PacksList = "{\"param\":{\"RandomControl\":\"1\",\"datetime\":\"" + day + "\"}}";
 	}
 
-	static readonly string[] ToTreasure = { "click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnFindTreasure", "wait 1" };
+	static readonly string[] ToTreasure = { "wait 2", "click PanelSevenLogin(Clone)/btnBack", "click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnFindTreasure", "wait 1" };
 
 	[Fact]
 	public void LuckyFindPaysItsCostAndCreditsTheRolledReward()
@@ -76,6 +76,7 @@ public class ChanceTests
 	public void LotteryFirstSpinIsFreeAndTheNextPaysItsTier()
 	{
 		GameFixture.BootToMainMenu(null, ServerDay("2024-12-14"));
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnLottery", "wait 2");
 		PanelLotteryModule wheel = PanelLotteryModule.self;
 		Assert.Equal("本次免费", wheel.costBtnTF.costTX.text);
@@ -106,6 +107,7 @@ public class ChanceTests
 		PlayerPrefs.SetString("curDataTime_Lottery", "2024-12-14");
 		PlayerPrefs.SetFloat("lastLotteryDayTm", DateTime.Now.DayOfYear);
 		GameFixture.BootToMainMenu(prefs, ServerDay("2024-12-14"));
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnLottery", "wait 2", "click PanelLotteryModule(Clone)/btnStart");
 		// Short: the top-up prompt, nothing spun; unpaid, it closes.
 		Assert.True(PanelRMBTips.bePanelActive());
@@ -117,6 +119,7 @@ public class ChanceTests
 
 		// The next start on the server's next day: the day's spins start again, so this one is free.
 		GameFixture.BootToMainMenu(prefs, ServerDay("2024-12-15"));
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnLottery", "wait 2");
 		Assert.Equal("本次免费", PanelLotteryModule.self.costBtnTF.costTX.text);
 		Spin();
@@ -205,6 +208,7 @@ public class ChanceTests
 
 	static void OpenFlowerExchange()
 	{
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2",
 			"click PanelSelectTank(Clone)/btnStart", "wait 2", "click PanelSelectPlane(Clone)/btnStart", "wait 5",
 			"click PanelSelectChapter(Clone)/btnFlowerExchange", "wait 1");

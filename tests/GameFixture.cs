@@ -32,16 +32,17 @@ public static class GameFixture
 
 	/// <summary>
 	/// Starts the game and plays the loader until the main menu is open and its intro is over; beforeFirstFrame runs
-	/// once the first scene is built (a build's settings, an early answer of the server).
+	/// once the first scene is built (a build's settings, an early answer of the server); settingsPath is another
+	/// device's copy of the host's settings.
 	/// </summary>
-	public static void BootToMainMenu(string prefsPath = null, Action beforeFirstFrame = null)
+	public static void BootToMainMenu(string prefsPath = null, Action beforeFirstFrame = null, string settingsPath = null)
 	{
 		// a new start of the app: no pause is left over from an earlier test's game (TimeScale counts them in a static)
 		while (TimeScale.GetCurIsPause())
 		{
 			TimeScale.SetPause(false);
 		}
-		GameStart.Boot(prefsPath ?? NewPrefs());
+		GameStart.Boot(prefsPath ?? NewPrefs(), settingsPath);
 		if (beforeFirstFrame != null)
 		{
 			beforeFirstFrame();
@@ -52,20 +53,33 @@ public static class GameFixture
 		}
 		Assert(PanelMainMenu.bePanelActive(), "the main menu did not open");
 		Run("wait 1");
-		// StepLoggerManager.Send holds a static lock across its request: let the five start steps reach the
-		// step-log stand-in before the test goes on, so no send is left waiting when the next test boots.
-		for (int i = 0; i < 2000 && EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) < 5; i++)
+		// StepLoggerManager.Send holds a static lock across its request: on a device with a network, let the five
+		// start steps reach the step-log stand-in before the test goes on, so no send is left waiting when the next
+		// test boots (without one, each post fails at once).
+		bool online = EngineHost.InternetReachable;
+		for (int i = 0; online && i < 2000 && EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) < 5; i++)
 		{
 			Thread.Sleep(2);
 			EngineHost.Step(GameStart.FrameStep);
 		}
-		Assert(EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) == 5, "the step log did not reach its server");
+		Assert(!online || EngineHost.PrefsKeys.Count(k => k.StartsWith("Step_Logger_")) == 5, "the step log did not reach its server");
 	}
 
-	/// <summary> A device with no network (a boot's early step, as the host's device setting "internet": false). </summary>
-	public static void Offline()
+	/// <summary> A device with no network: the host's settings with device.internet false, as offline.txt's copy. </summary>
+	public static readonly string Offline = WriteOfflineSettings();
+
+	static string WriteOfflineSettings()
 	{
-		EngineHost.InternetReachable = false;
+		string path = Path.Combine(Path.GetTempPath(), "offline-" + Guid.NewGuid().ToString("N") + ".json");
+		string settings = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"));
+		File.WriteAllText(path, settings.Replace("\"internet\": true", "\"internet\": false"));
+		return path;
+	}
+
+	/// <summary> The player closes the seven-day login that a start with a network opens over the menu. </summary>
+	public static void CloseLogin()
+	{
+		Run("wait 2", "click PanelSevenLogin(Clone)/btnBack");
 	}
 
 	/// <summary> Runs host commands, one per string, as the player types them. </summary>
@@ -80,6 +94,7 @@ public static class GameFixture
 	/// <summary> Menu, tank garage, plane garage (its start loads the Data pool), chapter map. </summary>
 	public static void ToChapterMap()
 	{
+		CloseLogin();
 		Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnStart", "wait 5");
 		Assert(PanelSelectChapter.bePanelActive(), "the chapter map did not open");
 	}

@@ -10,6 +10,7 @@ public class GarageTests
 	public void TankGarageCyclesTheSevenTanksAndStartsOnlyAnOwnedOne()
 	{
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1");
 		Assert.True(PanelSelectTank.bePanelActive());
 		Assert.True(PanelCarport.self.gameObject.activeSelf);
@@ -42,6 +43,7 @@ public class GarageTests
 	public void PlaneGarageCyclesTheSixPlanesAndStartLoadsTheDataSceneThenTheChapters()
 	{
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1");
 		Assert.True(PanelSelectPlane.bePanelActive());
 
@@ -65,6 +67,7 @@ public class GarageTests
 	public void UnlockPaysWithCoinsOrWithDebris()
 	{
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnRight", "wait 1.5");
 		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 20500);
 
@@ -90,6 +93,7 @@ public class GarageTests
 	{
 		string prefs = GameFixture.NewPrefs();
 		GameFixture.BootToMainMenu(prefs);
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnRight", "wait 1.5");
 
 		// Short of coins: the top-up prompt offers coins (sdk 11); billing answers unpaid and it closes.
@@ -112,6 +116,7 @@ public class GarageTests
 
 		// Under BWC (a test build's InitSet.beTestBWC) the buy offer comes first; its buy button goes to billing, unpaid.
 		GameFixture.BootToMainMenu(prefs, () => InitSet.self.beTestBWC = true);
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnUnLockTF");
 		Assert.True(PanelTryUseRole.bePanelActive());
 		PaymentJoy.Calls.Clear();
@@ -126,6 +131,7 @@ public class GarageTests
 	public void UpgradeCostsItsLevelsPriceAndRaisesMaxHp()
 	{
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnUpdate", "wait 1");
 		Assert.True(PanelTankUpdate.bePanelActive());
 
@@ -160,6 +166,7 @@ public class GarageTests
 	public void PaidMaxLevelReachesTheTopWhereNoUpgradeIsOffered()
 	{
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnUpdate", "wait 1");
 		Data.self.upateGameSaveData(Constant.T_IitemType.Diamonds, 500);
 		GameFixture.BuyPaid("click btnMaxLevelTF");
@@ -182,6 +189,7 @@ public class GarageTests
 		GameFixture.BootToMainMenu();
 		Damage(30);
 		ItemManager.GetInstance.AddItem(LogmentItemEnum.Item_Card_Repair_RoleT, 1);
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click tanksBtnContrl/btnRepair");
 		Assert.Equal("是否消耗1张坦克修复卡修复？", PanelRepairTips.self.costword.text);
 		GameFixture.Run("click PanelrepairTips(Clone)/btnRepair");
@@ -214,6 +222,7 @@ public class GarageTests
 		EngineHost.RegisterScene("Chapter1", GameFixture.BuildLevelScene);
 		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 15000);
 		// Plane 2 bought with coins, then the first plane chosen again and chapter 1 started.
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnRight", "wait 1",
 			"click btnUnLockTF", "click btnLeft", "wait 1", "click btnStart", "wait 5",
 			"click PanelSelectChapter(Clone)/btnStart", "wait 1", "click Panellevelgoal(Clone)/btnStart", "wait 5");

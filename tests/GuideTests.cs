@@ -91,18 +91,11 @@ public class GuideTests
 	}
 
 	[Fact]
-	public void WordAndFlowerToastsShowAndGo()
+	public void FlowerToastShowsAndGoes()
 	{
-		// offline, the offline reward's claim shows its word toast
-		GameFixture.BootToMainMenu(null, GameFixture.Offline);
+		// the word toast: MainMenuTests' offline reward
+		GameFixture.BootToMainMenu();
 		PanelShowTips tips = UiMgr.self.panelShowTips;
-		GameFixture.Run("press PanelOnlineReward.BtnReward");
-		ShowWordTips word = tips.GetComponentInChildren<ShowWordTips>();
-		Assert.Equal("领取成功", word.wordTip.text);
-		GameFixture.Run("wait 3");
-		Assert.False(tips.gameObject.activeSelf);
-		Assert.False(word.gameObject.activeInHierarchy);
-
 		ItemManager.GetInstance.AddItem(LogmentItemEnum.Item_Prop_Flower, 10);
 		PanelFlowerExchange.OpenPanel();
 		PanelFlowerExchange.self.BtnExchangeType(ExchangeType.兑换道具);
@@ -120,6 +113,7 @@ public class GuideTests
 		GameFixture.BootToMainMenu();
 		var log = com.dorteza.gamecenter.sdk.offline.api.LogAPI.Calls;
 		log.Clear();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2");
 		Assert.Equal(new[] { "initLogT(8)", "setPageType(2)", "setPageFrom(\"主菜单界面\")", "setPageTo(\"开始\")",
 			"setPageRemark(\"选择章节界面-坦克\")", "sendLogT(8, \"\")" }, Methods(log));
@@ -142,9 +136,16 @@ public class GuideTests
 	[Fact]
 	public void EachStartStepReachesTheServerOnceAndIsNotSentAgain()
 	{
+		// no network: each post fails, nothing is saved as sent
 		string prefs = GameFixture.NewPrefs();
 		var forms = Host.GameStart.StartStepLog().Forms;
 		int before = forms.Count;
+		GameFixture.BootToMainMenu(prefs, null, GameFixture.Offline);
+		GameFixture.Run("wait 2");
+		Assert.Equal(before, forms.Count);
+		Assert.DoesNotContain(EngineHost.PrefsKeys, k => k.StartsWith("Step_Logger_"));
+
+		// the next start with a network sends them
 		GameFixture.BootToMainMenu(prefs);
 		Assert.Equal(new[] { "1", "2", "3", "4", "5" }, forms.Skip(before).Select(f => f["type"]).OrderBy(t => t));
 		Assert.All(forms.Skip(before), f => Assert.Equal("269", f["app_id"]));

@@ -18,14 +18,15 @@ public class MainMenuTests
 	public void MenuButtonsOpenTheirPanelsAndExitEndsTheProgram()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		GameFixture.CloseLogin();
 		Assert.False(PanelMainMenu.self.btnLottery.gameObject.activeSelf);
 
 		GameFixture.Run("click btnOption");
 		Assert.True(PanelGameOption.self.gameObject.activeSelf);
 		GameFixture.Run("press PanelGameOption.BtnBack", "frames 1", "click btnLogin");
 		Assert.True(PanelSevenLogin.bePanelActive());
-		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack", "click btnCDKey");
+		GameFixture.CloseLogin();
+		GameFixture.Run("click btnCDKey");
 		Assert.True(PanelMainMenu.self.cdKeyPanel.gameObject.activeSelf);
 		GameFixture.Run("press CDKeyPanel.closePanel", "click btnStartTF", "wait 1");
 		Assert.True(PanelSelectTank.bePanelActive());
@@ -83,18 +84,27 @@ public class MainMenuTests
 	{
 		// A device with no network: the offline reward opens instead of the seven-day login.
 		string prefs = GameFixture.NewPrefs();
-		GameFixture.BootToMainMenu(prefs, GameFixture.Offline);
+		GameFixture.BootToMainMenu(prefs, null, GameFixture.Offline);
 		Assert.False(PanelSevenLogin.bePanelActive());
 		Assert.True(PanelOnlineReward.self.gameObject.activeSelf);
-		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
+		GameFixture.Run("press PanelOnlineReward.BtnReward");
+		// its word toast (J40): the words rise by 100 with their part, then fade and go back to the pool
+		PanelShowTips tips = UiMgr.self.panelShowTips;
+		ShowWordTips word = tips.GetComponentsInChildren<ShowWordTips>().First(w => w.wordTip.text.Length > 0);
+		Assert.Equal("领取成功", word.wordTip.text);
+		float y = word.wordTip.transform.position.y;
+		GameFixture.Run("wait 0.5");
+		Assert.Equal(y + 100, word.wordTip.transform.position.y, 3);
 		Assert.Equal(100, (int)Data.self.saveCoin);
-		Assert.True(GameFixture.Shown("领取成功"));
 		Assert.False(PanelOnlineReward.self.gameObject.activeSelf);
 		Assert.True(PanelSevenLogin.bePanelActive());
+		GameFixture.Run("wait 2.5");
+		Assert.False(tips.gameObject.activeSelf);
+		Assert.False(word.gameObject.activeInHierarchy);
 		GameFixture.Run("quit");
 
 		// The next start (still offline) shows the panel again, but its coins were given.
-		GameFixture.BootToMainMenu(prefs, GameFixture.Offline);
+		GameFixture.BootToMainMenu(prefs, null, GameFixture.Offline);
 		Assert.True(PanelOnlineReward.hasGetOnlineReward);
 		GameFixture.Run("press PanelOnlineReward.BtnReward", "frames 1");
 		Assert.Equal(100, (int)Data.self.saveCoin);
@@ -106,7 +116,8 @@ public class MainMenuTests
 	public void OptionsSwitchTheSoundAndShowTheSdkTexts()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack", "click btnOption");
+		GameFixture.CloseLogin();
+		GameFixture.Run("click btnOption");
 		PanelGameOption option = PanelGameOption.self;
 		Assert.True(option.musicOn.gameObject.activeSelf);
 
@@ -139,6 +150,7 @@ public class MainMenuTests
 		GameFixture.Run("wait 2", "key Escape", "wait 1");
 		Assert.False(PanelSevenLogin.bePanelActive());
 
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1");
 		Assert.True(PanelSelectPlane.bePanelActive());
 		GameFixture.Run("key Escape", "wait 1");
@@ -152,7 +164,7 @@ public class MainMenuTests
 	public void CdKeysAreRefusedByTheServerAndAnAcceptedAnswerGrantsItsItems()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		GameFixture.CloseLogin();
 		CDKeyPanel panel = PanelMainMenu.self.cdKeyPanel;
 		GameFixture.Run("click btnCDKey", "press CDKeyPanel.getCdKeyBack");
 		Assert.True(GameFixture.Shown("兑换码错误！"));
@@ -201,7 +213,7 @@ public class MainMenuTests
 	public void PlatformPagesReachTheirSdkCallsAndTheMenuStays()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run("wait 2", "click PanelSevenLogin(Clone)/btnBack");
+		GameFixture.CloseLogin();
 		SdkAPI.Calls.Clear();
 		GameFixture.Run("click btnEmail", "click btnService", "click btnActivity");
 		Assert.Contains(SdkAPI.JavaName + ".getMailPage()", SdkAPI.Calls);
@@ -217,6 +229,7 @@ public class MainMenuTests
 			AldeniaManager.self.gameObject.AddComponent<SanLiuLing>();
 		});
 		SDK360API.Calls.Clear();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btn360TF");
 		Assert.Contains(SDK360API.JavaName + ".isLandScapeLogin(true)", SDK360API.Calls);
 		EngineHost.SendMessage("AldeniaManager", "LoginQHSuccess", null);
@@ -268,6 +281,7 @@ public class MainMenuTests
 		Assert.True(PanelMainMenu.self.btnLottery.gameObject.activeSelf);
 		Assert.True(PanelMainMenu.self.btn4399.gameObject.activeSelf);
 		SdkAPI.Calls.Clear();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btn4399", "click btnLottery");
 		Assert.Contains(SdkAPI.JavaName + ".getSignPage()", SdkAPI.Calls);
 		Assert.True(PanelLotteryModule.bePanelActive());
@@ -293,6 +307,7 @@ public class MainMenuTests
 		AldeniaManager am = AldeniaManager.self;
 		Assert.True(am.RandomControl && am.bePopRole && am.beStationBuy && am.beGetBWC && PanelBuyMonth.BeShowBuyMonthGift);
 		Assert.True(PanelMainMenu.self.btnLottery.gameObject.activeSelf);
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnFindTreasure", "wait 1");
 		Assert.Equal("今日还可普通寻宝2次", PanelLucky.self.nomalLimitNum.text);
 		GameFixture.Run("click Lucky(Clone)/btnBack", "click PanelSelectTank(Clone)/btnStart", "wait 2",

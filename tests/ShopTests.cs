@@ -12,6 +12,7 @@ public class ShopTests
 	public void ShopSellsCoinsForDiamondsAndSendsTopUpsToBilling()
 	{
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click coinsBtn", "wait 1");
 		Assert.True(PanelGameShop.bePanelActive());
 		Assert.True(PanelGameShop.self.shopItemScrollView[0].gameObject.activeSelf);
@@ -50,6 +51,7 @@ public class ShopTests
 	{
 		string prefs = GameFixture.NewPrefs();
 		GameFixture.BootToMainMenu(prefs);
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click coinsBtn", "wait 1");
 		int charges = ChargeCount(13);
 
@@ -66,6 +68,7 @@ public class ShopTests
 		GameFixture.Run("click goldView/btnBuy3");
 		Assert.Equal(0, (int)Data.self.saveDiamond);
 		GameFixture.BootToMainMenu(prefs, () => SdkAPI.PacksList = "{\"param\":{\"bePopTwice\":\"0\"}}");
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click coinsBtn", "wait 1");
 		GameFixture.BuyPaid("click goldView/btnBuy2");
 		Assert.False(PanelRMBTips.bePanelActive());
@@ -74,6 +77,7 @@ public class ShopTests
 		// BWC (a test build's InitSet.beTestBWC): the special offer of the same sdk comes instead, and its buy grants the same
 		GameFixture.Run("click goldView/btnBuy3");
 		GameFixture.BootToMainMenu(prefs, () => InitSet.self.beTestBWC = true);
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click coinsBtn", "wait 1", "click goldView/btnBuy2");
 		Assert.True(PanelGiftNoNormal.bePanelActive());
 		Assert.Equal("点击即为确认花费30元购买180钻石", PanelGiftNoNormal.self.buyText.text);
@@ -88,6 +92,7 @@ public class ShopTests
 	public void VipFromTheGarageGrantsItsPlaneAndDiamondsOnlyWhenPaidAndDoublesTheLoginReward()
 	{
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click btnVip", "wait 1");
 		Assert.True(PanelVip.self.gameObject.activeSelf);
 		Assert.Equal(0, (int)Data.self._saveFollowC[1].level);
@@ -124,11 +129,13 @@ public class ShopTests
 	{
 		// no SIM card: no month card in the garage
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2");
 		Assert.False(PanelSelectTank.self.btnMonth.gameObject.activeSelf);
 
 		// a CU SIM card shows it (AldeniaManager.initPusePaymentData)
 		GameFixture.BootToMainMenu(null, () => PaymentJoy.PcardType = PaymentSDK.CU);
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click btnMonth", "wait 1");
 		Assert.True(PanelBuyMonth.self.buyMonthTF.gameObject.activeSelf);
 		PaymentJoy.Calls.Clear();
@@ -167,6 +174,7 @@ public class ShopTests
 	public void RolePacksUnlockTheirRolesWhenPaidAndAreNotOfferedAgain()
 	{
 		GameFixture.BootToMainMenu();
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click diamondBtn", "wait 1", "press PanelGameShop.BtnShopItem 2");
 		GiftScrollView packs = PanelGameShop.self.shopItemScrollView[2].GetComponent<GiftScrollView>();
 
@@ -206,6 +214,7 @@ public class ShopTests
 		// a player at chapter 12, whose platform server sends the red packet (type 11 on path 4) in its gift-box table
 		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("savePassChapterI", 11), ("selectChapterI", 11)),
 			() => SdkAPI.PacksList = "{\"param\":{\"ShowGiftsbox\":\"11_4_100_1\"}}");
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnStart", "wait 3",
 			"click PanelSelectPlane(Clone)/btnStart", "wait 8", "click btnGift", "wait 1");
 		Assert.True(PanelGiftQGLW.self.gameObject.activeSelf);
@@ -239,6 +248,15 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void TheChapterMapsGiftButtonHidesOnceItsThreePacksAreBought()
+	{
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("saveBuyGiftQGLW", 1), ("saveBuyGiftCJX_30", 1),
+			("saveBuyGiftWDX_30", 1), ("savePassChapterI", 2)));
+		GameFixture.ToChapterMap();
+		Assert.False(PanelSelectChapter.self.btnGift.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void GiftPopUpsOpenTheCheapestUnboughtPackOfTheirPathWhileItsCountLasts()
 	{
 		GameFixture.BootToMainMenu();
@@ -247,6 +265,7 @@ public class ShopTests
 
 		// the server's table: CJ (30) and QGLW (6, twice) on the tank garage, WD on the plane garage, VIP1 never rolls
 		EngineHost.SendMessage("AldeniaManager", "getPacksListBack", "{\"param\":{\"ShowGiftsbox\":\"4_2_99_1,6_2_99_2,5_3_99_1,1_2_0_5\"}}");
+		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2");
 		Assert.True(PanelGiftQGLW.self.gameObject.activeSelf);
 		GameFixture.Run("click PanelGiftQGLW_0.1(Clone)/btnBack");

@@ -30,6 +30,7 @@ public class StartTests
 			InitGame loader = GameStart.Loader;
 			GameFixture.Run("frames 1");
 			Assert.True(loader.animation1TF.gameObject.activeSelf);
+			Assert.Contains("btnBack [click]", Commands.Screen());
 			Assert.False(loader.progress.gameObject.activeSelf);
 			Assert.Equal("1", PlayerPrefs.GetString("beShowAnimation"));
 			// The skip button is refused for its first 2 s; then it ends the intro at once and goes away.

@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.WWW and WWWForm: a real HTTP POST of the form (System.Net.Http); a coroutine that yields
 // it waits until it is done. Setting: WWW_HOST_MAP="name[:port]=address:port[,...]" sends a host name to another address.
+// On a device without a network (EngineHost.InternetReachable false, the host's device.internet) the post fails at once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,6 +38,12 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
+            if (!EngineHost.InternetReachable)
+            {
+                _error = "no network";
+                done = true;
+                return;
+            }
             _ = Post(MapHost(url), form.fields);
         }
 
