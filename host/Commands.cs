@@ -256,7 +256,10 @@ namespace Host
             return path;
         }
 
-        /// <summary> The open panels, then the active objects under the canvas and of any other open top-level object that shows a picture or text (the loader), with their texts. </summary>
+        /// <summary>
+        /// The open panels, then the active objects under the canvas and those of any other open top-level object that
+        /// shows a picture or text (the loader), with their texts.
+        /// </summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
