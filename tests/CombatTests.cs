@@ -13,7 +13,15 @@ public class CombatTests
 	[Fact]
 	public void JoystickMovesAttackFiresSkillsCoolDownHitsHurtAndDeathOpensRelive()
 	{
-		StartLevel(1, GameFixture.BuildLevelScene);
+		EnemyCreat room = null;
+		StartLevel(1, () =>
+		{
+			GameFixture.BuildLevelScene();
+			// one enemy that takes more than the 20 hits that fill the rage
+			EnemyCreat.Wave tough = Enemies(1);
+			tough.Enemys[0].Obj.GetComponent<LandEnemy>().baseblood = 400;
+			room = BuildRoom("Room1", 40, false, tough);
+		});
 		Player tank = Player.self;
 		float z = tank.myTF.position.z;
 
@@ -28,12 +36,17 @@ public class CombatTests
 		GameFixture.Run("wait 0.5");
 		Assert.Equal(z, tank.myTF.position.z);
 
-		// The attack button held: the tank attacks and its gun takes bullets from the pool.
+		// The attack button held in the room: the tank attacks and its gun takes bullets from the pool; each shot that
+		// hits the enemy gives rage, and at full rage the special attack fires by itself and spends it.
+		Contact(room, "OnTriggerEnter", tank.GetComponent<CapsuleCollider>());
 		EngineHost.HoldTouch(true, new Vector2(1200, 100));
 		GamePanel.self.AttackBtnDown();
 		GameFixture.Run("wait 1.5");
 		Assert.Equal(Player.StateEnum.Attack, tank.curStateType);
 		Assert.NotEmpty(Bullets());
+		GameFixture.RunUntil(() => tank.curStateType == Player.StateEnum.SpecialAttack, 20);
+		Assert.Equal(0, tank.curAngry);
+		GameFixture.RunUntil(() => Data.self.curAttakEnemyNum == 0, 20);
 		EngineHost.HoldTouch(false, Vector2.zero);
 		GameFixture.Run("wait 2");
 		Assert.Equal(Player.StateEnum.Move, tank.curStateType);
@@ -47,14 +60,6 @@ public class CombatTests
 		GamePanel.self.SetReleaseSkills(1);
 		Assert.True(tank.MySkill[1].SkillTF.gameObject.activeSelf);
 
-		// Hits give rage; at full rage the special attack fires by itself and spends it.
-		for (int i = 0; i < 20; i++)
-		{
-			tank.SetAddAngle();
-		}
-		GameFixture.Run("frames 1");
-		Assert.Equal(Player.StateEnum.SpecialAttack, tank.curStateType);
-		Assert.Equal(0, tank.curAngry);
 		// The plane's skill has its own cool-down; its effect comes from the pool.
 		GamePanel.self.SetFollowCReleaseSkills(0);
 		Assert.Equal(10f, GamePanel.self.followCSkillIsInCD[0]);
