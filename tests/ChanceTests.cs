@@ -164,9 +164,9 @@ public class ChanceTests
 		Assert.True(PanelFlowerGet.bePanelActive());
 		Assert.Equal((120 - tank.needNum).ToString(), panel.flowerExchangeNum.text);
 
-		// Items tab, first slot: one card for its flowers.
+		// Items tab, first slot: one card for its flowers (once the reward panel has closed by itself).
 		FlowerExchangeData card = panel.flowerExchangeLists[2].flowerExchangeDataList[0];
-		GameFixture.Run("click PanelFlowerExchange(Clone)/btnExchangeType3", "click PanelFlowerExchange(Clone)/btnExchange1");
+		GameFixture.Run("wait 4", "click PanelFlowerExchange(Clone)/btnExchangeType3", "click PanelFlowerExchange(Clone)/btnExchange1");
 		Assert.Equal(1, ItemManager.GetInstance.GetItem(card.itemEnum).Count);
 		Assert.Equal(120 - tank.needNum - card.needNum, ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Prop_Flower).Count);
 		Assert.Empty(EngineHost.Exceptions);

@@ -362,8 +362,7 @@ public class CombatTests
 	public void AnEndlessRunEndsOnTheSettleScreenWhichReturnsToTheGarage()
 	{
 		// A player who has had the death tutorial (Teach_Dead_UP, slot 6), which holds the relive panel otherwise.
-		string prefs = GameFixture.SavedPrefs(("teachTimes7", -2));
-		EndLessModeMgr mgr = StartEndless(prefs);
+		EndLessModeMgr mgr = StartEndless(("teachTimes7", -2));
 		Drive(1.5f);
 		float driven = mgr.moveDistance;
 		Assert.InRange(driven, 14f, 16f);
@@ -433,7 +432,7 @@ public class CombatTests
 	}
 
 	/// <summary> A physics message (a trigger or a collision) to target, as the physics engine sends it. </summary>
-	static void Contact(Component target, string message, object other)
+	internal static void Contact(Component target, string message, object other)
 	{
 		target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 			.Invoke(target, new[] { other });
@@ -579,14 +578,15 @@ public class CombatTests
 	/// A new player at the chapter map, the endless goal (its button shows once chapter 5 is passed) and its start
 	/// button, with the endless scene built by BuildEndless; runs until the opening lines have played.
 	/// </summary>
-	static EndLessModeMgr StartEndless(string prefs = null)
+	static EndLessModeMgr StartEndless(params (string key, int value)[] saved)
 	{
 		EndLessModeMgr mgr = null;
-		GameFixture.BootToMainMenu(prefs);
+		// a player who has passed chapter 5, for whom the chapter map shows its endless button
+		(string, int)[] passedChapterFive = { ("savePassChapterI", 4), ("selectChapterI", 4) };
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(passedChapterFive.Concat(saved).ToArray()));
 		GameFixture.ToChapterMap();
 		EngineHost.RegisterScene("EndLess", () => mgr = BuildEndless());
-		PanelSelectChapter.self.BtnEndLessGoal();
-		GameFixture.Run("wait 2", "click btnEndless");
+		GameFixture.Run("click btnWuJin", "wait 2", "click btnEndless");
 		GameFixture.RunUntil(() => ChapterMgr.self.GameStart, 30);
 		Player.self.gameObject.layer = Data.self.playerLayer;
 		return mgr;

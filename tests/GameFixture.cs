@@ -66,13 +66,15 @@ public static class GameFixture
 	}
 
 	/// <summary> A device with no network: the host's settings with device.internet false, as offline.txt's copy. </summary>
-	public static readonly string Offline = WriteOfflineSettings();
+	public static readonly string Offline = SettingsWith("\"internet\": true", "\"internet\": false");
 
-	static string WriteOfflineSettings()
+	/// <summary> A copy of the host's settings with one text replaced, as a command file's sed makes it. </summary>
+	public static string SettingsWith(string from, string to)
 	{
-		string path = Path.Combine(Path.GetTempPath(), "offline-" + Guid.NewGuid().ToString("N") + ".json");
+		string path = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N") + ".json");
 		string settings = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"));
-		File.WriteAllText(path, settings.Replace("\"internet\": true", "\"internet\": false"));
+		Assert(settings.Contains(from), "settings.json has no " + from);
+		File.WriteAllText(path, settings.Replace(from, to));
 		return path;
 	}
 

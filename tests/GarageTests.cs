@@ -216,39 +216,50 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void TrialSwapsThePlaneInForTheLevelAndBackAfterAndIsNotOfferedAgainOnceTried()
+	public void ChapterThreeOffersItsTankOnTrialWhichFallsInForTheLevelAndGoesBackAfter()
 	{
-		GameFixture.BootToMainMenu();
-		EngineHost.RegisterScene("Chapter1", GameFixture.BuildLevelScene);
-		Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 15000);
-		// Plane 2 bought with coins, then the first plane chosen again and chapter 1 started.
-		GameFixture.CloseLogin();
-		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1", "click btnRight", "wait 1",
-			"click btnUnLockTF", "click btnLeft", "wait 1", "click btnStart", "wait 5",
-			"click PanelSelectChapter(Clone)/btnStart", "wait 1", "click Panellevelgoal(Clone)/btnStart", "wait 5");
-		Assert.Equal(1, (int)Data.self._saveFollowC[1].level);
-		Assert.True(GamePanel.bePanelActive());
+		// a player who has passed chapters 1 and 2; tank 6 (index 5) is not owned
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("savePassChapterI", 1), ("selectChapterI", 1)));
+		BoxCollider ground = null;
+		EngineHost.RegisterScene("Chapter3", () =>
+		{
+			GameFixture.BuildLevelScene();
+			var floor = new GameObject("Ground");
+			floor.layer = Data.self.sceneLayer;
+			ground = floor.AddComponent<BoxCollider>();
+		});
+		GameFixture.ToChapterMap();
+		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 1", "click Panellevelgoal(Clone)/btnStart");
 
-		// The offer, as a boss or the tutorial makes it: the game pauses and beTry counts.
-		PanelTryUseRole.OpenPanel(RoleType.T_Plane, 1, false, false);
-		Assert.True(PanelTryUseRole.bePanelActive());
-		Assert.Equal(1, (int)Data.self._saveFollowC[1].beTry);
+		// After the opening story, the level's start offers the trial: the game pauses and beTry counts.
+		GameFixture.RunUntil(PanelTryUseRole.bePanelActive, 30);
+		Assert.Equal(2, Data.self.selectChapterI);
+		Assert.Equal(1, (int)Data.self._savePlayers[5].beTry);
 		Assert.Equal(0f, Time.timeScale);
-		GameFixture.Run("click btnTry_YG", "wait 1");
-		Assert.Equal(1, Data.self.curFollowCI);
-		Assert.Equal(0, Data.self.tryLastFollowCI);
-		Assert.Equal(1, FollowC.self.id);
-		Assert.True(FollowC.self.istryfly);
+		GameFixture.Run("click btnTry_YG");
+		Assert.Equal(1f, Time.timeScale);
 
-		// Leaving the level (pause, back to the menu) gives the own plane back.
+		// The pickup falls onto the tank; on the ground it swaps tank 6 in for the level.
+		CreatNewPlayer pickup = Data.self.objectPool.GetComponentsInChildren<CreatNewPlayer>().Single();
+		float groundY = Player.self.transform.position.y;
+		GameFixture.RunUntil(() => pickup.transform.position.y <= groundY, 3);
+		CombatTests.Contact(pickup, "OnTriggerEnter", ground);
+		Assert.Equal(5, Data.self.curPlayerI);
+		Assert.Equal(0, Data.self.tryLastPlayerI);
+		Assert.Equal(5, Player.self.id);
+		Assert.True(Player.self.IsShiYong);
+
+		// Leaving the level (pause, back to the menu) gives the own tank back.
 		GameFixture.Run("press GamePanel.stopGame", "press GamePanel.reStartGame", "click backMainMenuTip/btnOK", "wait 3");
 		Assert.True(PanelSelectTank.bePanelActive());
-		Assert.Equal(0, Data.self.curFollowCI);
-		Assert.Equal(0, PlayerPrefs.GetInt("curFollowCI"));
+		Assert.Equal(0, Data.self.curPlayerI);
+		Assert.Equal(0, PlayerPrefs.GetInt("curPlayerI"));
 
-		// An owned plane once tried is not offered again.
-		PanelTryUseRole.OpenPanel(RoleType.T_Plane, 1, false, false);
-		Assert.False(PanelTryUseRole.bePanelActive());
+		// Not owned, it is offered again at the next start (only an owned role once tried is not).
+		GameFixture.Run("click btnStart", "wait 1", "click btnStart", "wait 5",
+			"click PanelSelectChapter(Clone)/btnStart", "wait 1", "click Panellevelgoal(Clone)/btnStart");
+		GameFixture.RunUntil(PanelTryUseRole.bePanelActive, 30);
+		Assert.Equal(2, (int)Data.self._savePlayers[5].beTry);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

@@ -45,8 +45,14 @@ public class GuideTests
 	}
 
 	[Fact]
-	public void EndlessTutorialShowsOnceAndIsSavedWhenDone()
+	public void EndlessTutorialShowsInItsChapterOnceAndIsSavedWhenDone()
 	{
+		// Not before its chapter: a player who has passed chapter 4 sees no step and no endless button.
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("savePassChapterI", 3), ("selectChapterI", 3)));
+		GameFixture.ToChapterMap();
+		Assert.False(PanelTeach.bePanelActive());
+		Assert.False(PanelSelectChapter.self.btnWuJin.gameObject.activeSelf);
+
 		string prefs = GameFixture.SavedPrefs(("savePassChapterI", 4), ("selectChapterI", 4));
 		GameFixture.BootToMainMenu(prefs);
 		GameFixture.ToChapterMap();
@@ -67,27 +73,6 @@ public class GuideTests
 		GameFixture.ToChapterMap();
 		Assert.False(PanelTeach.bePanelActive());
 		Assert.True(PanelSelectChapter.self.btnWuJin.gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void TutorialStepsShowInTheirChaptersUntilDone()
-	{
-		GameFixture.BootToMainMenu();
-		Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_EndLess, null, 0));
-		Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, null, 7));
-		PanelTeach.self.SetEndTeach(TeachEnum.Teach_Move);
-		Assert.True(PanelTeach.bePanelActive());
-		PanelTeach.self.BtnTeach();
-		Assert.False(PanelTeach.bePanelActive());
-		Assert.False(PanelTeach.OpenPanel(TeachEnum.Teach_UpLV_Back, null, 7));
-
-		Assert.True(PanelTeach.OpenPanel(TeachEnum.Teach_YSQ, null, 14));
-		PanelTeach.self.BtnTeach();
-		TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);
-		Assert.False(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_EndLess));
-		Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_YSQ));
-		Assert.Equal(-2, PlayerPrefs.GetInt("teachTimes6"));
-		Assert.False(TimeScale.GetCurIsPause());
 	}
 
 	[Fact]
@@ -158,14 +143,13 @@ public class GuideTests
 	[Fact]
 	public void SdkComponentsPlacedInASceneStartTheirSdks()
 	{
-		GameFixture.BootToMainMenu();
+		// a build whose first scene carries the SDK object: placed by a scene entry of a settings copy, as the host does
+		string settings = GameFixture.SettingsWith("\"InitSet\": {",
+			"\"InitSet\": {\"SDK:BaiduInit\": {}, \"SDK:SanLiuLing\": {}, \"SDK:AnZhi\": {}, ");
 		com.dorteza.baidusdk.api.BaiDuSDKAPI.Calls.Clear();
 		com.dorteza.sdk360.api.SDK360API.Calls.Clear();
 		com.dorteza.anzhisdk.AnZhiSDK.Calls.Clear();
-		var sdks = new GameObject("SDK");
-		sdks.AddComponent<BaiduInit>();
-		sdks.AddComponent<SanLiuLing>();
-		sdks.AddComponent<AnZhi>();
+		GameFixture.BootToMainMenu(null, null, settings);
 		Assert.Equal(new[] { "com.dorteza.baidusdk.api.BaiDuSDKAPI.init(com.unity3d.player.UnityPlayerActivity, true)" },
 			com.dorteza.baidusdk.api.BaiDuSDKAPI.Calls);
 		Assert.Equal(new[] { "com.dorteza.sdk360.api.SDK360API.init(com.unity3d.player.UnityPlayerActivity)" },

@@ -30,10 +30,15 @@ public class LevelTests
 		Assert.True(PanelSelectTank.bePanelActive());
 		Assert.False(PanelSelectChapter.bePanelActive());
 
-		// The server's LimitPass switch: after a first clear, only the pack opens (the start and the map alike).
-		AldeniaManager.self.LimitPass = true;
-		Data.self.savePassChapterI = 0;
-		PanelSelectChapter.OpenPanel(false, false);
+		// The server's LimitPass switch (its packs-list answer), kept on a CM SIM card for a player who has not paid and
+		// still needs the memory card (saved at the first start): after a first clear, only the pack opens (the start
+		// and the map alike).
+		GameFixture.BootToMainMenu(GameFixture.SavedPrefs(("savePassChapterI", 0), ("beNeedMemoryCard", 1)), () =>
+		{
+			com.dorteza.PaymentSdkV2.PaymentJoy.PcardType = PaymentSDK.CM;
+			com.joym.gamecenter.sdk.offline.api.SdkAPI.PacksList = "{\"param\":{\"LimitPass\":\"1\"}}";
+		});
+		GameFixture.ToChapterMap();
 		GameFixture.Run("click PanelSelectChapter(Clone)/btnStart", "wait 1");
 		Assert.True(Open(PanelGiftJiHuo.self));
 		GameFixture.Run("click PanelJiHuo(Clone)/btnBack", "wait 1");
@@ -70,17 +75,18 @@ public class LevelTests
 		GameFixture.BootToMainMenu();
 		GameFixture.ToChapterMap();
 		GameFixture.Run("click chapter1/btn", "wait 1");
-		Data.self._savePlayers[Data.self.curPlayerI].Hp = 0;
-		GameFixture.Run("click Panellevelgoal(Clone)/btnStart", "wait 1");
-		Assert.True(Open(PanelGameRepair.self));
-		Assert.Equal(5, EnargyMgr.self.curEnargy);
-
-		Data.self._savePlayers[Data.self.curPlayerI].Hp = Data.self._savePlayers[Data.self.curPlayerI].MaxHp;
 		EnargyMgr.self.updateEnargy(-5);
 		GameFixture.Run("click Panellevelgoal(Clone)/btnStart", "wait 1");
 		Assert.True(Open(PanelHeartTips.self));
 		Assert.True(PanelLevelGoal.bePanelActive());
 		Assert.Equal(0, EnargyMgr.self.curEnargy);
+
+		GameFixture.Run("click PanelheartTips(Clone)/btnBack", "wait 1");
+		EnargyMgr.self.updateEnargy(5);
+		Data.self._savePlayers[Data.self.curPlayerI].Hp = 0;
+		GameFixture.Run("click Panellevelgoal(Clone)/btnStart", "wait 1");
+		Assert.True(Open(PanelGameRepair.self));
+		Assert.Equal(5, EnargyMgr.self.curEnargy);
 	}
 
 	[Fact]

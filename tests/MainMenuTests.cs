@@ -150,7 +150,6 @@ public class MainMenuTests
 		GameFixture.Run("wait 2", "key Escape", "wait 1");
 		Assert.False(PanelSevenLogin.bePanelActive());
 
-		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 1", "click btnStart", "wait 1");
 		Assert.True(PanelSelectPlane.bePanelActive());
 		GameFixture.Run("key Escape", "wait 1");
@@ -202,8 +201,10 @@ public class MainMenuTests
 		// A discount offer is charged at its charge point: unpaid it grants nothing, paid its goods.
 		const string offer = "{\"chargeId\":13,\"data\":\"1_2_1000,1_1_5\"}";
 		EngineHost.SendMessage("AldeniaManager", "discount", offer);
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(13) -> \"2\"", PaymentJoy.Calls.Last());
 		Assert.Equal(500, (int)Data.self.saveCoin);
 		GameFixture.BuyPaid(() => EngineHost.SendMessage("AldeniaManager", "discount", offer));
+		Assert.Equal(PaymentJoy.JavaName + ".doCharge(13) -> \"1\"", PaymentJoy.Calls.Last());
 		Assert.Equal(1500, (int)Data.self.saveCoin);
 		Assert.Equal(35, (int)Data.self.saveDiamond);
 		Assert.Empty(EngineHost.Exceptions);
