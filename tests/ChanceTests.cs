@@ -16,13 +16,18 @@ public class ChanceTests
 		return () => SdkAPI.PacksList = "{\"param\":{\"RandomControl\":\"1\",\"datetime\":\"" + day + "\"}}";
 	}
 
-	static readonly string[] ToTreasure = { "wait 2", "click PanelSevenLogin(Clone)/btnBack", "click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnFindTreasure", "wait 1" };
+	/// <summary> The login closed, the tank garage's treasure button. </summary>
+	static void ToTreasure()
+	{
+		GameFixture.CloseLogin();
+		GameFixture.Run("click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnFindTreasure", "wait 1");
+	}
 
 	[Fact]
 	public void LuckyFindPaysItsCostAndCreditsTheRolledReward()
 	{
 		GameFixture.BootToMainMenu();
-		GameFixture.Run(ToTreasure);
+		ToTreasure();
 		GameFixture.Run("click Lucky(Clone)/btnFind");
 		// A new player has no coins: refused, with the top-up prompt; paid, it gives 6000 coins.
 		Assert.True(PanelRMBTips.bePanelActive());
@@ -53,7 +58,7 @@ public class ChanceTests
 		string prefs = GameFixture.SavedPrefs(("Coin", 2000), ("Diamond", 100), ("curNomalLuckLimitNum", 5), ("curSpeicalLuckLimitNum", 5));
 		PlayerPrefs.SetFloat("lastNomalLuckDayTm", DateTime.Now.DayOfYear);
 		GameFixture.BootToMainMenu(prefs);
-		GameFixture.Run(ToTreasure);
+		ToTreasure();
 		GameFixture.Run("click Lucky(Clone)/btnFind", "click Lucky(Clone)/btnSpecialFind");
 		Assert.Equal("今日普通寻宝次数已达上限", PanelLucky.self.nomalLimitNum.text);
 		Assert.True(GameFixture.Shown("今日神秘夺宝次数已达上限"));
@@ -139,12 +144,12 @@ public class ChanceTests
 		GameFixture.BootToMainMenu();
 		// A release build with no server switch: no wheel button on the menu.
 		Assert.False(PanelMainMenu.self.btnLottery.gameObject.activeSelf);
-		GameFixture.Run(ToTreasure);
+		ToTreasure();
 		int low = SeedRolling(r => r < 50);
 		int high = SeedRolling(r => r >= 50);
 		Assert.False(FailedPaymentOpensWheel(low));
 		GameFixture.BootToMainMenu(null, ServerDay("2024-12-14"));
-		GameFixture.Run(ToTreasure);
+		ToTreasure();
 		Assert.False(FailedPaymentOpensWheel(high));
 		Assert.True(FailedPaymentOpensWheel(low));
 	}
