@@ -26,6 +26,8 @@ public class LevelTests
 		GameFixture.Run("click chapter1/btn", "wait 1");
 		Assert.True(PanelLevelGoal.bePanelActive());
 		Assert.Equal(0, Data.self.selectChapterI);
+		// No cards before a first clear.
+		Assert.DoesNotContain("btnCard", Commands.Screen());
 		GameFixture.Run("click Panellevelgoal(Clone)/btnBack", "click PanelSelectChapter(Clone)/btnTank", "wait 1");
 		Assert.True(PanelSelectTank.bePanelActive());
 		Assert.False(PanelSelectChapter.bePanelActive());

@@ -131,10 +131,16 @@ public class MainMenuTests
 		Assert.True(option.musicOn.gameObject.activeSelf);
 
 		Assert.False(option.panelHelp.gameObject.activeSelf);
-		GameFixture.Run("press PanelGameOption.BtnHelp", "press PanelGameOption.BtnAbout");
+		GameFixture.Run("press PanelGameOption.BtnHelp");
 		Assert.NotEmpty(option.panelHelp.helpTF.text);
 		Assert.Equal(Payment.self.GetHelp(), option.panelHelp.helpTF.text);
+		// the back key closes the page, not the options
+		GameFixture.Run("key Escape", "wait 1", "press PanelGameOption.BtnAbout");
+		Assert.False(option.panelHelp.gameObject.activeSelf);
+		Assert.True(option.gameObject.activeSelf);
 		Assert.Equal(Payment.self.GetAbout(), option.panelAbout.aboutText.text);
+		GameFixture.Run("key Escape", "wait 1");
+		Assert.False(option.panelAbout.gameObject.activeSelf);
 
 		GameFixture.Run("press PanelGameOption.BtnBack", "frames 1");
 		Assert.Null(PanelGameOption.self);

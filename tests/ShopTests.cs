@@ -216,7 +216,20 @@ public class ShopTests
 			() => SdkAPI.PacksList = "{\"param\":{\"ShowGiftsbox\":\"11_4_100_1\"}}");
 		GameFixture.CloseLogin();
 		GameFixture.Run("click btnStartTF", "wait 2", "click PanelSelectTank(Clone)/btnStart", "wait 3",
-			"click PanelSelectPlane(Clone)/btnStart", "wait 8", "click btnGift", "wait 1");
+			"click PanelSelectPlane(Clone)/btnStart", "wait 8");
+
+		// YSQ, from the red packet that its tutorial step shows over the map: the free claim first, then the paid offer
+		GameFixture.Run("click btnYSQTF", "wait 3", "click PanelGifYSQ_20(Clone)/btnGet", "wait 1");
+		Assert.Equal(20, (int)Data.self.saveDiamond);
+		Assert.Equal(2000, (int)Data.self.saveCoin);
+		Assert.True(PanelGiftYSQ.self.btnBuy.gameObject.activeSelf);
+		GameFixture.BuyPaid("click PanelGifYSQ_20(Clone)/btnBuy");
+		Assert.Equal(320, (int)Data.self.saveDiamond);
+		Assert.Equal(22000, (int)Data.self.saveCoin);
+		Assert.Equal(50, (int)Data.self.tankDebris[3]);
+		Assert.Equal(50, (int)Data.self.planeDebris[3]);
+
+		GameFixture.Run("click btnGift", "wait 1");
 		Assert.True(PanelGiftQGLW.self.gameObject.activeSelf);
 		GameFixture.Run("click btnBuy_YG", "wait 1");
 		Assert.False(Data.self.saveBuyGiftQGLW);
@@ -224,26 +237,14 @@ public class ShopTests
 		GameFixture.BuyPaid("click btnBuy_YG");
 		Assert.False(PanelGiftQGLW.self.gameObject.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("saveBuyGiftQGLW"));
-		Assert.Equal(10, (int)Data.self.saveDiamond);
-		Assert.Equal(5000, (int)Data.self.saveCoin);
+		Assert.Equal(330, (int)Data.self.saveDiamond);
+		Assert.Equal(27000, (int)Data.self.saveCoin);
 		Assert.Equal(10, (int)Data.self.tankDebris[2]);
 		// once only: a second grant adds nothing, and the gift button offers the next pack
 		PanelGiftQGLW.BuyBack();
-		Assert.Equal(10, (int)Data.self.saveDiamond);
+		Assert.Equal(330, (int)Data.self.saveDiamond);
 		GameFixture.Run("click btnGift", "wait 1");
 		Assert.True(PanelGiftRole1CJ.self.gameObject.activeSelf);
-		GameFixture.Run("click PanelGiftRole1CJ_30(Clone)/btnBack");
-
-		// YSQ, from the red packet its tutorial step shows: the free claim first, then the paid offer
-		GameFixture.Run("click btnYSQTF", "wait 3", "click PanelGifYSQ_20(Clone)/btnGet", "wait 1");
-		Assert.Equal(30, (int)Data.self.saveDiamond);
-		Assert.Equal(7000, (int)Data.self.saveCoin);
-		Assert.True(PanelGiftYSQ.self.btnBuy.gameObject.activeSelf);
-		GameFixture.BuyPaid("click PanelGifYSQ_20(Clone)/btnBuy");
-		Assert.Equal(330, (int)Data.self.saveDiamond);
-		Assert.Equal(27000, (int)Data.self.saveCoin);
-		Assert.Equal(50, (int)Data.self.tankDebris[3]);
-		Assert.Equal(50, (int)Data.self.planeDebris[3]);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
