@@ -43,8 +43,8 @@ public class AssistantSkill : MonoBehaviour
             case SkillType.RecoverHpWithMultiple:
                 if (selfType == SelfType.Player)
                 {
-                    // totalNum is only computed in the SetDefense branch, so the heal uses
-                    // whatever value an earlier SetDefense left, or zero.
+                    // The heal amount is computed from baseNum and the player's level.
+                    totalNum = baseNum + addNumWithLevel * Player.self.curLevel;
                     Player.self.SetRecoverHp(totalNum);
                 }
                 break;
