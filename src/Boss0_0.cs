@@ -265,7 +265,7 @@ public class Boss0_0 : Enemy
                     {
                         // The right hit lands partway through the clip, at the fraction
                         // RightAttackAnima, and the hitbox stays until the clip ends.
-                        if (curAnimatorStateInfo.normalizedTime >= RightAttackAnima)
+                        if (curAnimatorStateInfo.normalizedTime >= RightAttackAnima && !isDead)
                         {
                             isAttackFire = false;
                             Attacks[1].gameObject.SetActive(true);
