@@ -197,6 +197,7 @@ public class Boss0_1 : Enemy
     {
         IsUseRobotTank = false;
         IsTeachSkill = false;
+        isFollowCAlreadDead = false;
         isDead = false;
         targetTF = Player.self.myTF;
         MyBodyTF.gameObject.SetActive(true);
