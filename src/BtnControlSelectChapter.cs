@@ -23,7 +23,9 @@ public class BtnControlSelectChapter : MonoBehaviour {
         EventTriggerListener.Get(btnPlane.gameObject).onClick = OnButtonClick;
         EventTriggerListener.Get(btnLeft.gameObject).onClick = OnButtonClick;
         EventTriggerListener.Get(btnRight.gameObject).onClick = OnButtonClick;
-        EventTriggerListener.Get(btnFindTreasure.gameObject).onClick = OnButtonClick;
+        if (btnFindTreasure) {
+            EventTriggerListener.Get(btnFindTreasure.gameObject).onClick = OnButtonClick;
+        }
         EventTriggerListener.Get(btnVip.gameObject).onClick = OnButtonClick;
         EventTriggerListener.Get(btnGift.gameObject).onClick = OnButtonClick;
     }
@@ -54,7 +56,7 @@ public class BtnControlSelectChapter : MonoBehaviour {
                 panelSelectChapter.chapterMap.BtnLeft();
             }  else if(go == btnRight.gameObject){
                 panelSelectChapter.chapterMap.BtnRight();
-            } else if(go == btnFindTreasure.gameObject){
+            } else if(btnFindTreasure && go == btnFindTreasure.gameObject){
                 panelSelectChapter.BtnFindTreasure();
             }else if(go == btnTank.gameObject){
                 panelSelectChapter.BtnSelectTank();
