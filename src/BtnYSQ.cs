@@ -25,6 +25,8 @@ public class BtnYSQ : MonoBehaviour
     /// </summary>
     int state = 0;
 
+    bool moving;
+
 
     Vector2 initPos;
 
@@ -68,8 +70,12 @@ public class BtnYSQ : MonoBehaviour
         }
         else if (state == 2)
         {
-            // SetMove runs every frame while in state 2 until the tween's completion sets state 3.
-            SetMove();
+            // SetMove starts the tween once while in state 2; the tween's completion sets state 3.
+            if (!moving)
+            {
+                moving = true;
+                SetMove();
+            }
         }
         else if (state == 3)
         {
@@ -131,6 +137,7 @@ public class BtnYSQ : MonoBehaviour
     {
         TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions46.DOAnchorPos(this.trans, new Vector2(partentTrans.anchoredPosition.x, partentTrans.anchoredPosition.y), 0.5f, false), delegate
         {
+            moving = false;
             state = 3;
             myAnimator.SetBool("Open", true);
         });
