@@ -249,8 +249,8 @@ public class Bullet0 : Bullet
         curAutoDestroyDelayTime = autoDestroyDelayTime + Tool.time;
         if (attackMode == AttackMode.Loop)
         {
-            // Loop starts paused; Update unpauses it on the first frame whose cooldown has
-            // expired.
+            // Loop starts paused; FixedUpdate unpauses it on the first physics step whose cooldown
+            // has expired.
             curIsPauseAttack = true;
         }
         else
@@ -259,16 +259,12 @@ public class Bullet0 : Bullet
         }
         curSpeed = speed;
     }
-    void Update()
+    void FixedUpdate()
     {
-        if (curSpeed != 0)
-        {
-            thisTF.Translate(Vector3.forward * curSpeed * Tool.deltaTime);
-        }
         if (attackMode == AttackMode.Loop)
         {
-            // Opens a single-frame hit window every attackCd seconds; OnTriggerStay hits only in
-            // that frame.
+            // Opens a hit window for a single physics step every attackCd seconds; OnTriggerStay
+            // hits only in that step.
             if (curAttackCdTime <= Tool.time)
             {
                 curAttackCdTime = attackCd + Tool.time;
@@ -278,6 +274,13 @@ public class Bullet0 : Bullet
             {
                 curIsPauseAttack = true;
             }
+        }
+    }
+    void Update()
+    {
+        if (curSpeed != 0)
+        {
+            thisTF.Translate(Vector3.forward * curSpeed * Tool.deltaTime);
         }
         if (isAutoDestroy && curAutoDestroyDelayTime <= Tool.time)
         {
