@@ -36,6 +36,8 @@ public class DoubleHit : MonoBehaviour {
         beShowHit = false;
         add = false;
         beShowTop = false;
+        beShowBack = false;
+        particle_back.gameObject.SetActive(false);
     }
     void Start () {
 
