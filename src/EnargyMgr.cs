@@ -53,8 +53,14 @@ public class EnargyMgr : MonoBehaviour
 
         System.DateTime t1 = System.DateTime.Now;  
         // The start time is stored as a string in the local culture format and parsed back the
-        // same way.
-        System.DateTime t2 = System.DateTime.Parse(startEnargyTime); //获取启动时间
+        // same way; a value that no longer parses restarts the timer now.
+        System.DateTime t2; //获取启动时间
+        if (!System.DateTime.TryParse(startEnargyTime, out t2))
+        {
+            t2 = t1;
+            startEnargyTime = t2.ToString();
+            saveEnargyData();
+        }
 
         int seconds = (int)(t1 - t2).TotalSeconds;
         // E.g. REVECT_TIME 300 and 700 s elapsed gives 2 points with 100 s left over.

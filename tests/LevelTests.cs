@@ -134,6 +134,19 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void ARefillClockSavedInAnotherDateFormatStartsAgainInsteadOfFailingEveryFrame()
+	{
+		// the clock was saved day first (13 December) and is read month first, as after a change of the device's locale
+		string prefs = GameFixture.SavedPrefs(("curEnargy", 2));
+		PlayerPrefs.SetString("beEnaryTime", "1");
+		PlayerPrefs.SetString("startEnargyTime", "13/12/2026 10:00:00");
+		GameFixture.BootToMainMenu(prefs);
+		Assert.Empty(EngineHost.Exceptions);
+		Assert.Equal(2, EnargyMgr.self.curEnargy);
+		Assert.InRange(EnargyMgr.self.subTime, 295, 300);
+	}
+
+	[Fact]
 	public void StartingChapterOneSpawnsTheTankAndPlaneAtTheStartPointAndStartsTheLevel()
 	{
 		GameFixture.BootToMainMenu();
