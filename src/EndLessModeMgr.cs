@@ -170,7 +170,10 @@ public class EndLessModeMgr : MonoBehaviour
         // of cloning it.
         for (int i = 0; i < prefabList.Count; ++i)
         {
-            prefabList[i].SetActive(false);
+            if (!loadedRoadList.Contains(prefabList[i]))
+            {
+                prefabList[i].SetActive(false);
+            }
         }
         playerPosZ = 0;
     }
@@ -224,7 +227,7 @@ public class EndLessModeMgr : MonoBehaviour
         if (
             randomStationData != null && 
             curStationData == null && 
-            waveNum - lastShowStationWave == UnityEngine.Random.Range(randomStationData.waveNumMin,randomStationData.waveNumMax) &&
+            waveNum - lastShowStationWave >= UnityEngine.Random.Range(randomStationData.waveNumMin,randomStationData.waveNumMax) &&
             waveNum > maxWaveNumInList
             )
         {
