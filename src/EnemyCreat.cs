@@ -513,8 +513,8 @@ public class EnemyCreat : MonoBehaviour
             }
             else
             {
-                // This always turns on DoorTFs[0], whatever the loop index.
-                DoorTFs[0].gameObject.SetActive(true);
+                // This turns on the door at the loop index.
+                DoorTFs[i].gameObject.SetActive(true);
             }
         }
     }
