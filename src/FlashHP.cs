@@ -17,6 +17,7 @@ public class FlashHp : MonoBehaviour
     }
     void OnDisable()
     {
+        FlashIma.DOKill();
         FlashIma.color = new Color(255,255,255,255);
     }
     // Update is called once per frame
