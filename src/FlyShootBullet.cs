@@ -26,15 +26,15 @@ public class FlyShootBullet : MonoBehaviour
         FollowC flyshoot=FollowC.self;
         if (flyshoot)
         {
-            // Damage is refreshed from FollowC on every spawn. The X snap below uses FollowC
-            // unconditionally.
+            // Damage is refreshed from FollowC on every spawn. The X snap below also needs
+            // FollowC.
             attackDamage = flyshoot.GetDamage();
         }
 
         movePath.SetStartMove(thisTF, null);
         // Bullets fly in the craft's X plane; their depth from the camera is recorded for the view
         // checks.
-        thisTF.position = new Vector3(FollowC.self.myTF.position.x, thisTF.position.y, thisTF.position.z);
+        if (flyshoot) thisTF.position = new Vector3(flyshoot.myTF.position.x, thisTF.position.y, thisTF.position.z);
         distanceCamera = Mathf.Abs(thisTF.position.x - Camera.main.transform.position.x);
     }
     void OnDisable()
