@@ -46,6 +46,7 @@ public class FlyShootModel : MonoBehaviour {
 
     void OnEnable()
     {
+        self = this;
         SetCameraArea();
         
         thisCamera.gameObject.SetActive(false);
@@ -116,8 +117,6 @@ public class FlyShootModel : MonoBehaviour {
                 }
                 break;
             case FlyModelState.Fly_Run:
-                // Goes through the static self, so this fails if self has been cleared by
-                // OnDisable.
                 self.SetFlyRun();
                 flyCloud.SetActive(true);
                 break;
