@@ -62,6 +62,13 @@ public class FlySkillObj : MonoBehaviour
         attackDamage = attack + Data.self._saveFollowC[Data.self.curFollowCI].level * addAttack;
         trackObjPos = Vector3.zero;
     }
+    void OnDisable()
+    {
+        if (TrackerBiont)
+        {
+            TrackerBiont.BeTrackered = false;
+        }
+    }
     void Update()
     {
         if (Data.self.isGameWin)
