@@ -21,6 +21,7 @@ public class FollowCSkillBullet : MonoBehaviour
     private float scale;
     private float tarAng;
     public int hurtval;
+    private int baseHurtval;
     public int attacksadd;
     public float movedownspeed;
     public float skilldowndis;
@@ -31,6 +32,10 @@ public class FollowCSkillBullet : MonoBehaviour
     public HurtType hurttype;
 
     public AudioClip AttackAudioClip;
+    void Awake()
+    {
+        baseHurtval = hurtval;
+    }
     void Start()
     {
 
@@ -109,9 +114,8 @@ public class FollowCSkillBullet : MonoBehaviour
             missileParticle.SetActive(false);
             missileParticletuowei.SetActive(false);
             int _level = (int)Data.self._saveFollowC[FollowC.self.id].level;
-            // Each enable adds level * attacksadd on top of the current hurtval, so the increase
-            // builds up across pooled reuses.
-            hurtval = hurtval + _level * attacksadd;
+            // Each enable sets hurtval to the base value plus level * attacksadd.
+            hurtval = baseHurtval + _level * attacksadd;
 
         }
     }
