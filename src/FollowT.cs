@@ -118,6 +118,12 @@ public class FollowT : Biont {
 	{
 		// Health resets on every enable, so a recycled tank comes back full.
 		curHp = maxHp;
+		isDead = false;
+		if (curStateType == StateEnum.Dead)
+		{
+			curStateType = StateEnum.Stand;
+			myAnimator.SetBool("isdead", false);
+		}
 		TankDeadBom.GetComponent<ParticleSystem>().Stop();
 		anispeed = myAnimator.speed;
 		// A health bar is taken from the UI pool per enable and returned in OnDisable.
@@ -323,11 +329,16 @@ public class FollowT : Biont {
 		List<Biont> groundenemy = Data.self.curGroundEnemyBionts;
 		//find all cancatched enemys
 		float disz = 0;
+		float tardisz = 0;
 		for (int i = 0; i < groundenemy.Count; i++)
 		{
 			if (groundenemy[i])
 			{
 				disz = groundenemy[i].myTF.position.z - myTF.position.z;
+			}
+			else
+			{
+				continue;
 			}
 
 			float curdis = Mathf.Abs(disz);
@@ -336,6 +347,7 @@ public class FollowT : Biont {
 			{
 				distance = curdis;
 				existShootBiont = groundenemy[i];
+				tardisz = disz;
 			}
 		}
 		if (existShootBiont)
@@ -350,7 +362,7 @@ public class FollowT : Biont {
 				SetState(StateEnum.Move);
 				int zroate = 1;
 				// Moves toward the enemy along z, direction taken from the sign of the z gap.
-				if (disz < 0)
+				if (tardisz < 0)
 				{
 					zroate = -1;
 				}
