@@ -381,7 +381,7 @@ public class MovePathControl : MonoBehaviour
                 if (animaType.bossFlyST == BossFlyState.T_Attack1 || animaType.bossFlyST == BossFlyState.T_Attack2 ||
                     animaType.bossFlyST == BossFlyState.T_Happy1 || animaType.bossFlyST == BossFlyState.T_Happy2)
                 {
-                    curPathCon.SetStop(true);
+                    SetStop(true);
                 }
             }
         }
