@@ -235,7 +235,7 @@ public class ObjectBase : Biont
         curShowHpTime -= Tool.deltaTime;
         
 
-        if (curShowHpTime <= 0)
+        if (curShowHpTime <= 0 && myShowHpBar.MyHpTF)
         {
             myShowHpBar.MyHpTF.Hp.gameObject.SetActive(false);
         }
