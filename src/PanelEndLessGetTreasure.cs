@@ -221,7 +221,7 @@ public class PanelEndLessGetTreasure : PanelBase {
 		// last one wins. 4 is used directly, and endLessWaveAdd is not read.
 		for(int i=0;i<rewardSuiPians.Length;i++){
 			int j = waveNum - rewardSuiPians [i].endLessWaveBase;
-			if (j % 4 != 0)
+			if (j < 0 || j % 4 != 0)
 				continue;
 			int king = j / 4 + 1;
 			if (king > rewardSuiPians [i].MaxLV)
