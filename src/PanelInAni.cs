@@ -25,7 +25,11 @@ public class PanelInAni : MonoBehaviour {
         if (ani_stateinfo.normalizedTime >= 1)
         {
             if(this.aniOverAction != null)
-            this.aniOverAction();
+            {
+                System.Action action = this.aniOverAction;
+                this.aniOverAction = null;
+                action();
+            }
         }
     }
 }
