@@ -126,9 +126,9 @@ public class PanelLevelGoalEndLess : PanelBase
                     break;
             }
 
-            // The sequence stops when the intro finishes; steps not yet reached by then are never
-            // run, and their elements stay hidden.
-            if (aniInfo.normalizedTime >= 1.0f)
+            // The sequence stops when the intro finishes and every step has run; steps still
+            // pending by then keep running one per frame.
+            if (aniInfo.normalizedTime >= 1.0f && initAniIndex > 3)
             {
                 beInitAni = false;
             }
