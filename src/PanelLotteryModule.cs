@@ -510,9 +510,9 @@ public class PanelLotteryModule : PanelBase
 					rateTotal += rewardShown[i].getRate_I6;
 				}
 				
-				// Tested on getRate even when weights come from another column, so a slot with
-				// getRate 0 is never picked.
-				if (randRate < rateTotal && rewardShown[i].getRate != 0)
+				// Tested on the weight from the column in use, so a slot with weight 0 in that
+				// column is never picked.
+				if (randRate < rateTotal && (allGetLotteryNumSum < 3 ? rewardShown[i].getRate : allGetLotteryNumSum < 6 ? rewardShown[i].getRate_I5 : rewardShown[i].getRate_I6) != 0)
 				{
 					index = i;
 					break;
