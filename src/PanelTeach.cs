@@ -237,7 +237,8 @@ public class PanelTeach : MonoBehaviour
             if(teach.beTeachBtn && teachBtn != null)
             {
                 teach.teachBtn = teachBtn;
-                teach.teachBtnParent = teachBtn.parent;
+                if (teachBtn.parent != teachParent)
+                    teach.teachBtnParent = teachBtn.parent;
                 teachParent.gameObject.SetActive(true);
                 teach.teachBtn.SetParent(teachParent);
                 teach.teachBtn.gameObject.SetActive(true);
