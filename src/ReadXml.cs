@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class PlayerConfigue
 {
@@ -59,7 +60,7 @@ public class ReadXml : MonoBehaviour
         XmlElement root = xmlDoc.DocumentElement;
         XmlNodeList childNodeList = root.SelectNodes("level");
         PlayerConfigue tempPC = new PlayerConfigue();
-        // Attributes use int.Parse and float.Parse with the current culture; a non-numeric value
+        // Attributes use int.Parse with the current culture and float.Parse with the invariant culture; a non-numeric value
         // throws and stops the load.
         tempPC.MaxAngle = int.Parse(root.GetAttribute("MaxAngle"));
         tempPC.AngleAddWithCombo = int.Parse(root.GetAttribute("AngleAddWithCombo"));
@@ -87,7 +88,7 @@ public class ReadXml : MonoBehaviour
             foreach (XmlElement childElement in childNodeList)
             {
                 tempWC.Damage.Add(int.Parse(childElement.GetAttribute("hurt")));
-                tempWC.AttackSpeed.Add(float.Parse(childElement.GetAttribute("attack_speed")));
+                tempWC.AttackSpeed.Add(float.Parse(childElement.GetAttribute("attack_speed"), CultureInfo.InvariantCulture));
             }
             All_Weapon_Datas.Add(tempWC);
         }
@@ -101,7 +102,7 @@ public class ReadXml : MonoBehaviour
             root = xmlDoc.DocumentElement;
             PlayerSkillConfigue tempSC = new PlayerSkillConfigue();
             tempSC.costAngle = int.Parse(root.GetAttribute("costAngle"));
-            tempSC.skillCD = float.Parse(root.GetAttribute("skillCD"));
+            tempSC.skillCD = float.Parse(root.GetAttribute("skillCD"), CultureInfo.InvariantCulture);
             tempSC.playerSkillType = int.Parse(root.GetAttribute("SkillType"));
             childNodeList = root.SelectNodes("level");
             foreach (XmlElement childElement in childNodeList)
