@@ -322,7 +322,7 @@ public class ShowGiftBox : MonoBehaviour
             }
         }
        
-        if (minprice_giftbox != GiftBoxEnum.Gift_NULL)
+        if (minprice_giftbox != GiftBoxEnum.Gift_NULL && minprice_giftbox != GiftBoxEnum.Gift_YSQ)
         {
             // Only the winning entry spends a showing. Entries that rolled but lost keep their
             // count.
