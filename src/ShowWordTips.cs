@@ -10,11 +10,14 @@ public class ShowWordTips : MonoBehaviour {
     System.Action endAction;
 
     Vector3 initPos;
+    bool hasInitPos;
     // Use this for initialization
     void Start () {
-        // Captured once in Start, so every later tip restarts from the layout position rather than
+        if (hasInitPos) return;
+        // Captured once, in Start or on the first tip, so every later tip restarts from the layout position rather than
         // from where the last one drifted.
         initPos = new Vector3(thisTF.anchoredPosition3D.x, thisTF.anchoredPosition3D.y, thisTF.anchoredPosition3D.z);
+        hasInitPos = true;
     }
 	
 	// Update is called once per frame
@@ -24,6 +27,10 @@ public class ShowWordTips : MonoBehaviour {
 
     public void ShowWordTip(string tip,System.Action action) {
         gameObject.SetActive(true);
+        if (!hasInitPos) {
+            initPos = new Vector3(thisTF.anchoredPosition3D.x, thisTF.anchoredPosition3D.y, thisTF.anchoredPosition3D.z);
+            hasInitPos = true;
+        }
         // Resetting here matters because the rise is relative to the current position; without it
         // repeated tips would climb higher each time.
         thisTF.anchoredPosition3D = new Vector3(initPos.x, initPos.y, initPos.z);
