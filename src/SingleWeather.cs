@@ -63,12 +63,14 @@ public class SingleWeather : MonoBehaviour {
 	}
 	void creatWeather()
 	{
+		float rate = UnityEngine.Random.Range (0f, 1f);
+		float sum = 0f;
 		for (int i = 0; i < data.Length; i++) {
-			float rate = UnityEngine.Random.Range (0f, 1f);
-			// Each entry draws its own random number; entry 0 hits below its rate, a later entry
-			// between the previous rate and the sum of both. With rates 0.3 and 0.5, entry 1 hits
+			// One random number is drawn for all entries; entry 0 hits below its rate, a later entry
+			// between the sum of the earlier rates and that sum plus its own. With rates 0.3 and 0.5, entry 1 hits
 			// between 0.3 and 0.8. When nothing hits, no weather is set.
-			if ((rate < data [i].rate && i == 0) || (i > 0 && rate < data [i].rate + data [i - 1].rate && rate > data [i - 1].rate)) {
+			sum += data [i].rate;
+			if (rate < sum) {
 				WeatherMgr.Instance.SetWeather (data [i].type, num,creatPos,isBig);
 				return;
 			}
