@@ -237,7 +237,8 @@ public class SoundEffectMgr : MonoBehaviour {
             loopAudioClipIndex[audioClipName]--;
             // The source returns to the free pool only when the count reaches zero; a stop with no
             // matching play is ignored.
-            if (loopAudioClipIndex[audioClipName] <= 0) {
+            if (loopAudioClipIndex[audioClipName] <= 0 && loopAudioSourceUse.Contains(loopAudioDic[audioClipName])
+                && loopAudioDic[audioClipName].clip.name == audioClipName) {
                 loopAudioSource.Add(loopAudioDic[audioClipName]);
                 loopAudioSourceUse.Remove(loopAudioDic[audioClipName]);
                 loopAudioDic[audioClipName].Stop();
