@@ -86,7 +86,7 @@ public class TaskStart : MonoBehaviour {
 				for(int j=0;j<taskWordTX.Length;j++){
 					// Unused text slots are hidden. If more than one entry has the chapter type,
 					// the last one wins.
-					if(j < taskWords[i].taskwords.Length){
+					if(j < (chapterContrl.chapterType == ChapterTargetType.Resuce_Boss ? 2 : taskWords[i].taskwords.Length)){
 						if(chapterContrl.chapterType ==ChapterTargetType.Resuce_Boss){
 							// Boss goals keep two lines for each boss. For example, boss 2 reads
 							// lines 4 and 5, so taskwords holds 2 times the number of bosses.
