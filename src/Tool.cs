@@ -366,7 +366,7 @@ public static class Tool
         // ± (rad + distance).
         dis = Mathf.Abs(mainP.x - target.position.x);
         angle = Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad;
-        rad = dis * Mathf.Atan(angle);//取障碍在y轴的变化范围
+        rad = dis * Mathf.Tan(angle);//取障碍在y轴的变化范围
 
 
 
