@@ -74,6 +74,7 @@ public class TopCompent : MonoBehaviour {
         else
         {
 			enargyTX.text=EnargyMgr.self.getSubTime();
+			enargynum = -1;
         }
 
     }
