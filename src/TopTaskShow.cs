@@ -58,7 +58,7 @@ public class TopTaskShow : MonoBehaviour
         if (Data.self.endlessMode)
         {
             // The endless transforms may be unassigned on some prefabs, so they are null-checked
-            // here but not in hideTFs.
+            // here and in hideTFs.
             if (endLessWaveTF)
             {
                 endLessWaveTF.gameObject.SetActive(true);
@@ -162,6 +162,9 @@ public class TopTaskShow : MonoBehaviour
         resuceAnimalWaveTF.gameObject.SetActive(false);
         limitTimeTF.gameObject.SetActive(false);
         reachEndTF.gameObject.SetActive(false);
-        endLessWaveTF.gameObject.SetActive(false);
+        if (endLessWaveTF)
+        {
+            endLessWaveTF.gameObject.SetActive(false);
+        }
     }
 }
