@@ -56,13 +56,14 @@ public class TreasureReward : MonoBehaviour
 
     void addReward(int index)
     {
-        // The roll is 1..99. The running sum starts at 1, so the first entry with a nonzero rate
-        // whose start point is at or above the roll wins. If none qualifies, the slot keeps its
-        // old text.
+        // The roll is 1..99. The running sum includes each entry's own rate, so the first entry
+        // with a nonzero rate whose cumulative rate is at or above the roll wins. If none qualifies,
+        // the slot keeps its old text.
         int _randomRate = UnityEngine.Random.Range(1, 100);
-        int _rateSum = 1;
+        int _rateSum = 0;
         for (int i = 0; i < rewardDatas.Length; i++)
         {
+            _rateSum += rewardDatas[i].rate;
             if (_randomRate <= _rateSum && rewardDatas[i].rate != 0 && !rewardDatas[i].beGet)
             {
                 // Any type other than Coins or Enargy is labelled as diamonds.
@@ -79,7 +80,6 @@ public class TreasureReward : MonoBehaviour
                 rewardItems[index].GetChild(1).gameObject.GetComponent<UnityEngine.UI.Text>().text = rewardDatas[i].rewardNums.ToString();
                 break;
             }
-            _rateSum += rewardDatas[i].rate;
         }
     }
 
