@@ -207,7 +207,8 @@ public class UiMgr : MonoBehaviour
         }
         else
         {
-            var go = Instantiate(Resources.Load(panelName)) as GameObject;
+            var res = Resources.Load(panelName);
+            var go = res ? Instantiate(res) as GameObject : null;
             if (go)
             {
                 // worldPositionStays false keeps the prefab's layout relative to the canvas.
