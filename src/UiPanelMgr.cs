@@ -48,6 +48,7 @@ public class UiPanelMgr : MonoBehaviour
             var go = Instantiate(Resources.Load(path)) as GameObject;
             if (go)
             {
+                go.name = panelName;
                 go.transform.SetParent(UiMgr.self.uiCanvas.transform, false);
                 return go.transform;
             }
