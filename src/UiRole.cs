@@ -85,6 +85,7 @@ public class UiRole : MonoBehaviour {
         beTank7ShakeCamera = false;
         beFirstSpecialAni = true;
         beTank7SnowMan = false;
+        beSpecialAudioClip = false;
 
         // Effects are rewound and hidden; SetAnimParam shows them again when their state starts.
         if (appearEffect_HuangJin)
