@@ -95,21 +95,16 @@ public class WeatherMgr : MonoBehaviour {
 			weatherFixPos = new Vector3 (0, 0, CameraMgr.self.transform.position.z);
 		}
 
-		// Reuses pooled objects whose name contains the prefab name and hides the others; copies
-		// sit 100 apart in z, so _num 3 at pos zero gives anchor, +100 and +200. Objects after the
-		// last copy placed keep their state.
+		// Reuses up to _num pooled clones of the prefab and hides the others; copies sit 100 apart
+		// in z, so _num 3 at pos zero gives anchor, +100 and +200.
 		for(int i=0;i<weatherPool.Count;i++)
 		{
-			if(weatherPool[i].name.Contains(weatherPrefab.name))
+			if(index < _num && weatherPool[i].name == weatherPrefab.name + "(Clone)")
 			{
 				weatherPool[i].SetActive (true);
 				weatherPool[i].transform.position = 
 					weatherFixPos + new Vector3(0,0,100*index)+pos;
 				index++;
-				if(index >= _num)
-				{
-					break;
-				}
 			}
 			else
 			{
@@ -415,6 +410,7 @@ public class WeatherMgr : MonoBehaviour {
 			skyMaterial = skyObj.GetComponent<MeshRenderer> ().materials [0];
 		} else {
 			skyMaterial = null;
+			yield break;
 		}
        
 		mChangeSkyTime = 0;
