@@ -983,7 +983,7 @@ public class FollowC : Biont
                 int dir = 1;
                 if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType != EnemyCreatType.None)
                 {
-                    if (cdis < 0)
+                    if (existShootBiont.myTF.position.z < myTF.position.z)
                     {
                         dir = -1;
                     }
