@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Chance and exchange (J35-J37): the lucky treasure, the lottery wheel and the flower exchange, driven by the host's
+// Chance and exchange: the lucky treasure, the lottery wheel and the flower exchange, driven by the host's
 // commands. The rolls are read from what the panels show, or seeded through UnityEngine.Random.
 public class ChanceTests
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// The jobs inside a level (J20-J22, J27). A level's scene is not written: each test builds the few objects it
+// The jobs inside a level. A level's scene is not written: each test builds the few objects it
 // would hold (the start point, the side camera, a room, an enemy, a path) and drives the game's own classes.
 public class CombatTests
 {

@@ -3,7 +3,7 @@ using com.dorteza.PaymentSdkV2;
 using UnityEngine;
 using Xunit;
 
-// The garages (J10-J15): choose, unlock, upgrade, repair and try tanks and planes, from the main menu's start button.
+// The garages: choose, unlock, upgrade, repair and try tanks and planes, from the main menu's start button.
 public class GarageTests
 {
 	[Fact]
@@ -149,7 +149,7 @@ public class GarageTests
 		Assert.Equal(100 + 20 * 2, PlayerPrefs.GetInt("Player0MaxHp"));
 		Assert.Equal(140, PlayerPrefs.GetInt("Player0Hp"));
 		Assert.Equal(200, PlayerPrefs.GetInt("Coin"));
-		// The level-up toast shows; the spend reaches the log SDK as a consume log (J41).
+		// The level-up toast shows; the spend reaches the log SDK as a consume log.
 		Assert.StartsWith("showRoleUpLvAni", UiMgr.self.panelShowTips.GetComponentInChildren<ShowTips>().name);
 		Assert.EndsWith(".initLogT(2)", log[0]);
 		Assert.Contains(log, c => c.EndsWith(".setConsumeDiamondNum(1000)"));

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs that guide and report (J38-J41, J44): tutorials, story dialogs, toasts, logs and the SDK start.
+// The jobs that guide and report: tutorials, story dialogs, toasts, logs and the SDK start.
 public class GuideTests
 {
 	[Fact]
@@ -39,7 +39,7 @@ public class GuideTests
 		Assert.True(PanelGameSuccess.bePanelActive());
 		Assert.Equal(1, PlayerPrefs.GetInt("beShowDialogFlag0"));
 		Assert.Equal(1, PlayerPrefs.GetInt("beShowDialogFlag1"));
-		// The success screen logs the run (J41): a death log with result 1.
+		// The success screen logs the run: a death log with result 1.
 		Assert.Equal(new[] { "initLogT(1)", "setDeathResult(1)", "sendLogT(1, \"\")" },
 			Methods(log).Where(c => c.Contains("LogT(") || c.StartsWith("setDeathResult")));
 	}

@@ -4,7 +4,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// The jobs around a level (J16-J19, J23-J26): chapter select, level goal and cards, energy, loading a level, win,
+// The jobs around a level: chapter select, level goal and cards, energy, loading a level, win,
 // death and relive, fail, pause. A level's own scene is not written: the tests build its start point and camera.
 public class LevelTests
 {

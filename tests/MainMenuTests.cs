@@ -8,7 +8,7 @@ using SdkAPI = com.joym.gamecenter.sdk.offline.api.SdkAPI;
 using SDK360API = com.dorteza.sdk360.api.SDK360API;
 using PaymentJoy = com.dorteza.PaymentSdkV2.PaymentJoy;
 
-// The main menu's jobs (J2-J9, J43): its buttons, the seven-day login, the offline reward, options, CD key,
+// The main menu's jobs: its buttons, the seven-day login, the offline reward, options, CD key,
 // the platform's grants and pages, the saved progress and the server's switches.
 public class MainMenuTests
 {
@@ -88,7 +88,7 @@ public class MainMenuTests
 		Assert.False(PanelSevenLogin.bePanelActive());
 		Assert.True(PanelOnlineReward.self.gameObject.activeSelf);
 		GameFixture.Run("press PanelOnlineReward.BtnReward");
-		// its word toast (J40): the words rise by 100 with their part, then fade and go back to the pool
+		// its word toast: the words rise by 100 with their part, then fade and go back to the pool
 		PanelShowTips tips = UiMgr.self.panelShowTips;
 		ShowWordTips word = tips.GetComponentsInChildren<ShowWordTips>().First(w => w.wordTip.text.Length > 0);
 		Assert.Equal("领取成功", word.wordTip.text);

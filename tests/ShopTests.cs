@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using ChargeCalls = com.dorteza.gamecenter.sdk.offline.api.LogAPI;
 
-// The shop and the offers (J28-J34): billing answers unpaid; a paid answer only inside a test's own call.
+// The shop and the offers: billing answers unpaid; a paid answer only inside a test's own call.
 public class ShopTests
 {
 	[Fact]

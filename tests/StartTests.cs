@@ -2,7 +2,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// The start (J1): the loader plays, loads UIScene and Clear, wires the pools and opens the main menu.
+// The start: the loader plays, loads UIScene and Clear, wires the pools and opens the main menu.
 public class StartTests
 {
 	[Fact]
