@@ -196,9 +196,9 @@ public class PanelGameSuccess : PanelBase
         bePanelAniOver = false;
         canClick = false;
 
-        // Chapter index 24 is treated as the final level, so the "passed" marker replaces the
-        // next-level marker.
-        if (Data.self.selectChapterI + 1 == 25)
+        // The last chapter (index ChapterMaxNum - 1) is the final level, so the "passed" marker
+        // replaces the next-level marker.
+        if (Data.self.selectChapterI + 1 == Data.self.ChapterMaxNum)
         {
             passLevelTF.gameObject.SetActive(true);
             nextLevelTF.gameObject.SetActive(false);

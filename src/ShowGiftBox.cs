@@ -477,7 +477,7 @@ public class ShowGiftBox : MonoBehaviour
         }
         for (int i = 0; i < showGiftBoxData.Length; i++)
         {
-            if (showGiftBoxData[i][1] == 4)
+            if (showGiftBoxData[i][1] == (int)GiftBoxPathEnum.Path_SelectChapter)
             {
                 if (showGiftBoxData[i][0] == 11)
                 {
