@@ -572,7 +572,7 @@ public class EndLessModeMgr : MonoBehaviour
         {
             pItem.obj = LoadPrefab(name);
             pItem.name = name;
-            pItem.obj.name = name.ToString();
+            pItem.obj.name = name;
             pItem.obj.transform.SetParent(transform);
         }
         pItem.obj.SetActive(true);

@@ -230,7 +230,7 @@ public class PanelEndLessGetTreasure : PanelBase {
 			// Random.Range with int arguments leaves out the upper bound, so the result is always
 			// GetSuiPianBase + king - 1. For example, base 3 and wave base+8 give king 3 and 5
 			// fragments.
-			gid.itemNum = (int)Random.Range (rewardSuiPians [i].GetSuiPianBase + king-1, rewardSuiPians [i].GetSuiPianBase + king);
+			gid.itemNum = Random.Range (rewardSuiPians [i].GetSuiPianBase + king-1, rewardSuiPians [i].GetSuiPianBase + king);
 			
 		}
 		return gid;
