@@ -22,7 +22,7 @@ public class Bitch : MonoBehaviour {
 			Resolution r = Screen.currentResolution;
 			screenWidth = r.width;
 			screenHeight = Screen.currentResolution.height;
-			designRate = (float)targetWidth / (float)targetHeight;
+			designRate = targetWidth / targetHeight;
 			screenRate = (float)screenWidth / (float)screenHeight;
 			// The design box is widened or heightened to the screen's aspect ratio before scaling.
 			if (designRate < screenRate) {
@@ -30,7 +30,7 @@ public class Bitch : MonoBehaviour {
 			} else if (designRate > screenRate) {
 				targetHeight = Mathf.FloorToInt (targetWidth / screenRate);
 			}
-			scaleRate = (float)targetWidth / (float)screenWidth;
+			scaleRate = targetWidth / screenWidth;
 			// A screen no wider than the design width leaves both sizes at zero, so the resolution
 			// is never changed.
 			if (scaleRate < 1) {
