@@ -302,8 +302,8 @@ public class CameraMgr : MonoBehaviour
     {
         Vector3 cameraPos = thisCamera.transform.position;
         float targetX = Mathf.Abs(cameraPos.x - target.position.x);
-        float aspect = thisCamera.fieldOfView * 0.5f * Mathf.Deg2Rad;
-        float heightpart = targetX * Mathf.Tan(aspect);
+        float angle = thisCamera.fieldOfView * 0.5f * Mathf.Deg2Rad;
+        float heightpart = targetX * Mathf.Tan(angle);
         if (target.position.z >= thisCamera.transform.position.z - heightpart - distance &&
             target.position.z <= thisCamera.transform.position.z + heightpart + distance)
             return true;
