@@ -501,18 +501,20 @@ public class PanelLotteryModule : PanelBase
 		{
 	
 			for (int i = 0; i < rewardShown.Count; i++) {
+				int rate;
 				if (allGetLotteryNumSum < 3) {
-					rateTotal += rewardShown[i].getRate;
+					rate = rewardShown[i].getRate;
 				}else if (allGetLotteryNumSum < 6) {
-					rateTotal += rewardShown[i].getRate_I5;
+					rate = rewardShown[i].getRate_I5;
 				}else
 				{
-					rateTotal += rewardShown[i].getRate_I6;
+					rate = rewardShown[i].getRate_I6;
 				}
+				rateTotal += rate;
 				
 				// Tested on the weight from the column in use, so a slot with weight 0 in that
 				// column is never picked.
-				if (randRate < rateTotal && (allGetLotteryNumSum < 3 ? rewardShown[i].getRate : allGetLotteryNumSum < 6 ? rewardShown[i].getRate_I5 : rewardShown[i].getRate_I6) != 0)
+				if (randRate < rateTotal && rate != 0)
 				{
 					index = i;
 					break;
