@@ -17,13 +17,14 @@ public class BgMoveWithCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Shifts the background vertically by moveY * bgMoveY each frame; it returns early when there
-    /// is no camera manager.
+    /// Shifts the background vertically by the camera's move this frame (moveY) times bgMoveY; it
+    /// returns early when there is no camera manager.
     /// </summary>
     void bgMove()
     {
         if (CameraMgr.self == null)
             return;
+        moveY = CameraMgr.self.curMoveV3.y;
         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + moveY * bgMoveY, transform.localPosition.z);
     }
 }

@@ -14,9 +14,6 @@ public class HeadIma : MonoBehaviour {
 
 	void OnEnable () {		
 		headIma.sprite = headSprite [Data.self.curPlayerI];
-		// This assignment always wins, so the head shows the first sprite whatever player is
-		// selected.
-		headIma.sprite = headSprite [0];
 		curHpIma.fillAmount = 1f;
 		curAngleIma.fillAmount = 0f;
 	}

@@ -34,6 +34,7 @@ public class SpecialEnemy : ObjectBase
         SetAnimaParam(FlyEnemyState.T_Move);
         Data.self.curSkyEnemyBionts.Add(this);
         LastSpecialIdleLoop = 0;
+        BeHasInCamera = false;
         PlayShoesAudio(true);
     }
 

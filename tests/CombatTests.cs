@@ -301,6 +301,44 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void AFlyEnemyTakenAgainFromThePoolStaysUntilItHasBeenSeen()
+	{
+		StartLevel(1, GameFixture.BuildLevelScene);
+		Camera cam = Camera.main;
+		Vector3 seen = cam.ScreenToWorldPoint(new Vector3(640, 360, 20));
+		Vector3 offScreen = cam.ScreenToWorldPoint(new Vector3(6000, 360, 20));
+		var prefab = (GameObject)Resources.Load("SpecialEnemy");
+
+		// A first life: seen, then out of the camera's rect, it leaves.
+		GameObject enemy = Data.self.objectPool.SetSpawn(prefab, seen, Quaternion.identity);
+		GameFixture.Run("frames 2");
+		enemy.transform.position = offScreen;
+		GameFixture.Run("frames 2");
+		Assert.False(enemy.activeSelf);
+
+		// The same object spawned again off the screen waits to come into view.
+		Assert.Same(enemy, Data.self.objectPool.SetSpawn(prefab, offScreen, Quaternion.identity));
+		GameFixture.Run("frames 2");
+		Assert.True(enemy.activeSelf);
+	}
+
+	[Fact]
+	public void TheBackgroundFollowsTheCamerasRiseByItsShare()
+	{
+		StartLevel(1, GameFixture.BuildLevelScene);
+		var bg = new GameObject("bg").AddComponent<BgMoveWithCamera>();
+		bg.bgMoveY = 0.5f;
+		GameFixture.Run("frames 2");
+		float y = bg.transform.localPosition.y, cameraY = CameraMgr.self.transform.position.y;
+		// The tank climbs 2 m: the camera follows it up, the background half as far.
+		Player.self.transform.position += new Vector3(0, 2, 0);
+		GameFixture.Run("wait 2");
+		float rise = CameraMgr.self.transform.position.y - cameraY;
+		Assert.InRange(rise, 1.5f, 2.5f);
+		Assert.Equal(y + rise / 2, bg.transform.localPosition.y, 3);
+	}
+
+	[Fact]
 	public void EndlessRunsItsRoadsWavesChestsAndStationWhoseFirstRepairIsFree()
 	{
 		EndLessModeMgr mgr = StartEndless();

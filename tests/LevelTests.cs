@@ -166,6 +166,22 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void TheGamePanelsHeadIsTheSelectedTanks()
+	{
+		GameFixture.BootToMainMenu();
+		var go = new GameObject("head");
+		go.SetActive(false);
+		HeadIma head = go.AddComponent<HeadIma>();
+		head.headIma = go.AddComponent<UnityEngine.UI.Image>();
+		head.curHpIma = new GameObject("hp").AddComponent<UnityEngine.UI.Image>();
+		head.curAngleIma = new GameObject("angle").AddComponent<UnityEngine.UI.Image>();
+		head.headSprite = new[] { (Sprite)Activator.CreateInstance(typeof(Sprite), true), (Sprite)Activator.CreateInstance(typeof(Sprite), true) };
+		Data.self.curPlayerI = 1;
+		go.SetActive(true);
+		Assert.Same(head.headSprite[1], head.headIma.sprite);
+	}
+
+	[Fact]
 	public void WinningCreditsTheRewardsTheStarsAndTheFirstClearAndNextGoesToTheTankGarage()
 	{
 		GameFixture.BootToMainMenu();
